@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Xaml;
+
+namespace AlneTra.Views.Settings {
+    
+    
+    /// <summary>
+    /// Styles
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    [Preserve(AllMembers=true)]
+    public partial class Styles : Xamarin.Forms.ResourceDictionary {
+    }
+}

@@ -1,0 +1,16 @@
+using AlneTra.ZalteVan.Constants;
+
+namespace AlneTra.ZalteVan.ViewModels
+{
+	/// <summary>
+	/// Title-only page model for the QR tab.
+	/// </summary>
+	public class QRPageViewModel : BaseViewModel
+	{       
+
+		public QRPageViewModel()
+		{
+			Title = Resources.AppResources.TabQR;
+		}
+    }
+}
