@@ -1,0 +1,8 @@
+using Xunit;
+
+namespace AlneTra.Tests
+{
+    public class StartTests
+    {
+    }
+}
