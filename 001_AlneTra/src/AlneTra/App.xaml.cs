@@ -99,7 +99,7 @@ namespace AlneTra
             Locator.CurrentMutable.Register(() => new LoadingViewModel());
             Locator.CurrentMutable.Register(() => new LoginPageViewModel());
 
-            Locator.CurrentMutable.Register(() => new RegistrationViewModel());
+            Locator.CurrentMutable.Register(() => new SignUpPageViewModel());
 
 
             Locator.CurrentMutable.Register(() => new OnBoardingAnimationViewModel());

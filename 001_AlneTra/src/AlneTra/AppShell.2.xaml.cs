@@ -16,11 +16,6 @@ namespace AlneTra
 		private FlyoutItem mainPage;
 		private MenuItem LogoutMenu;
 
-		public AppShell()
-		{
-			InitializeComponent();
-		}
-
 		private void InitializeComponent()
 		{
 			FlyoutHeaderBehavior = FlyoutHeaderBehavior.Fixed;
@@ -63,8 +58,8 @@ namespace AlneTra
 			Resources.Add("BearsShell", new Style(typeof(Element)) { BasedOn = baseStyle });
 			Resources.Add("AboutShell", new Style(typeof(Element)) { BasedOn = baseStyle });
 
-			ItemTemplate = new DataTemplate(LoadFlyoutItemTemplate);
-			MenuItemTemplate = new DataTemplate(LoadMenuItemTemplate);
+			ItemTemplate = CreateFlyoutItemTemplate();
+			MenuItemTemplate = CreateItemTemplate();
 			FlyoutHeader = new FlyoutHeader();
 
 			Items.Add(CreateHiddenItem("loading", typeof(LoadingPage)));
@@ -153,7 +148,7 @@ namespace AlneTra
 		{
 			var icon = new FontImageSource
 			{
-				FontFamily = (string)FindStaticResource("FontIcons"),
+				FontFamily = (OnPlatform<string>)FindStaticResource("FontIcons"),
 				Glyph = glyph
 			};
 			if (colorKey != null)
@@ -162,20 +157,115 @@ namespace AlneTra
 			return icon;
 		}
 
-		/// <summary>
-		/// Both outcomes return the user to the main item; only a failed sign-out also shows an
-		/// alert. The alert is not awaited, so navigation happens before it is dismissed.
-		/// </summary>
-		private async void LogoutMenu_Clicked(object sender, System.EventArgs e)
+		private DataTemplate CreateFlyoutItemTemplate()
 		{
-             Sender.HapticFeedback();
-            var result = await Refit.Exceptional.Apply(Authentication.Impl.Logout);  
-            if (result.TryGet(out var logoutResponse))
-            { Current.CurrentItem = mainPage; }
-            else
-            { Current.CurrentItem = mainPage; UserDialogs.Instance.Alert("Çıkış İşlemin Gerçekleştirilemedi", "Bir Şeyler Ters Gitti", "Tamam"); }
+			return new DataTemplate(() =>
+			{
+				var grid = new Grid
+				{
+					RowSpacing = 0
+				};
+				// Row 0 is a fixed 1-unit strip for the divider. Row 1 takes the rest of the
+				// height for the title.
+				grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
+				grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
+
+				var divider = new BoxView
+				{
+					Margin = new Thickness(30, 0, 30, 0),
+					HeightRequest = 1,
+					BackgroundColor = Color.FromHex("#E9E9E9")
+				};
+				Grid.SetRow(divider, 0);
+				grid.Children.Add(divider);
+
+				var stack = new StackLayout
+				{
+					Orientation = StackOrientation.Horizontal,
+					VerticalOptions = LayoutOptions.Center,
+					HorizontalOptions = LayoutOptions.CenterAndExpand
+				};
+				Grid.SetRow(stack, 1);
+
+				var title = new Label
+				{
+					VerticalOptions = LayoutOptions.Center,
+					HorizontalOptions = LayoutOptions.Center,
+					Margin = new Thickness(0, 10, 0, 10),
+					FontSize = 17,
+					HeightRequest = 30,
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center
+				};
+				// The text is bound to each flyout item's Title.
+				title.SetBinding(Label.TextProperty, "Title");
+				title.SetDynamicResource(Label.TextColorProperty, "PrimaryDarkColor");
+
+				// The font is looked up in the shell's resources first and then in the
+				// application's. If neither has it, the label keeps its default font.
+				if (Resources.TryGetValue("Montserrat-Regular", out var fontFamily)
+					|| (Application.Current != null && Application.Current.Resources.TryGetValue("Montserrat-Regular", out fontFamily)))
+				{
+					title.FontFamily = (OnPlatform<string>)fontFamily;
+				}
+
+				stack.Children.Add(title);
+				grid.Children.Add(stack);
+
+				return grid;
+			});
 		}
 
+		/// <summary>
+		/// Item template: a centered label bound to the item's Text
+		/// </summary>
+		private static DataTemplate CreateItemTemplate()
+		{
+			return new DataTemplate(() =>
+			{
+				var label = new Label
+				{
+					VerticalOptions = LayoutOptions.Center,
+					HorizontalOptions = LayoutOptions.Center,
+					Margin = new Thickness(0, 10, 0, 10),
+					FontSize = 17,
+					HeightRequest = 30,
+					HorizontalTextAlignment = TextAlignment.Center,
+					VerticalTextAlignment = TextAlignment.Center
+				};
+				label.SetBinding(Label.TextProperty, "Text");
+				// A dynamic resource, so the colour follows theme changes at runtime.
+				label.SetDynamicResource(Label.TextColorProperty, "PrimaryDarkColor");
+				// The font is applied only when the resource exists. Otherwise the platform
+				// default font is kept.
+				if (Application.Current.Resources.TryGetValue("Montserrat-Regular", out var fontFamily))
+					label.FontFamily = (OnPlatform<string>)fontFamily;
+
+				var stack = new StackLayout
+				{
+					Orientation = StackOrientation.Horizontal,
+					VerticalOptions = LayoutOptions.Center,
+					HorizontalOptions = LayoutOptions.CenterAndExpand
+				};
+				// Row 0 is a fixed 1-unit strip above the text, and the label's stack sits in the
+				// star row below it.
+				Grid.SetRow(stack, 1);
+				stack.Children.Add(label);
+
+				var grid = new Grid
+				{
+					RowSpacing = 0,
+					RowDefinitions =
+					{
+						new RowDefinition { Height = new GridLength(1) },
+						new RowDefinition { Height = GridLength.Star }
+					}
+				};
+				grid.Children.Add(stack);
+
+				return grid;
+			});
+		}
 	}
 
 }

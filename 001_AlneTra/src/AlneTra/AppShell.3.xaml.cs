@@ -73,65 +73,6 @@ namespace AlneTra
             Constants.ApplicationVersion = VersionTracking.CurrentVersion;
         }
 
-        private DataTemplate CreateFlyoutItemTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var grid = new Grid
-                {
-                    RowSpacing = 0
-                };
-                // Row 0 is a fixed 1-unit strip for the divider. Row 1 takes the rest of the
-                // height for the title.
-                grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1) });
-                grid.RowDefinitions.Add(new RowDefinition { Height = GridLength.Star });
-
-                var divider = new BoxView
-                {
-                    Margin = new Thickness(30, 0, 30, 0),
-                    HeightRequest = 1,
-                    BackgroundColor = Color.FromHex("#E9E9E9")
-                };
-                Grid.SetRow(divider, 0);
-                grid.Children.Add(divider);
-
-                var stack = new StackLayout
-                {
-                    Orientation = StackOrientation.Horizontal,
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.CenterAndExpand
-                };
-                Grid.SetRow(stack, 1);
-
-                var title = new Label
-                {
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.Center,
-                    Margin = new Thickness(0, 10, 0, 10),
-                    FontSize = 17,
-                    HeightRequest = 30,
-                    HorizontalTextAlignment = TextAlignment.Center,
-                    VerticalTextAlignment = TextAlignment.Center
-                };
-                // The text is bound to each flyout item's Title.
-                title.SetBinding(Label.TextProperty, "Title");
-                title.SetDynamicResource(Label.TextColorProperty, "PrimaryDarkColor");
-
-                // The font is looked up in the shell's resources first and then in the
-                // application's. If neither has it, the label keeps its default font.
-                if (Resources.TryGetValue("Montserrat-Regular", out var fontFamily)
-                    || (Application.Current != null && Application.Current.Resources.TryGetValue("Montserrat-Regular", out fontFamily)))
-                {
-                    title.FontFamily = (string)fontFamily;
-                }
-
-                stack.Children.Add(title);
-                grid.Children.Add(stack);
-
-                return grid;
-            });
-        }
-
         private bool CheckMasterProfile()
         {
             var user = Helpers.Settings.User;

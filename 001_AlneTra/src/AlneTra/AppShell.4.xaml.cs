@@ -38,56 +38,5 @@ namespace AlneTra
             NApp.SetLanguage();
             await NApp.ShowChangeLanguageUI(viewModel);
         }
-
-        /// <summary>
-        /// Item template: a centered label bound to the item's Text
-        /// </summary>
-        private static DataTemplate CreateItemTemplate()
-        {
-            return new DataTemplate(() =>
-            {
-                var label = new Label
-                {
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.Center,
-                    Margin = new Thickness(0, 10, 0, 10),
-                    FontSize = 17,
-                    HeightRequest = 30,
-                    HorizontalTextAlignment = TextAlignment.Center,
-                    VerticalTextAlignment = TextAlignment.Center
-                };
-                label.SetBinding(Label.TextProperty, "Text");
-                // A dynamic resource, so the colour follows theme changes at runtime.
-                label.SetDynamicResource(Label.TextColorProperty, "PrimaryDarkColor");
-                // The font is applied only when the resource exists. Otherwise the platform
-                // default font is kept.
-                if (Application.Current.Resources.TryGetValue("Montserrat-Regular", out var fontFamily))
-                    label.FontFamily = (string)fontFamily;
-
-                var stack = new StackLayout
-                {
-                    Orientation = StackOrientation.Horizontal,
-                    VerticalOptions = LayoutOptions.Center,
-                    HorizontalOptions = LayoutOptions.CenterAndExpand
-                };
-                // Row 0 is a fixed 1-unit strip above the text, and the label's stack sits in the
-                // star row below it.
-                Grid.SetRow(stack, 1);
-                stack.Children.Add(label);
-
-                var grid = new Grid
-                {
-                    RowSpacing = 0,
-                    RowDefinitions =
-                    {
-                        new RowDefinition { Height = new GridLength(1) },
-                        new RowDefinition { Height = GridLength.Star }
-                    }
-                };
-                grid.Children.Add(stack);
-
-                return grid;
-            });
-        }
     }
 }

@@ -4,6 +4,7 @@ using Syncfusion.XForms.DataForm;
 using Syncfusion.XForms.Pickers;
 using System.ComponentModel;
 using Xamarin.Forms;
+using static AlneTra.Views.Registration.SignupPage;
 
 namespace AlneTra.Behaviors
 {

@@ -1,4 +1,4 @@
-using NApp;
+using static AlneTra.NApp;
 using System;
 using System.ComponentModel;
 using System.Globalization;

@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using AlneTra.Carousel.Services;
 using AlneTra.Carousel.Views;
+using AboutPage = AlneTra.ZalteVan.Views.AboutPage;
 using AlneTra.Resources;
 
 namespace AlneTra.Carousel

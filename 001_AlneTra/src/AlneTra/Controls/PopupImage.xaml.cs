@@ -8,7 +8,7 @@ namespace AlneTra.Controls {
 		private readonly bool KeepShowing;
 		public PopupImage(string promptKey, string promptText, string imageName, bool keepShowing, System.Action<int> acceptAction = null, System.Action<int> cancelAction = null, string acceptText = null, string cancelText = null) {
 			this.InitializeComponent();
-			var type = string.IsNullOrWhiteSpace (promptText) ? global::AlneTra.ViewModels.Main.PopupType.Image : global::AlneTra.ViewModels.Main.PopupType.TextImage ;
+			var type = string.IsNullOrWhiteSpace (promptText) ? global::AlneTra.ViewModels.Main.PopupType.Image : global::AlneTra.ViewModels.Main.PopupType.TextAndImage ;
 			this.PopupData = new global::AlneTra.ViewModels.Main.PopupData (promptKey, new System.Collections.Generic.List<global::AlneTra.ViewModels.Main.PopupDataPage> {
 				new global::AlneTra.ViewModels.Main.PopupDataPage (promptText, imageName, 0)
 			}, type, 0, 0, null, false);

@@ -1,5 +1,5 @@
 using Carousel.Models;
-using AlneTra.Carousel.Models;
+using AlneTra.ZalteVan.Models;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;

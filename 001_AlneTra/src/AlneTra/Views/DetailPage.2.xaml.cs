@@ -12,18 +12,8 @@ using Xamarin.Forms.Xaml;
 #nullable enable
 namespace AlneTra.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Preserve(AllMembers = true)]
     public partial class DetailPage : ContentPage
     {
-        public DetailPage()
-        {
-            InitializeComponent();
-            // Bindings need the controls created by InitializeComponent, so this must run after
-            // it; paths resolve against whatever BindingContext is set later.
-            ApplyBindings();
-        }
-
         /// <summary>
         /// Paths use nameof so renaming a view model property breaks the build instead of silently
         /// failing a binding.

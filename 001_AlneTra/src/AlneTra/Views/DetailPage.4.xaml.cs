@@ -1,36 +1,20 @@
 using MdView.Templates;
 using AlneTra.Converters;
-using AlneTra.Dependencies;
-using AlneTra.Dependencies.Interfaces;
 using AlneTra.Models;
-using AlneTra.Models.Dictionaries;
 using AlneTra.Services;
-using AlneTra.Services.Interfaces;
-using AlneTra.Services.Wrappers;
-using AlneTra.TopSheetBottomSheet;
 using AlneTra.ViewModels.Detail;
 using Syncfusion.SfRotator.XForms;
 using Syncfusion.XForms.Buttons;
-using TinyInsights;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using Device = Xamarin.Essentials.DeviceInfo;
 
 namespace AlneTra.Views
 {
-    [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DetailPage : ContentPage
     {
-        public DetailPage()
-        {
-            InitializeComponent();
-        }
-
         private Paragraph CreateParagraph()
         {
             var paragraph = new Paragraph();

@@ -18,6 +18,9 @@ namespace AlneTra.Views
 		public DetailPage()
 		{
 			InitializeComponent();
+			// Bindings need the controls created by InitializeComponent, so this must run after
+			// it; paths resolve against whatever BindingContext is set later.
+			ApplyBindings();
 			var model = NApp.Models.CampaignModel;
 
 			// Multiplying by 1.0 forces floating division, and the result is capped at 1. For
@@ -27,7 +30,7 @@ namespace AlneTra.Views
 			var viewModel = new DetailPageViewModel();
 			BindingContext = viewModel;
 
-            if (model.MobileCampaignType == Carousel.Models.MobileCampaignType.Referral)
+            if (model.MobileCampaignType == global::Carousel.Models.MobileCampaignType.Referral)
             {
                 {
 	                if (progress >= 1)
@@ -61,8 +64,8 @@ namespace AlneTra.Views
             contentDescription.IsVisible = !model.IsExpand;
             expander.IsVisible = model.IsExpand;
 
-            btChoosePrize.IsVisible = model.MobileCampaignType == Carousel.Models.MobileCampaignType.CouponPrize && model.Prizes != null && model.Prizes.Count > 0;
-            btGotoPedometer.IsVisible = model.MobileCampaignType == Carousel.Models.MobileCampaignType.Pedometer;
+            btChoosePrize.IsVisible = model.MobileCampaignType == global::Carousel.Models.MobileCampaignType.CouponPrize && model.Prizes != null && model.Prizes.Count > 0;
+            btGotoPedometer.IsVisible = model.MobileCampaignType == global::Carousel.Models.MobileCampaignType.Pedometer;
 		}
 
 		/// <summary>
@@ -117,7 +120,7 @@ namespace AlneTra.Views
 			// ModalCount drifts every time the page appears again.
 			NApp.ModalCount++;
 
-            if (NApp.Models.CampaignModel.MobileCampaignType == Carousel.Models.MobileCampaignType.Referral)
+            if (NApp.Models.CampaignModel.MobileCampaignType == global::Carousel.Models.MobileCampaignType.Referral)
             {
                 // The progress bar animates linearly to the capped progress value over 500 ms.
                 progressBar.ProgressTo(progress, 500, Easing.Linear);

@@ -5,6 +5,20 @@ namespace AlneTra.Views
 {
 	public partial class SettingPage : ContentPage
 	{
+        public SettingPage()
+        {
+            // Set before the markup, so the content it presents keeps the page's binding context.
+            ControlTemplate = CreateContentTemplate();
+            InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            // The profile lines follow the signed-in customer each time the tab is shown.
+            (BindingContext as ViewModels.SettingViewModel)?.Init();
+        }
+
         void __InitComponentRuntime()
         {
             // Loading the XAML must come first, since the name lookups below only find elements

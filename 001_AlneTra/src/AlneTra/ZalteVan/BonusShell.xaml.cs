@@ -193,22 +193,4 @@ namespace AlneTra.ZalteVan
         }
     }
 
-    public class FlyoutMenuHeightConverter : IValueConverter
-    {
-        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            int flyout = (int)value;
-
-            // Pixel heights by mode: 2 gives 426, 1 gives 426, any other value gives 376. The
-            // value must be a boxed int.
-            return flyout == 2 ? 126 + 100 + 50 + 150 : flyout == 1 ? 126 + 100 + 200 : 126 + 250;
-        }
-
-        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
-        {
-            // One-way converter; binding back is not supported.
-            throw new NotSupportedException();
-        }
-    }
-
 }

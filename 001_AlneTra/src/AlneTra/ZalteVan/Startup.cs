@@ -3,7 +3,6 @@ using AlneTra.ZalteVan.ViewModels;
 using AlneTra.ZalteVan.Views;
 using AlneTra.Resources;
 using AlneTra.Utility;
-using AlneTra.Utility.ResourceManager;
 using Xamarin.Forms;
 using XFThemes;
 

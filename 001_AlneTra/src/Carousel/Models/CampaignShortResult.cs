@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using AlneTra.Carousel.Models;
+using AlneTra.ZalteVan.Models;
 using System;
 using System.Collections.Generic;
 

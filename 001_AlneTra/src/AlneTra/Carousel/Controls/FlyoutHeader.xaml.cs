@@ -18,9 +18,9 @@ namespace AlneTra.Carousel.Controls
             BindingContext = new FlyoutHeaderViewModel
             {
                 BalanceText = CarouselServices.Fields.BalanceText,
-                BalanceLabel = Resources.AppResources.BalanceDescription,
+                BalanceLabel = AlneTra.Resources.AppResources.BalanceDescription,
                 UserName = CarouselServices.Fields.FullName,
-                MenuCaption = Resources.AppResources.MenuTitle,
+                MenuCaption = AlneTra.Resources.AppResources.MenuTitle,
                 IsLoggedIn = CarouselServices.Fields.CustomerId > 0,
             };
             // BindingContext is set before InitializeComponent, so XAML bindings resolve against

@@ -5,7 +5,6 @@ using Carousel.Models;
 using Newtonsoft.Json;
 using AlneTra;
 using AlneTra.Carousel.Models;
-using AlneTra.Managers;
 using AlneTra.Models;
 using AlneTra.Resources;
 using AlneTra.Utility;
@@ -499,6 +498,8 @@ namespace AlneTra.Carousel.Services
                 {
                     result.IsSuccess = true;
                     result.Message = successMessage;
+                    if (response != null)
+                        result.Result = response.Result;
                     if (onSuccess != null)
                     {
                         onSuccess();

@@ -1,6 +1,5 @@
 using Carousel.Models;
 using AlneTra.Carousel.Controls;
-using AlneTra.Carousel.Helpers;
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;

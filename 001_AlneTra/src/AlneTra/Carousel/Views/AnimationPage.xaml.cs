@@ -1,6 +1,5 @@
 using Lottie.Forms;
 using AlneTra.Carousel.ViewModels;
-using AlneTra.Resources.Translations;
 using AlneTra.Utility;
 using AlneTra.ViewModels;
 using AlneTra.Views;

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using AlneTra.Resources;
-using AlneTra.Persistence;
 using AlneTra.Services;
 using AlneTra.Behaviors;
 using AlneTra.Controls;
@@ -17,7 +17,6 @@ using Syncfusion.XForms.TextInputLayout;
 
 namespace AlneTra.Carousel.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoginPage : ContentPage
     {
         /// <summary>
@@ -36,17 +35,12 @@ namespace AlneTra.Carousel.Views
         private SfMaskedEdit password;
         private Button loginButton;
 
-        public LoginPage()
-        {
-            InitializeComponent();
-        }
-
         private void InitializeComponent()
         {
             BonusLogin = this;
             Shell.SetNavBarIsVisible(this, false);
             SetValue(Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.UseSafeAreaProperty, true);
-            Resources.Add("dataHasBeenEntered", new MultiTriggerConverter());
+            Resources.Add("dataHasBeenEntered", new AlneTra.Converters.EntryNotEmptyConverter());
 
             var mainGrid = new Grid
             {
@@ -129,7 +123,7 @@ namespace AlneTra.Carousel.Views
             };
             LogoImage.SetDynamicResource(VisualElement.StyleProperty, "LogoStyle");
             Grid.SetRow(LogoImage, 0);
-            LogoImage.Source = (ImageSource)FindStaticResource("NebulaLogo");
+            LogoImage.Source = (ImageSource)(string)FindStaticResource("NebulaLogo");
             mainGrid.Children.Add(LogoImage);
 
             // Login form
@@ -250,7 +244,7 @@ namespace AlneTra.Carousel.Views
             var loginTrigger = new MultiTrigger(typeof(Button));
             loginTrigger.Conditions.Add(new BindingCondition
             {
-                Binding = new Binding("Value", converter: dataHasBeenEntered, source: mobile),
+                Binding = new Binding("Text", converter: dataHasBeenEntered, source: mobile),
                 Value = "true"
             });
             loginTrigger.Conditions.Add(new BindingCondition
@@ -278,7 +272,7 @@ namespace AlneTra.Carousel.Views
 
             var signupButtonLabel = new Label
             {
-                FontFamily = (string)FindStaticResource("ClearSansBold"),
+                FontFamily = (OnPlatform<string>)FindStaticResource("ClearSansBold"),
                 HorizontalTextAlignment = TextAlignment.Start
             };
             Grid.SetColumn(signupButtonLabel, 1);
@@ -314,7 +308,7 @@ namespace AlneTra.Carousel.Views
                 VerticalOptions = LayoutOptions.Center,
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalOptions = LayoutOptions.Center,
-                FontFamily = (string)FindStaticResource("ClearSansBold")
+                FontFamily = (OnPlatform<string>)FindStaticResource("ClearSansBold")
             };
             Grid.SetColumn(skipLabel, 0);
             skipLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
@@ -329,6 +323,26 @@ namespace AlneTra.Carousel.Views
             skipStack.Children.Add(skipIcon);
 
             mainGrid.Children.Add(skipStack);
+
+            // The named views are registered as the markup would register them, so FindByName
+            // finds them.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            foreach (var named in new Dictionary<string, object>
+            {
+                { "BonusLogin", BonusLogin },
+                { "LanguageGrid", LanguageGrid },
+                { "lbLanguageAZ", lbLanguageAZ },
+                { "lbLanguageRU", lbLanguageRU },
+                { "lbLanguageEN", lbLanguageEN },
+                { "LogoImage", LogoImage },
+                { "mobileHelper", mobileHelper },
+                { "mobile", mobile },
+                { "passwordHelper", passwordHelper },
+                { "password", password },
+                { "loginButton", loginButton },
+            })
+                ((INameScope)nameScope).RegisterName(named.Key, named.Value);
 
             Content = mainGrid;
         }
@@ -386,59 +400,16 @@ namespace AlneTra.Carousel.Views
                 return value;
             return null;
         }
-
-        private async void ChangeLanguage_Tapped(object sender, EventArgs e)
-        {
-            var param = e as TappedEventArgs;
-            string label = param.Parameter.ToString().ToLower();
-            if (App.Current == null)
-                return;
-
-            Cultures resource = new Cultures();
-  
-            foreach (var d in resource.GetAllResourceStrings(label))
-            {
-                // Only keys already in the application resources are overwritten; strings the app
-                // has no entry for are ignored.
-                if (App.Current.Resources.ContainsKey($"{d.key}"))
-                {
-                    App.Current.Resources[$"{d.key}"] = $"{d.value}";
-                }
-            }
-            App.Current.Resources["dataHasBeenEntered"] = false;
-            // The language is saved before tagging because SendOneSignalTag reads it back from
-            // Settings.Current.Language.
-            Settings.Current.Language = label;
-            SendOneSignalTag();
-
-        }
-
-
-        private async void SendOneSignalTag()
-        {
-            try
-            {
-                // Any exception from tagging is swallowed so a push-service failure never
-                // interrupts a language switch.
-                OneSignal.Current.SendTag("Lang", Settings.Current.Language);
-            }
-            catch (Exception)
-            {
-
-            }
-
-        }
-
     }
 
     public class MultiTriggerConverter : List<BindingCondition>, IMarkupExtension
     {
         public object ProvideValue(IServiceProvider serviceProvider)
         {
-            var trigger = new MultiTrigger(typeof(Button))
-            {
-                Conditions = this   // USE LIST INTERNALLY
-            };
+            var trigger = new MultiTrigger(typeof(Button));
+            // MultiTrigger.Conditions has no setter, so the conditions of this list are copied in.
+            foreach (var condition in this)
+                trigger.Conditions.Add(condition);
 
             trigger.Setters.Add(new Setter() { Property = VisualElement.IsEnabledProperty, Value = "True" });
 

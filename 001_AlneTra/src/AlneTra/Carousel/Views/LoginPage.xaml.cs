@@ -1,6 +1,6 @@
 using FFImageLoading.Svg.Forms;
 using AlneTra.Carousel.Services;
-using AlneTra.Carousel.ViewModels;
+using AlneTra.ZalteVan.ViewModels;
 using Syncfusion.XForms.MaskedEdit;
 using Syncfusion.XForms.TextInputLayout;
 using System;
@@ -12,18 +12,6 @@ namespace AlneTra.Carousel.Views
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class LoginPage : ContentPage
 	{
-		private ContentPage BonusLogin;
-		private Grid LanguageGrid;
-		private Label lbLanguageAZ;
-		private Label lbLanguageRU;
-		private Label lbLanguageEN;
-		private SvgCachedImage LogoImage;
-		private SfTextInputLayout mobileHelper;
-		private Entry mobile;
-		private SfTextInputLayout passwordHelper;
-		private SfMaskedEdit password;
-		private Button loginButton;
-
         LoginViewModel vm = new LoginViewModel();
 
         public LoginPage()

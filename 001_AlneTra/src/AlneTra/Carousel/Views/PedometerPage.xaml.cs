@@ -113,7 +113,7 @@ namespace AlneTra.Carousel.Views
                 cts = new CancellationTokenSource();
                 // Save the previous fix before overwriting the field. The local below shadows the
                 // field, so the field is assigned explicitly.
-                oldLocation = newLocation;
+                oldLocation = this.newLocation;
                 Location newLocation = await Geolocation.GetLocationAsync(request, cts.Token);
                 this.newLocation = newLocation;
 

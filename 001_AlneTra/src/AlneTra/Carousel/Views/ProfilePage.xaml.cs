@@ -14,7 +14,7 @@ namespace AlneTra.Carousel.Views
 
     public partial class ProfilePage : ContentPage
     {
-        private Carousel.ViewModels.ProfileViewModel ViewModel { get; set; } = new Carousel.ViewModels.ProfileViewModel();
+        private ZalteVan.ViewModels.ProfileViewModel ViewModel { get; set; } = new ZalteVan.ViewModels.ProfileViewModel();
         /// <summary>
         /// The domain is either dotted labels or a bracketed IPv4 literal with octets limited to
         /// 0–255.
@@ -32,8 +32,8 @@ namespace AlneTra.Carousel.Views
             (TabHost.Tabs[0] as SegmentedTabItem).Label = ViewModel.BirthDate.Date.Day.ToString();
             (TabHost.Tabs[1] as SegmentedTabItem).Label = ViewModel.BirthDate.Date.Month.ToString();
             (TabHost.Tabs[2] as SegmentedTabItem).Label = ViewModel.BirthDate.Date.Year.ToString();
-            (TabGender.Tabs[0] as SegmentedTabItem).Label = Resources.AppResources.Male;
-            (TabGender.Tabs[1] as SegmentedTabItem).Label = Resources.AppResources.Female;
+            (TabGender.Tabs[0] as SegmentedTabItem).Label = AlneTra.Resources.AppResources.Male;
+            (TabGender.Tabs[1] as SegmentedTabItem).Label = AlneTra.Resources.AppResources.Female;
             // Gender doubles as the tab index, matching the label order: 0 is Male, 1 is Female.
             TabGender.SelectedIndex = ViewModel.Gender;
             email.Value = ViewModel.Email;
@@ -53,12 +53,12 @@ namespace AlneTra.Carousel.Views
 
             if (emailHelper.HasError)
             {
-                emailHelper.ErrorText = Resources.AppResources.warningNotValidMail;
+                emailHelper.ErrorText = AlneTra.Resources.AppResources.warningNotValidMail;
             }
 
             if (ViewModel.Email == mail)
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningAccNoNeedUpdate, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningAccNoNeedUpdate, AlneTra.Resources.AppResources.warningAccept);
             }
 
             ViewModel.Email = mail;

@@ -5,6 +5,7 @@ using Syncfusion.XForms.MaskedEdit;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using QRHelper = AlneTra.ZalteVan.QRHelper;
 
 namespace AlneTra.Carousel.Views
 {

@@ -1,8 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using FFImageLoading.Forms;
-using AlneTra.Carousel.Callbacks;
-using AlneTra.Carousel.Messages;
+using QRHelper = AlneTra.ZalteVan.QRHelper;
 using AlneTra.Carousel.Services;
 using AlneTra.Carousel.ViewModels;
 using AlneTra.Models;

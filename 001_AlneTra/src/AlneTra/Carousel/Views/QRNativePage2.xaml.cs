@@ -3,13 +3,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
-using TinyInsights;
 using System.Linq;
 using GoogleVisionBarCodeScanner;
 
 using AlneTra;
-using AlneTra.Commons;
-using AlneTra.Commons.Communication;
+using QRHelper = AlneTra.ZalteVan.QRHelper;
 using AlneTra.Services;
 using AlneTra.Models;
 using AlneTra.Resources;

@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using QRHelper = AlneTra.ZalteVan.QRHelper;
 using ZXing;
 using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
@@ -154,7 +155,7 @@ namespace AlneTra.Carousel.Views
                     if (operationResult.IsSuccess)
                         await Shell.Current.GoToAsync($"{"QRResultPage"}?{"amount"}={operationResult.Result}");
                     else
-                        await Shell.Current.DisplayAlert(Resources.AppResources.warningError, operationResult.Message, Resources.AppResources.warningAccept);
+                        await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningError, operationResult.Message, AlneTra.Resources.AppResources.warningAccept);
                 }
                 else if (type == QRType.QRBonusSpent)
                 {
@@ -163,7 +164,7 @@ namespace AlneTra.Carousel.Views
 
                 }
                 else
-                    await Shell.Current.DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningReadQRError, Resources.AppResources.warningAccept);
+                    await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningReadQRError, AlneTra.Resources.AppResources.warningAccept);
             });
 
         }
@@ -240,7 +241,7 @@ namespace AlneTra.Carousel.Views
         {
             // Both the login button and the settings button share this handler, and the button's
             // text decides which action runs.
-            if ((sender as Button).Text == Resources.AppResources.btnLogin)
+            if ((sender as Button).Text == AlneTra.Resources.AppResources.btnLogin)
                 await Shell.Current.GoToAsync($"//LoginPage");
             else
                 AppInfo.ShowSettingsUI();

@@ -1,4 +1,4 @@
-using AlneTra.Carousel.ViewModels;
+using AlneTra.ZalteVan.ViewModels;
 using AlneTra.Resources;
 using AlneTra.Utility;
 using System;

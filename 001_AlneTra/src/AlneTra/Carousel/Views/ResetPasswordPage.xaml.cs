@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using AlneTra.Carousel.ViewModels;
+using AlneTra.ZalteVan.ViewModels;
 using AlneTra.Carousel.Services;
 using AlneTra.Resources;
 

@@ -1,4 +1,4 @@
-using AlneTra.Carousel.ViewModels;
+using AlneTra.ZalteVan.ViewModels;
 using Syncfusion.ListView.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using MvvmHelpers;
 using Newtonsoft.Json;
-using AlneTra.Carousel.Utils;
 using AlneTra.Resources;
 
 namespace AlneTra.ViewModels.Login

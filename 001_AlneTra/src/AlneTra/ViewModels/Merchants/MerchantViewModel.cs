@@ -80,7 +80,7 @@ namespace AlneTra.ViewModels.Merchants
         {
             // The parameter must be the list view's ItemTappedEventArgs carrying a MerchantData;
             // anything else fails on ItemData.
-            var item = (selectedItem as ItemTappedEventArgs).ItemData as MerchantData;
+            var item = (selectedItem as Syncfusion.ListView.XForms.ItemTappedEventArgs).ItemData as MerchantData;
 
             await Shell.Current.Navigation.PushModalAsync(new RoomBookingPage(item));
         }

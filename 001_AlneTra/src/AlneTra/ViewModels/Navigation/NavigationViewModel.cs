@@ -3,7 +3,6 @@ namespace AlneTra.ViewModels.Navigation
     using System.Collections.ObjectModel;
     using System.Runtime.Serialization;
 
-    using AlneTra.Models.Navigation;
 
     using Xamarin.Forms;
     using Xamarin.Forms.Internals;

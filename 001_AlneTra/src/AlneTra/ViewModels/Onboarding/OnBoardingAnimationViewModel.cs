@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using AlneTra.Models.Onboarding;
 using AlneTra.Services.Routing;
-using AlneTra.Views.Menu.SignUp;
 using AlneTra.Views.Onboarding;
 using Splat;
 using Syncfusion.SfRotator.XForms;

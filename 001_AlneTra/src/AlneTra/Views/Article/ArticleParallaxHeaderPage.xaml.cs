@@ -1,5 +1,4 @@
 using AlneTra.Controls;
-using AlneTra.ViewModels.Article;
 using Syncfusion.XForms.Buttons;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Essentials;
@@ -24,6 +23,9 @@ namespace AlneTra.Views.Article
                 if (DeviceDisplay.MainDisplayInfo.Density == 3)
                     Resources.Add("Tiny", 14f);
 
+            // The title bar with back, share and bookmark buttons frames the page content; it is
+            // set before the markup, so the content it presents keeps the page's binding context.
+            ControlTemplate = new ControlTemplate(CreateTitleTemplate);
             InitializeComponent();
         }
 
@@ -90,20 +92,6 @@ namespace AlneTra.Views.Article
             root.Children.Add(new ContentPresenter());
 
             return root;
-        }
-
-        /// <summary>
-        /// Page resources are checked first, then application resources; returns null when neither
-        /// has the key, so the Style casts above yield null rather than throwing.
-        /// </summary>
-        private object FindResource(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return value;
-
-            object appValue = null;
-            Application.Current?.Resources?.TryGetValue(key, out appValue);
-            return appValue;
         }
 
         #endregion

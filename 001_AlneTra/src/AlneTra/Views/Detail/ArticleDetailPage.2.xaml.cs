@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace AlneTra.Views.Detail
 {
     [Xamarin.Forms.Internals.PreserveAttribute(AllMembers = true)]
@@ -6,6 +8,8 @@ namespace AlneTra.Views.Detail
     {
         private sealed partial class cm
         {
+            internal object[] parentValues;
+
             internal object LoadDataTemplate()
             {
                 Xamarin.Forms.StackLayout layout = new Xamarin.Forms.StackLayout

@@ -6,9 +6,13 @@ namespace AlneTra.Views.Detail
 {
     public partial class ArticleDetailPage : ContentPage
     {
-        private ContentPage detailPage;
-
-        private StackLayout stackLayout;
+        public ArticleDetailPage()
+        {
+            // The title bar with favourite and bookmark buttons frames the page content; it is set
+            // before the markup, so the content it presents keeps the page's binding context.
+            ControlTemplate = new ControlTemplate(LoadDataTemplate);
+            InitializeComponent();
+        }
 
         /// <summary>
         /// Builds the shared template: a title bar with favourite and bookmark buttons above the

@@ -6,9 +6,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
-using AlneTra.Controls.CustomControls;
-using Syncfusion.XForms.ComboBox;
-using Syncfusion.XForms.ListView;
 using AlneTra.Resources;
 
 namespace AlneTra.Views.Detail

@@ -1,4 +1,3 @@
-using AlneTra.AppSharedMethods;
 using AlneTra.ViewModels;
 using System;
 using System.Threading.Tasks;
@@ -8,8 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace AlneTra.Views.MerchantDetail
 {
-    [Xamarin.Forms.Internals.Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RoomBookingPage : ContentPage
     {
 
@@ -41,11 +38,6 @@ namespace AlneTra.Views.MerchantDetail
                     Source = imageSource
                 };
             });
-        }
-
-        public async Task setSearchArray()
-        {
-            await AppConstants.SetSearchDataToMems(AppDataMems.RoomBookingJsonDataMember);
         }
     }
 }

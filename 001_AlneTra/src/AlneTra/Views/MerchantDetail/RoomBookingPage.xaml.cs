@@ -9,8 +9,6 @@ using Syncfusion.XForms.Buttons;
 using AlneTra.Utility;
 using AlneTra.Models.Merchant;
 using Rg.Plugins.Popup.Services;
-using AlneTra.Utility.Popup;
-using AlneTra.Views.Helpers;
 
 namespace AlneTra.Views.MerchantDetail
 {
@@ -18,10 +16,8 @@ namespace AlneTra.Views.MerchantDetail
     [Preserve(AllMembers = true)]
     public partial class RoomBookingPage : ContentPage
     {
-        public RoomBookingPage(MerchantData data)
+        public RoomBookingPage(MerchantData data) : this()
         {
-            InitializeComponent();
-
             var vm = new RoomBookingPageViewModel();
             vm.RoomDetail.Name = data.Name;
             vm.RoomDetail.Address = data.Floor;

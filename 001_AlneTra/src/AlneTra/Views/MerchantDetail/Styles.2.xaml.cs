@@ -4,8 +4,6 @@ using Xamarin.Forms.Internals;
 
 namespace AlneTra.Views.MerchantDetail
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [Preserve(AllMembers = true)]
     public partial class Styles : ResourceDictionary
     {
         internal static ControlTemplate CreateScrollContentTemplate()

@@ -14,6 +14,7 @@ namespace AlneTra.Views.Merchants
         /// </summary>
         public Styles()
         {
+            InitializeComponent();
         }
     }
 }

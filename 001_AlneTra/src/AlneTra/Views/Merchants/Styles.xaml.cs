@@ -99,11 +99,7 @@ namespace AlneTra.Views.Merchants {
             listViewStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.FillAndExpand });
             Add("SfListViewStyle", listViewStyle);
 
-            var catalogDefaultHeaderTemplate = new DataTemplate();
-            var headerTemplateLoader = new HeaderTemplateLoader();
-            headerTemplateLoader.parentValues = new object[] { catalogDefaultHeaderTemplate, this };
-            headerTemplateLoader.root = this;
-            ((IDataTemplate)catalogDefaultHeaderTemplate).LoadTemplate = headerTemplateLoader.LoadDataTemplate;
+            var catalogDefaultHeaderTemplate = LoadDataTemplate();
             Add("CatalogDefaultHeaderTemplate", catalogDefaultHeaderTemplate);
 
             var sfButtonStyle = new Style(typeof(SfButton));
@@ -176,6 +172,13 @@ namespace AlneTra.Views.Merchants {
             borderStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.FillAndExpand });
             Add("SfBorderStyle", borderStyle);
 
+            var profileBorderStyle = new Style(typeof(SfBorder));
+            profileBorderStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Center });
+            profileBorderStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
+            profileBorderStyle.Setters.Add(new Setter { Property = SfBorder.BorderWidthProperty, Value = 0d });
+            profileBorderStyle.Setters.Add(new Setter { Property = SfBorder.CornerRadiusProperty, Value = new Thickness(24d) });
+            Add("ProfileBorderStyle", profileBorderStyle);
+
             var searchEntryStyle = new Style(typeof(BorderlessEntry));
             searchEntryStyle.Setters.Add(new Setter { Property = Entry.PlaceholderColorProperty, Value = new DynamicResource("Gray-700") });
             searchEntryStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = Color.Transparent });
@@ -218,6 +221,14 @@ namespace AlneTra.Views.Merchants {
             favouriteButton.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.End });
             favouriteButton.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Start });
             Add("FavouriteButton", favouriteButton);
+        }
+
+        /// <summary>
+        /// Reached only when a resource loader or XAML file provider supplies markup for this
+        /// dictionary at run time; the markup then replaces the styles built above.
+        /// </summary>
+        private void __InitComponentRuntime() {
+            Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(Styles));
         }
     }
 }

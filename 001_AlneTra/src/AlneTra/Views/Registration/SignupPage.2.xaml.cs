@@ -1,19 +1,16 @@
 using System;
 using System.Reflection;
 using Newtonsoft.Json;
-using FendeFen.Helpers;
-using FendeFen.Helpers.Models;
-using FendeFen.Helpers.ViewModels;
-using FendeFen.Resources;
 using AlneTra.Behaviors;
 using AlneTra.Models;
-using AlneTra.Properties;
 using AlneTra.Services;
 using AlneTra.ViewModels;
+using AlneTra.ViewModels.Forms;
 using Syncfusion.XForms.Buttons;
 using Syncfusion.XForms.DataForm;
 using Xamarin.Essentials;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace AlneTra.Views.Registration
@@ -29,16 +26,6 @@ namespace AlneTra.Views.Registration
         private CheckBox chkTOS;
         private CheckBox chkGDPR;
         private Button SignUpButton;
-
-        /// <summary>
-        /// Sets the view model before the layout is built, so every binding created below resolves
-        /// against it as soon as it is attached.
-        /// </summary>
-        public SignupPage()
-        {
-            BindingContext = new SignUpPageViewModel(Navigation);
-            InitializeComponent();
-        }
 
         private void InitializeComponent()
         {
@@ -57,7 +44,6 @@ namespace AlneTra.Views.Registration
             Title = "Signup Page";
             SetDynamicResource(BackgroundColorProperty, "Gray-White");
             NavigationPage.SetHasNavigationBar(this, false);
-            Behaviors.Add(new DataFormBehavior());
 
             var backButtonBehavior = new BackButtonBehavior();
             backButtonBehavior.SetBinding(BindableObject.BindingContextProperty, new Binding("BindingContext", source: this));
@@ -118,7 +104,6 @@ namespace AlneTra.Views.Registration
             };
             dataForm.AutoGeneratingDataFormItem += DataForm_AutoGeneratingDataFormItem;
             dataForm.Validating += DataForm_Validating;
-            dataForm.SetBinding(SfDataForm.DataObjectProperty, "ContactInfo");
             mainLayout.Children.Add(dataForm);
 
             footerView = new Button
@@ -216,6 +201,18 @@ namespace AlneTra.Views.Registration
             {
                 Content = mainLayout
             };
+
+            // DataFormBehavior finds these controls by name, so they are registered before it is
+            // attached; the form is bound to ContactInfo afterwards, because the behaviour gives the
+            // form a blank DataObject.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            ((INameScope)nameScope).RegisterName("dataForm", dataForm);
+            ((INameScope)nameScope).RegisterName("picker", picker);
+            ((INameScope)nameScope).RegisterName("datePicker", datePicker);
+            ((INameScope)nameScope).RegisterName("footerView", footerView);
+            Behaviors.Add(new DataFormBehavior());
+            dataForm.SetBinding(SfDataForm.DataObjectProperty, "ContactInfo");
         }
 
         private static Label CreateConsentLabel(string textPath, string commandPath)

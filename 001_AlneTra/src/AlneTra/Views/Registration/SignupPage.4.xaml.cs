@@ -1,5 +1,3 @@
-using AlneTra.Views.MaliciousUser;
-using AlneTra.Infrastructure.Common.Service;
 using Syncfusion.XForms.DataForm;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,25 +1,13 @@
-using AlneTra.Common.Utils;
-using AlneTra.Services.Services;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms.Xaml;
-using AlneTra.Common.Enums;
-using TinyInsights;
 using AppCenterAnalytics = Microsoft.AppCenter.Analytics.Analytics;
 using AppCenterCrashes = Microsoft.AppCenter.Crashes.Crashes;
 using Xamarin.Forms;
 using Syncfusion.SfGauge.XForms;
 using Syncfusion.SfGauge.XForms.Base;
-using AlneTra.Common.Models;
 using AlneTra.Models;
 using Xamarin.Essentials.Implementation;
 using AlneTra.Services;
-using AlneTra.Services.Services.Login;
-using AlneTra.Services.Services.Logs;
-using AlneTra.Common.Utils.HmacService;
-using AlneTra.Models.Models.Forms;
-using AlneTra.Common.Localization;
-using AlneTra.Common.Helper;
-using AlneTra.Models.Models.UserProfile;
 using Xamarin.CommunityToolkit.Extensions;
 
 namespace AlneTra.Views.Registration

@@ -38,6 +38,7 @@ namespace AlneTra.Views.Registration
             
             var modelSignUp = new SignUpPageViewModel {VisualElement = this};
             modelSignUp.ContactInfo.PropertyChanged += ContactInfo_PropertyChanged;
+            BindingContext = modelSignUp;
         }
 
         private void ContactInfo_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -81,6 +82,25 @@ namespace AlneTra.Views.Registration
         {
             MessagingCenter.Unsubscribe<string>(this, "Backwards");
             NApp.ModalCount--;
+        }
+
+        private void DataForm_AutoGeneratingDataFormItem(object sender, Syncfusion.XForms.DataForm.AutoGeneratingDataFormItemEventArgs e)
+        {
+            // City and County hold ids: their drop-downs show the names and store the ids, which
+            // ContactInfo_PropertyChanged matches against AddressCounty.CityId.
+            if (e.DataFormItem is Syncfusion.XForms.DataForm.DataFormDropDownItem item)
+            {
+                if (item.Name == nameof(DataFormModel.City))
+                {
+                    item.DisplayMemberPath = nameof(AddressCity.City);
+                    item.SelectedValuePath = nameof(AddressCity.Id);
+                }
+                else if (item.Name == nameof(DataFormModel.County))
+                {
+                    item.DisplayMemberPath = nameof(AddressCounty.County);
+                    item.SelectedValuePath = nameof(AddressCounty.Id);
+                }
+            }
         }
 
         private void DataForm_Validating(object sender, Syncfusion.XForms.DataForm.ValidatingEventArgs e)

@@ -11,5 +11,9 @@ namespace AlneTra.Views.Settings {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     [Preserve(AllMembers=true)]
     public partial class Styles : Xamarin.Forms.ResourceDictionary {
+        public Styles() {
+            // Builds the keyed styles of Styles.cs; without it the dictionary stays empty.
+            InitializeComponent();
+        }
     }
 }

@@ -28,14 +28,14 @@ namespace AlneTra.Views.Templates
         /// </summary>
         void Fav_Tapped(object sender, System.EventArgs e)
         {
-            labelFav.IconName = (labelFav.IconName == Fonts.IconFontEnum.Fav) ? Fonts.IconFontEnum.Fav_Line : Fonts.IconFontEnum.Fav;
+            labelFav.IconName = (labelFav.IconName == Fonts.IconFontEnum.Fav) ? Fonts.IconFontEnum.Favourite : Fonts.IconFontEnum.Fav;
         }
 
         void Bookmark_Tapped(object sender, System.EventArgs e)
         {
-            // Any icon other than Bookmark_Line, including Bookmark_Fill, turns back to
+            // Any icon other than Bookmark_Line, including BookmarkFill, turns back to
             // Bookmark_Line.
-            labelBookmark.IconName = (labelBookmark.IconName == Fonts.IconFontEnum.Bookmark_Line) ? Fonts.IconFontEnum.Bookmark_Fill : Fonts.IconFontEnum.Bookmark_Line;
+            labelBookmark.IconName = (labelBookmark.IconName == Fonts.IconFontEnum.Bookmark_Line) ? Fonts.IconFontEnum.BookmarkFill : Fonts.IconFontEnum.Bookmark_Line;
         }
 
     }

@@ -1,4 +1,3 @@
-using AlneTra.ZalteVan.Constants;
 
 namespace AlneTra.ZalteVan.ViewModels
 {

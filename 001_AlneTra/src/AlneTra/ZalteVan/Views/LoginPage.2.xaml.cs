@@ -2,11 +2,13 @@ using System.Collections.Generic;
 
 using FFImageLoading.Svg.Forms;
 using AlneTra.Behaviors;
+using MultiTriggerConverter = AlneTra.Converters.EntryNotEmptyConverter;
 using AlneTra.Controls;
 using AlneTra.Fonts;
 using Sharpnado.Shades;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace AlneTra.ZalteVan.Views {
@@ -41,6 +43,25 @@ namespace AlneTra.ZalteVan.Views {
             passwordHelper = passwordLayout;
             password = passwordEntry;
             loginButton = loginBtn;
+            // The named views are registered as the markup would register them, so FindByName
+            // finds them.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            foreach (var named in new Dictionary<string, object>
+            {
+                { "BonusLogin", BonusLogin },
+                { "LanguageGrid", LanguageGrid },
+                { "lbLanguageAZ", lbLanguageAZ },
+                { "lbLanguageRU", lbLanguageRU },
+                { "lbLanguageEN", lbLanguageEN },
+                { "LogoImage", LogoImage },
+                { "mobileHelper", mobileHelper },
+                { "mobile", mobile },
+                { "passwordHelper", passwordHelper },
+                { "password", password },
+                { "loginButton", loginButton },
+            })
+                ((INameScope)nameScope).RegisterName(named.Key, named.Value);
 
             Shell.SetNavBarIsVisible(this, false);
             Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page.SetUseSafeArea(this, true);
@@ -133,7 +154,7 @@ namespace AlneTra.ZalteVan.Views {
             logoImage.HeightRequest = 100;
             logoImage.VerticalOptions = LayoutOptions.Center;
             logoImage.HorizontalOptions = LayoutOptions.Center;
-            logoImage.Source = (ImageSource)FindStaticResource("NebulaLogo");
+            logoImage.Source = (ImageSource)(string)FindStaticResource("NebulaLogo");
             mainGrid.Children.Add(logoImage);
 
             // Login card
@@ -258,7 +279,7 @@ namespace AlneTra.ZalteVan.Views {
             var signupLabel = new Label();
             Grid.SetColumn(signupLabel, 1);
             signupLabel.SetBinding(Label.TextProperty, "Language[SignupButton]");
-            signupLabel.FontFamily = (string)FindStaticResource("ClearSansBold");
+            signupLabel.FontFamily = (OnPlatform<string>)FindStaticResource("ClearSansBold");
             signupLabel.HorizontalTextAlignment = TextAlignment.Start;
             signupLabel.SetDynamicResource(Label.TextColorProperty, "PrimaryColor");
             var signupTap = new TapGestureRecognizer();
@@ -292,7 +313,7 @@ namespace AlneTra.ZalteVan.Views {
             skipLabel.VerticalOptions = LayoutOptions.Center;
             skipLabel.VerticalTextAlignment = TextAlignment.Center;
             skipLabel.HorizontalOptions = LayoutOptions.Center;
-            skipLabel.FontFamily = (string)FindStaticResource("ClearSansBold");
+            skipLabel.FontFamily = (OnPlatform<string>)FindStaticResource("ClearSansBold");
             skipLabel.SetBinding(Label.TextProperty, "Language[Skip]");
             var skipTap = new TapGestureRecognizer();
             skipTap.SetBinding(TapGestureRecognizer.CommandProperty, "SkipCommand");

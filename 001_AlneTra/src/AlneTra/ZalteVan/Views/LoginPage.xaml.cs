@@ -1,7 +1,6 @@
 using AlneTra.ZalteVan.ViewModels;
-using AlneTra.MyServices;
-using AlneTra.Pages;
-using Sharpnado.Shadows;
+using FFImageLoading.Svg.Forms;
+using Syncfusion.XForms.TextInputLayout;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -11,6 +10,18 @@ namespace AlneTra.ZalteVan.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LoginPage : ContentPage
     {
+        private LoginPage BonusLogin;
+        private Grid LanguageGrid;
+        private Label lbLanguageAZ;
+        private Label lbLanguageRU;
+        private Label lbLanguageEN;
+        private SvgCachedImage LogoImage;
+        private SfTextInputLayout mobileHelper;
+        private Entry mobile;
+        private SfTextInputLayout passwordHelper;
+        private Entry password;
+        private Button loginButton;
+
         /// <summary>
         /// One instance is reused across appearances; OnAppearing refills it from the saved fields
         /// each time the page is shown.

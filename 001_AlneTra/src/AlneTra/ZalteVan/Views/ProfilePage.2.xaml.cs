@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Sharpnado.TaskMonitor;
-using TinyInsights;
 using Xamarin.CommunityToolkit.Extensions;
 using AlneTra.ZalteVan;
 using AlneTra.ZalteVan.Controls;
@@ -11,22 +10,21 @@ using Sharpnado.Shades;
 using Sharpnado.Tabs;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 
 namespace AlneTra.ZalteVan.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProfilePage : ContentPage
     {
-        public ProfilePage()
-        {
-        }
-
         private static T StaticResource<T>(string key)
         {
             // Looked up once from application resources, so later theme changes are not picked up.
-            // A missing key throws, and a value of the wrong type fails the cast.
-            return (T)Application.Current.Resources[key];
+            // A missing key throws, and a value of the wrong type fails the cast. TryGetValue also
+            // searches the theme dictionaries merged inside the merged ones, which the indexer does not.
+            if (!Application.Current.Resources.TryGetValue(key, out var value))
+                throw new KeyNotFoundException($"StaticResource not found for key {key}");
+            return (T)value;
         }
 
         private void InitializeComponent()
@@ -58,6 +56,28 @@ namespace AlneTra.ZalteVan.Views
             mobile = new Entry();
             password = new Label();
             btnSave = new Button();
+            // The named views are registered as the markup would register them, so FindByName
+            // finds them.
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            foreach (var named in new Dictionary<string, object>
+            {
+                { "BonusProfile", BonusProfile },
+                { "ContainerFrame", ContainerFrame },
+                { "nameHelper", nameHelper },
+                { "name", name },
+                { "surnameHelper", surnameHelper },
+                { "surname", surname },
+                { "TabGender", TabGender },
+                { "TabHost", TabHost },
+                { "emailHelper", emailHelper },
+                { "email", email },
+                { "mobileHelper", mobileHelper },
+                { "mobile", mobile },
+                { "password", password },
+                { "btnSave", btnSave },
+            })
+                ((INameScope)nameScope).RegisterName(named.Key, named.Value);
 
             // Name
             nameHelper.Style = StaticResource<Style>("RegisterInputLayout");
@@ -137,7 +157,7 @@ namespace AlneTra.ZalteVan.Views
             password.SetDynamicResource(Label.TextColorProperty, "PrimaryTextColor");
             password.Margin = new Thickness(0);
             password.HorizontalTextAlignment = TextAlignment.Center;
-            password.FontFamily = StaticResource<string>("ClearSansBold");
+            password.FontFamily = StaticResource<OnPlatform<string>>("ClearSansBold");
             password.TextDecorations = TextDecorations.Underline;
             password.Text = AppResources.lblChangePassword;
             var resetPasswordTap = new TapGestureRecognizer();
@@ -242,7 +262,7 @@ namespace AlneTra.ZalteVan.Views
                 Text = text,
                 HorizontalTextAlignment = TextAlignment.Start,
                 FontSize = Device.GetNamedSize(NamedSize.Micro, typeof(Label)),
-                FontFamily = StaticResource<string>("ClearSansBold")
+                FontFamily = StaticResource<OnPlatform<string>>("ClearSansBold")
             };
             caption.SetDynamicResource(Label.TextColorProperty, "SubTextColor");
 

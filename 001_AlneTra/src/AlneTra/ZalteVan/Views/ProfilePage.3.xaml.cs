@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 using AlneTra.ZalteVan.Util;
 using AlneTra.ZalteVan.ViewModels;
-using TinyInsights;
 using FFImageLoading.Svg.Forms;
 using Polly;
 using FFImageLoading.Transformations;

@@ -14,6 +14,21 @@ namespace AlneTra.ZalteVan.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProfilePage : ContentPage
     {
+        private ProfilePage BonusProfile;
+        private AlneTra.Controls.CustomShadowFrame ContainerFrame;
+        private SfTextInputLayout nameHelper;
+        private Entry name;
+        private SfTextInputLayout surnameHelper;
+        private Entry surname;
+        private TabHostView TabGender;
+        private TabHostView TabHost;
+        private SfTextInputLayout emailHelper;
+        private Entry email;
+        private SfTextInputLayout mobileHelper;
+        private Entry mobile;
+        private Label password;
+        private Button btnSave;
+
         private ProfileViewModel ViewModel { get; set; } = new ProfileViewModel();
         private static Regex emailRegex = new Regex(@"^[a-zA-Z][\w\.-]{2,28}[a-zA-Z0-9]@[a-zA-Z0-9][\w\.-]*[a-zA-Z0-9]\.[a-zA-Z][a-zA-Z\.]*[a-zA-Z]$");
 

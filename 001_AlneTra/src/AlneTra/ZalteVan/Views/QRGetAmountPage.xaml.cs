@@ -27,7 +27,7 @@ namespace AlneTra.ZalteVan.Views
 
         public string AmountHint
         {
-            get { return Resources.AppResources.Amount + " (azn)"; }
+            get { return AlneTra.Resources.AppResources.Amount + " (azn)"; }
         }
 
         public string Balance
@@ -55,7 +55,7 @@ namespace AlneTra.ZalteVan.Views
 
             if (string.IsNullOrEmpty(amountStr))
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningAmount, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningAmount, AlneTra.Resources.AppResources.warningAccept);
                 amount.Text = "";
                 amount.Focus();
                 return;
@@ -65,7 +65,7 @@ namespace AlneTra.ZalteVan.Views
 
             if (amountDouble <= 0)
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningAmount, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningAmount, AlneTra.Resources.AppResources.warningAccept);
                 amount.Text = "";
                 amount.Focus();
                 return;
@@ -77,7 +77,7 @@ namespace AlneTra.ZalteVan.Views
             // displayed balance is never sent.
             if (amountDouble > availableAmount)
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningAmount, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningAmount, AlneTra.Resources.AppResources.warningAccept);
                 amount.Text = "";
                 amount.Focus();
                 return;
@@ -94,13 +94,13 @@ namespace AlneTra.ZalteVan.Views
             }
             else
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.NoSpendingDone, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.NoSpendingDone, AlneTra.Resources.AppResources.warningAccept);
             }
         }
 
         private async void noButton_Clicked(object sender, EventArgs e)
         {
-            bool dResult = await DisplayAlert("ZalteVan", Resources.AppResources.warningQrExit, Resources.AppResources.warningAccept, Resources.AppResources.warningDecline);
+            bool dResult = await DisplayAlert("ZalteVan", AlneTra.Resources.AppResources.warningQrExit, AlneTra.Resources.AppResources.warningAccept, AlneTra.Resources.AppResources.warningDecline);
             if (dResult) await NApp.GoHomePage();
         }
 

@@ -5,7 +5,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using AlneTra.ZalteVan.Models.Json;
 using AlneTra.ZalteVan.Services;
 using AlneTra.Controls;
 using AlneTra.Fonts;

@@ -8,7 +8,6 @@ using System.Linq;
 using System.Threading;
 using Xamarin.Essentials;
 using AlneTra.ZalteVan.Models;
-using AlneTra.Exceptions;
 using AlneTra.ZalteVan.Services;
 using AlneTra.Models;
 using AlneTra.Resources;

@@ -47,7 +47,7 @@ namespace AlneTra.ZalteVan.Views
                 Rate = Convert.ToInt32(Rating.Value).ToString()
             });
 
-            await Shell.Current.GoToAsync($"{"AnimationPage"}?description={Resources.AppResources.RateUsThanks}&delay={5}");
+            await Shell.Current.GoToAsync($"{"AnimationPage"}?description={AlneTra.Resources.AppResources.RateUsThanks}&delay={5}");
         }
 
         private void Rating_ValueChanged(object sender, Syncfusion.SfRating.XForms.ValueEventArgs e)

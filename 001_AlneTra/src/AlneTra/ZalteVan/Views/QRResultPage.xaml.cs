@@ -1,4 +1,3 @@
-using AlneTra.Infrastructure;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

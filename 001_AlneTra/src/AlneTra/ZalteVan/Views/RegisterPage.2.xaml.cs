@@ -1,8 +1,6 @@
 using Newtonsoft.Json.Linq;
 using AlneTra.ZalteVan.Services;
 using AlneTra.ZalteVan.ViewModels;
-using AlneTra.ZalteVan.ViewModels.Messages;
-using AlneTra.ZalteVan.Views.Commons;
 using Acr.UserDialogs;
 using Sharpnado.Tabs;
 using Syncfusion.XForms.Pickers;

@@ -34,7 +34,7 @@ namespace AlneTra.ZalteVan.Views
         private async void CallUsTapped(object sender, EventArgs e)
         {
             // Dial only after the user accepts the confirmation.
-            if(await Shell.Current.DisplayAlert(Resources.AppResources.warningInfo, Resources.AppResources.warningCallQuestion, Resources.AppResources.warningAccept, Resources.AppResources.warningDecline))
+            if(await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningInfo, AlneTra.Resources.AppResources.warningCallQuestion, AlneTra.Resources.AppResources.warningAccept, AlneTra.Resources.AppResources.warningDecline))
             {
                 //Telefon açr,
                 PhoneDialer.Open("*5555");
@@ -45,27 +45,27 @@ namespace AlneTra.ZalteVan.Views
         {
             if (string.IsNullOrWhiteSpace(email.Text))
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningNotValidMail, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningNotValidMail, AlneTra.Resources.AppResources.warningAccept);
                 return;
             }
             // The message must contain some non-whitespace text; the Length check adds nothing
             // beyond this.
             if(string.IsNullOrWhiteSpace(message.Text) || message.Text.Length < 1)
             {
-                await DisplayAlert(Resources.AppResources.warningError, Resources.AppResources.warningMissingField, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningMissingField, AlneTra.Resources.AppResources.warningAccept);
                 return;
             }
-            var op = await ZalteVanServices.SendMail(new ObriLix.Models.SendMailModel() { From = email.Text, Body = message.Text, Subject = Resources.AppResources.txtMailTitle, To = Resources.AppResources.txtMailReceiver});
+            var op = await ZalteVanServices.SendMail(new ObriLix.Models.SendMailModel() { From = email.Text, Body = message.Text, Subject = AlneTra.Resources.AppResources.txtMailTitle, To = AlneTra.Resources.AppResources.txtMailReceiver});
             // A null result counts as failure, and its message is shown as null.
             if (op != null && op.IsSuccess)
             {
-                await DisplayAlert(Resources.AppResources.warningInfo, Resources.AppResources.warningSupportSuccess, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningInfo, AlneTra.Resources.AppResources.warningSupportSuccess, AlneTra.Resources.AppResources.warningAccept);
                 // Return home only after the user dismisses the success alert.
                 await NApp.GoHomePage();
             }
             else
             {
-                await DisplayAlert(Resources.AppResources.warningError, op?.Message, Resources.AppResources.warningAccept);
+                await DisplayAlert(AlneTra.Resources.AppResources.warningError, op?.Message, AlneTra.Resources.AppResources.warningAccept);
             }
         }
     }

@@ -11,7 +11,6 @@ using StringsResource.Languages;
 
 using Syncfusion.XForms.Buttons;
 
-using TinyInsights;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

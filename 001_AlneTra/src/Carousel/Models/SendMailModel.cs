@@ -1,0 +1,15 @@
+using AlneTra.Models;
+
+namespace Carousel.Models
+{
+    /// <summary>
+    /// A support message the web service mails on.
+    /// </summary>
+    public class SendMailModel : OperationRequest
+    {
+        public string From { get; set; }
+        public string To { get; set; }
+        public string Subject { get; set; }
+        public string Body { get; set; }
+    }
+}

@@ -1,0 +1,140 @@
+// Stand-in for Rg.Plugins.Popup: popup pages shown over the app. A popup is pushed as a modal page
+// on the main page's navigation, so the phone shows it on top of the current page; the popup
+// stack follows those pushes and pops. Animations are kept as settings only (the headless phone
+// draws nothing).
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using Rg.Plugins.Popup.Contracts;
+using Rg.Plugins.Popup.Enums;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms;
+
+[assembly: XmlnsDefinition("http://rotorgames.com", "Rg.Plugins.Popup.Pages")]
+[assembly: XmlnsDefinition("http://rotorgames.com", "Rg.Plugins.Popup.Animations")]
+
+namespace Rg.Plugins.Popup.Enums
+{
+    [Flags]
+    public enum PaddingSide
+    {
+        Left = 1,
+        Top = 2,
+        Right = 4,
+        Bottom = 8,
+        All = Left | Top | Right | Bottom
+    }
+}
+
+namespace Rg.Plugins.Popup.Contracts
+{
+    public interface IPopupAnimation
+    {
+    }
+
+    public interface IPopupNavigation
+    {
+        IReadOnlyList<PopupPage> PopupStack { get; }
+        Task PushAsync(PopupPage page, bool animate = true);
+        Task PopAsync(bool animate = true);
+    }
+}
+
+namespace Rg.Plugins.Popup.Animations
+{
+    public class FadeAnimation : IPopupAnimation
+    {
+        public uint DurationIn { get; set; }
+        public uint DurationOut { get; set; }
+        public Easing EasingIn { get; set; }
+        public Easing EasingOut { get; set; }
+        public bool HasBackgroundAnimation { get; set; }
+    }
+}
+
+namespace Rg.Plugins.Popup.Pages
+{
+    public class PopupPage : ContentPage
+    {
+        public bool CloseWhenBackgroundIsClicked { get; set; } = true;
+        public bool HasSystemPadding { get; set; }
+        public PaddingSide SystemPaddingSides { get; set; }
+        public IPopupAnimation Animation { get; set; }
+
+        /// <summary>
+        /// Called when the area around the popup is tapped; true lets the tap close the popup.
+        /// </summary>
+        protected virtual bool OnBackgroundClicked()
+        {
+            return CloseWhenBackgroundIsClicked;
+        }
+
+        /// <summary>
+        /// The phone's tap on the area around the popup.
+        /// </summary>
+        public Task SendBackgroundClick()
+        {
+            if (OnBackgroundClicked())
+                return Services.PopupNavigation.Remove(this, true);
+            return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The device's back button closes the popup.
+        /// </summary>
+        protected override bool OnBackButtonPressed()
+        {
+            Services.PopupNavigation.Remove(this, true);
+            return true;
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Services
+{
+    public class PopupNavigation : IPopupNavigation
+    {
+        static readonly PopupNavigation instance = new PopupNavigation();
+        readonly List<PopupPage> popupStack = new List<PopupPage>();
+
+        public static IPopupNavigation Instance => instance;
+
+        public IReadOnlyList<PopupPage> PopupStack => popupStack;
+
+        static INavigation Navigation => Application.Current.MainPage.Navigation;
+
+        public Task PushAsync(PopupPage page, bool animate = true)
+        {
+            popupStack.Add(page);
+            return Navigation.PushModalAsync(page, animate);
+        }
+
+        public Task PopAsync(bool animate = true)
+        {
+            if (popupStack.Count == 0)
+                throw new InvalidOperationException("No popup is open.");
+            return Remove(popupStack[popupStack.Count - 1], animate);
+        }
+
+        /// <summary>
+        /// Closes the given popup when it is the top one (only that one can be tapped or get the
+        /// back button).
+        /// </summary>
+        internal static Task Remove(PopupPage page, bool animate)
+        {
+            var stack = instance.popupStack;
+            if (stack.Count == 0 || stack[stack.Count - 1] != page)
+                return Task.CompletedTask;
+            stack.RemoveAt(stack.Count - 1);
+            return Navigation.PopModalAsync(animate);
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup.Extensions
+{
+    // The app imports this namespace; nothing of it is used.
+    static class NamespaceHolder
+    {
+    }
+}

@@ -1,0 +1,70 @@
+// Stands in for Xamarin.Essentials Permissions and the exceptions its device features throw: on
+// the headless phone every permission is granted.
+using System;
+using System.Threading.Tasks;
+
+namespace Xamarin.Essentials
+{
+    public enum PermissionStatus
+    {
+        Denied = 1,
+        Disabled = 2,
+        Granted = 3
+    }
+
+    public static class Permissions
+    {
+        public static Task<PermissionStatus> CheckStatusAsync<TPermission>()
+            where TPermission : BasePermission, new() =>
+                new TPermission().CheckStatusAsync();
+
+        public static Task<PermissionStatus> RequestAsync<TPermission>()
+            where TPermission : BasePermission, new() =>
+                new TPermission().RequestAsync();
+
+        public static bool ShouldShowRationale<TPermission>()
+            where TPermission : BasePermission, new() =>
+                new TPermission().ShouldShowRationale();
+
+        public abstract class BasePermission
+        {
+            public virtual Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
+
+            public virtual Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
+
+            public virtual bool ShouldShowRationale() => false;
+        }
+
+        public class Camera : BasePermission
+        {
+        }
+
+        public class LocationWhenInUse : BasePermission
+        {
+        }
+    }
+
+    public class FeatureNotSupportedException : NotSupportedException
+    {
+        public FeatureNotSupportedException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    public class FeatureNotEnabledException : InvalidOperationException
+    {
+        public FeatureNotEnabledException(string message)
+            : base(message)
+        {
+        }
+    }
+
+    public class PermissionException : UnauthorizedAccessException
+    {
+        public PermissionException(string message)
+            : base(message)
+        {
+        }
+    }
+}
