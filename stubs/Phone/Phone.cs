@@ -125,6 +125,8 @@ namespace HeadlessPhone
                     case "":
                     case "show":
                         return null;
+                    case "tree":
+                        return string.Join("\n", Tree(Screen.VisiblePage, 0));
                     case "type":
                         var nameEnd = rest.IndexOf(' ');
                         return nameEnd < 0 ? Type(rest, "") : Type(rest.Substring(0, nameEnd), Unquote(rest.Substring(nameEnd + 1)));
@@ -186,6 +188,16 @@ namespace HeadlessPhone
             return all.FirstOrDefault(e => e.text == text).element
                 ?? all.FirstOrDefault(e => string.Equals(e.text, text, StringComparison.CurrentCultureIgnoreCase)).element
                 ?? all.FirstOrDefault(e => e.text.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0).element;
+        }
+
+        /// <summary>"NAME#N": the N-th row (from 1) of the list named NAME.</summary>
+        Element Row(string target)
+        {
+            var hash = target.LastIndexOf('#');
+            if (hash < 0 || !int.TryParse(target.Substring(hash + 1), out var number) || number < 1)
+                return null;
+            var list = Named(target.Substring(0, hash));
+            return list == null ? null : screen.Rows(list).Skip(number - 1).FirstOrDefault();
         }
 
         // ---- the commands ----
@@ -283,11 +295,14 @@ namespace HeadlessPhone
         string Tap(string target)
         {
             var quoted = target.Length >= 2 && target[0] == '"' && target[target.Length - 1] == '"';
-            var element = quoted ? Showing(Unquote(target)) : Named(target) ?? Showing(target);
+            var element = quoted ? Showing(Unquote(target)) : Named(target) ?? Row(target) ?? Showing(target);
             if (element == null)
                 return $"nothing on screen is named or shows '{Unquote(target)}'";
             for (var e = element; e != null && !(e is Page); e = e.Parent)
             {
+                // An input-transparent view lets the tap through to the view under it.
+                if (InputTransparent(e))
+                    continue;
                 if (e is VisualElement visual && !visual.IsEnabled || e is MenuItem menuItem && !menuItem.IsEnabled)
                     return $"{Screen.NameOf(e) ?? e.GetType().Name} is disabled";
                 if (TapOne(e))
@@ -295,6 +310,10 @@ namespace HeadlessPhone
             }
             return $"tapping '{Unquote(target)}' does nothing";
         }
+
+        static bool InputTransparent(Element element) =>
+            element is VisualElement visual && visual.InputTransparent
+            || element.Parent is Layout layout && layout.CascadeInputTransparent && InputTransparent(layout);
 
         bool TapOne(Element element)
         {
@@ -512,9 +531,19 @@ namespace HeadlessPhone
                 && ((IShellItemController)item).ShowTabs && Shell.GetTabBarIsVisible(page))
                 text.AppendLine("tabs: " + string.Join(" | ", ((IShellItemController)item).GetItems().Select(s => s == item.CurrentItem ? $"[{s.Title}]" : s.Title)));
             var described = new Dictionary<Element, string>();
+            var rows = new Dictionary<Element, string>();
             foreach (var element in screen.Walk(page))
             {
-                if (!(Screen.Describe(element) is string line))
+                if (Screen.IsList(element))
+                {
+                    var number = 0;
+                    foreach (var row in screen.Rows(element))
+                        rows[row] = $"row {Screen.NameOf(element) ?? element.GetType().Name}#{++number}";
+                }
+                if (rows.TryGetValue(element, out var rowLine))
+                    text.Append("  ").AppendLine(rowLine);
+                var inRow = rows.ContainsKey(element) || Ancestors(element).Any(rows.ContainsKey);
+                if (!(Screen.Describe(element, inRow) is string line))
                     continue;
                 // A control's own label repeats the text the control already showed.
                 var own = Screen.TextOf(element);
@@ -526,6 +555,14 @@ namespace HeadlessPhone
             foreach (var dialog in dialogs)
                 text.AppendLine(DescribeDialog(dialog));
             return text.ToString();
+        }
+
+        static IEnumerable<string> Tree(Element e, int depth)
+        {
+            yield return new string(' ', depth * 2) + e.GetType().Name + " " + Screen.NameOf(e) + (e is VisualElement v && !v.IsVisible ? " (hidden)" : "");
+            foreach (var c in ((IElementController)e).LogicalChildren)
+                foreach (var line in Tree(c, depth + 1))
+                    yield return line;
         }
 
         static IEnumerable<Element> Ancestors(Element element)

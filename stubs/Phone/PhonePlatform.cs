@@ -69,7 +69,7 @@ namespace HeadlessPhone
         // The phone reaches no outside host: pictures by URL stay blank.
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult<Stream>(new MemoryStream());
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("The headless phone has no isolated storage.");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new PhoneStorage();
 
         public void OpenUriAction(Uri uri) => Xamarin.Essentials.DeviceActions.Open("open: " + uri);
 
@@ -87,6 +87,22 @@ namespace HeadlessPhone
             var height = lines * 20 + (view is Button || view is InputView || view is Picker ? 28 : 0);
             return new SizeRequest(new Size(Math.Min(width, Math.Max(text.Length * 8, 40)), Math.Max(height, 40)));
         }
+    }
+
+    /// <summary>The app's file store (the image cache of UriImageSource): it keeps nothing.</summary>
+    sealed class PhoneStorage : IIsolatedStorageFile
+    {
+        public Task CreateDirectoryAsync(string path) => Task.CompletedTask;
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(false);
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(false);
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(DateTimeOffset.MinValue);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(new MemoryStream());
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new MemoryStream());
     }
 
     /// <summary>A 1080 x 1920 screen at density 3, that is 360 x 640 units.</summary>

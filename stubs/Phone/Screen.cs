@@ -157,6 +157,13 @@ namespace HeadlessPhone
             return children;
         }
 
+        /// <summary>A list that makes its rows from an item template.</summary>
+        public static bool IsList(Element element) => Property(element, "ItemTemplate")?.PropertyType == typeof(DataTemplate);
+
+        /// <summary>The rows of a list on screen, in order.</summary>
+        public IEnumerable<Element> Rows(Element list) =>
+            Children(list).Where(row => row != null && (!(row is VisualElement visual) || visual.IsVisible));
+
         /// <summary>The items of a list that makes its rows from an ItemTemplate (CollectionView, stand-in lists).</summary>
         static IEnumerable ListItems(Element element)
         {
@@ -253,6 +260,10 @@ namespace HeadlessPhone
         public static PropertyInfo Property(object target, string name) =>
             target.GetType().GetProperties().FirstOrDefault(p => p.Name == name && p.GetIndexParameters().Length == 0);
 
+        /// <summary>The text on one line, with the glyphs of icon fonts as \uXXXX.</summary>
+        static string Printable(string text) =>
+            string.Concat(text.Select(c => c == '\n' ? "\\n" : char.GetUnicodeCategory(c) == System.Globalization.UnicodeCategory.PrivateUse ? $"\\u{(int)c:x4}" : c.ToString()));
+
         /// <summary>The hint an input shows while empty.</summary>
         static string HintOf(Element element)
         {
@@ -279,23 +290,43 @@ namespace HeadlessPhone
             return new[] { "SendClicked", "Tap" }.Select(n => element.GetType().GetMethod(n, Type.EmptyTypes)).FirstOrDefault(m => m != null);
         }
 
-        /// <summary>One line for a view that shows text or takes input, else null.</summary>
-        public static string Describe(Element element)
+        /// <summary>The picture an image shows (its file or address).</summary>
+        static string PictureOf(Element element)
+        {
+            switch (Property(element, "Source")?.GetValue(element))
+            {
+                case UriImageSource uri:
+                    return uri.Uri?.ToString();
+                case FileImageSource file:
+                    return file.File;
+                case string path:
+                    return path;
+                default:
+                    return null;
+            }
+        }
+
+        /// <summary>
+        /// One line for a view that shows text or takes input, else null; in a list's row (or when
+        /// tapped) a picture counts as what the view shows.
+        /// </summary>
+        public static string Describe(Element element, bool inRow)
         {
             if (element is Page)
                 return null;
-            var text = TextOf(element);
+            var text = TextOf(element) ?? (inRow || Tappable(element) ? PictureOf(element) : null);
             var input = TakesInput(element);
             var tap = Tappable(element);
             var name = NameOf(element);
-            if (string.IsNullOrEmpty(text) && !input && !(tap && name != null) && HintOf(element) == null)
+            var hint = input || Property(element, "Hint") != null ? HintOf(element) : null;
+            if (string.IsNullOrEmpty(text) && !input && !(tap && name != null) && hint == null)
                 return null;
             var line = new StringBuilder(element.GetType().Name);
             if (name != null)
                 line.Append(' ').Append(name);
             if (text != null)
-                line.Append(" \"").Append(text.Replace("\n", "\\n")).Append('"');
-            if ((input || Property(element, "Hint") != null) && HintOf(element) is string hint)
+                line.Append(" \"").Append(Printable(text)).Append('"');
+            if (hint != null)
                 line.Append(" hint=\"").Append(hint).Append('"');
             if (Property(element, "HasError")?.GetValue(element) is true)
                 line.Append(" error=\"").Append(Property(element, "ErrorText")?.GetValue(element)).Append('"');

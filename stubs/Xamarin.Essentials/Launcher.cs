@@ -19,8 +19,11 @@ namespace Xamarin.Essentials
         public static void Open(string what)
         {
             Last = what;
-            Console.WriteLine(what);
-            Opened?.Invoke(what);
+            // The headless phone shows what it is told; without it the console does.
+            if (Opened == null)
+                Console.WriteLine(what);
+            else
+                Opened(what);
         }
     }
 

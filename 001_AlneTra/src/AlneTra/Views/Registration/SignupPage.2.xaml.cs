@@ -202,15 +202,20 @@ namespace AlneTra.Views.Registration
                 Content = mainLayout
             };
 
-            // DataFormBehavior finds these controls by name, so they are registered before it is
-            // attached; the form is bound to ContactInfo afterwards, because the behaviour gives the
-            // form a blank DataObject.
+            // The named controls are registered as the markup would register them: DataFormBehavior
+            // finds the first four by name, so they are registered before it is attached; the form
+            // is bound to ContactInfo afterwards, because the behaviour gives the form a blank
+            // DataObject.
             var nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
             ((INameScope)nameScope).RegisterName("dataForm", dataForm);
             ((INameScope)nameScope).RegisterName("picker", picker);
             ((INameScope)nameScope).RegisterName("datePicker", datePicker);
             ((INameScope)nameScope).RegisterName("footerView", footerView);
+            ((INameScope)nameScope).RegisterName("backButton", backButton);
+            ((INameScope)nameScope).RegisterName("chkTOS", chkTOS);
+            ((INameScope)nameScope).RegisterName("chkGDPR", chkGDPR);
+            ((INameScope)nameScope).RegisterName("SignUpButton", SignUpButton);
             Behaviors.Add(new DataFormBehavior());
             dataForm.SetBinding(SfDataForm.DataObjectProperty, "ContactInfo");
         }
