@@ -33,6 +33,13 @@ namespace HeadlessPhone
             NApp.Configuration.ApiManagerConfiguration.ApiUrl = serverUrl.TrimEnd('/');
         }
 
+        /// <summary>The step sensor counts that many more steps.</summary>
+        static string Steps(int steps)
+        {
+            Plugin.DeviceSensors.CrossDeviceSensors.Current.Pedometer.ReportSteps(steps);
+            return null;
+        }
+
         /// <summary>The device's language, as Droid/Dependency/Locale.cs gives it.</summary>
         sealed class PhoneLocale : ILocale
         {

@@ -32,13 +32,12 @@ namespace HeadlessPhone
         /// </summary>
         public Handset(string project, string serverUrl)
         {
-            current?.Dispose();
             current = this;
             HttpWatch.Start();
             Preferences.Clear();
             SecureStorage.RemoveAll();
             Geolocation.DeviceLocation = null;
-            screen = new Screen(Crash);
+            screen = new Screen(Crash, page => Tell($"(passed {page.GetType().FullName}: {string.Join(" | ", screen.Walk(page).Select(Screen.TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).Distinct())})"));
             loop.AfterEach = screen.Update;
             loop.Crashed = Crash;
             Device.PlatformServices = new PhonePlatformServices(loop, Tell);
@@ -50,12 +49,20 @@ namespace HeadlessPhone
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => Open(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => Open(args));
             DeviceActions.Opened += Tell;
-            loop.Invoke(() =>
+            try
             {
-                StartApp(project, serverUrl);
-                Application.Current.SendStart();
-                return 0;
-            });
+                loop.Invoke(() =>
+                {
+                    StartApp(project, serverUrl);
+                    Application.Current.SendStart();
+                    return 0;
+                });
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
             Settle();
         }
 
@@ -125,8 +132,6 @@ namespace HeadlessPhone
                     case "":
                     case "show":
                         return null;
-                    case "tree":
-                        return string.Join("\n", Tree(Screen.VisiblePage, 0));
                     case "type":
                         var nameEnd = rest.IndexOf(' ');
                         return nameEnd < 0 ? Type(rest, "") : Type(rest.Substring(0, nameEnd), Unquote(rest.Substring(nameEnd + 1)));
@@ -215,43 +220,37 @@ namespace HeadlessPhone
         {
             if (element is VisualElement visual && !visual.IsEnabled)
                 throw new Refused($"{Screen.NameOf(element) ?? element.GetType().Name} is disabled");
-            switch (element)
+            if (element is Picker picker)
             {
-                case Picker picker:
-                    var index = picker.Items.IndexOf(text);
-                    if (index < 0)
-                        throw new Refused($"the picker has no item '{text}' (items: {string.Join(", ", picker.Items)})");
-                    picker.SelectedIndex = index;
-                    return true;
-                case DatePicker date:
-                    date.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
-                    return true;
-                case TimePicker time:
-                    time.Time = TimeSpan.Parse(text, CultureInfo.InvariantCulture);
-                    return true;
-                case InputView input:
-                    // Keys one at a time, as the keyboard does, so behaviours and masks see each one.
-                    SetFocus(input, true);
-                    input.Text = "";
-                    foreach (var key in text)
-                        if ((input.Text ?? "").Length < input.MaxLength)
-                            input.Text += key;
-                    SetFocus(input, false);
-                    (input as IEntryController)?.SendCompleted();
-                    return true;
+                var index = picker.Items.IndexOf(text);
+                if (index < 0)
+                    throw new Refused($"the picker has no item '{text}' (items: {string.Join(", ", picker.Items)})");
+                picker.SelectedIndex = index;
+                return true;
             }
-            // A stand-in date picker's own way to pick a date (and press OK), else its date.
+            if (element is DatePicker datePicker)
+            {
+                datePicker.Date = DateTime.Parse(text, CultureInfo.InvariantCulture);
+                return true;
+            }
+            if (element is InputView input)
+            {
+                // Keys one at a time, as the keyboard does, so behaviours and masks see each one.
+                SetFocus(input, true);
+                input.Text = "";
+                foreach (var key in text)
+                    if ((input.Text ?? "").Length < input.MaxLength)
+                        input.Text += key;
+                SetFocus(input, false);
+                (input as IEntryController)?.SendCompleted();
+                return true;
+            }
+            // A stand-in date picker's own way to pick a date (and press OK).
             var pick = element.GetType().GetMethods().FirstOrDefault(m => m.Name.StartsWith("Pick", StringComparison.Ordinal)
                 && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(DateTime));
             if (pick != null)
             {
                 pick.Invoke(element, new object[] { DateTime.Parse(text, CultureInfo.InvariantCulture) });
-                return true;
-            }
-            var dateProperty = Screen.Property(element, "Date");
-            if (dateProperty != null && dateProperty.CanWrite && dateProperty.PropertyType == typeof(DateTime))
-            {
-                dateProperty.SetValue(element, DateTime.Parse(text, CultureInfo.InvariantCulture));
                 return true;
             }
             // A stand-in list of choices: the item shown as the text (its own text, or one of its
@@ -281,7 +280,7 @@ namespace HeadlessPhone
                 value.SetValue(element, type == typeof(object) || type == typeof(string) ? text : Convert.ChangeType(text, type, CultureInfo.InvariantCulture));
                 return true;
             }
-            var inner = screen.Walk(element).Skip(1).FirstOrDefault(e => e is InputView || e is Picker || e is DatePicker || e is TimePicker);
+            var inner = screen.Walk(element).Skip(1).FirstOrDefault(e => e is InputView || e is Picker || e is DatePicker);
             return inner != null && TypeInto(inner, text);
         }
 
@@ -298,12 +297,24 @@ namespace HeadlessPhone
             var element = quoted ? Showing(Unquote(target)) : Named(target) ?? Row(target) ?? Showing(target);
             if (element == null)
                 return $"nothing on screen is named or shows '{Unquote(target)}'";
+            // A tappable part of a label's formatted text: the one showing the text, or the only one.
+            if (element is Label label && label.IsEnabled && Screen.TappableSpans(label) is List<Span> spans && spans.Count > 0)
+            {
+                var span = spans.FirstOrDefault(sp => !string.IsNullOrWhiteSpace(sp.Text) && Unquote(target).IndexOf(sp.Text.Trim(), StringComparison.CurrentCultureIgnoreCase) >= 0)
+                    ?? (spans.Count == 1 ? spans[0] : null);
+                if (span != null)
+                {
+                    foreach (var recognizer in span.GestureRecognizers.OfType<TapGestureRecognizer>())
+                        recognizer.SendTapped(label);
+                    return null;
+                }
+            }
             for (var e = element; e != null && !(e is Page); e = e.Parent)
             {
                 // An input-transparent view lets the tap through to the view under it.
                 if (InputTransparent(e))
                     continue;
-                if (e is VisualElement visual && !visual.IsEnabled || e is MenuItem menuItem && !menuItem.IsEnabled)
+                if (e is VisualElement visual && !visual.IsEnabled)
                     return $"{Screen.NameOf(e) ?? e.GetType().Name} is disabled";
                 if (TapOne(e))
                     return null;
@@ -324,17 +335,8 @@ namespace HeadlessPhone
                     button.SendReleased();
                     button.SendClicked();
                     return true;
-                case Switch toggle:
-                    toggle.IsToggled = !toggle.IsToggled;
-                    return true;
                 case CheckBox check:
                     check.IsChecked = !check.IsChecked;
-                    return true;
-                case RadioButton radio:
-                    radio.IsChecked = true;
-                    return true;
-                case MenuItem item:
-                    ((IMenuItemController)item).Activate();
                     return true;
                 case Cell cell when cell.Parent is ListView listView:
                     var index = ((IList)((ITemplatedItemsView<Cell>)listView).TemplatedItems).IndexOf(cell);
@@ -409,11 +411,6 @@ namespace HeadlessPhone
                     shell.CurrentItem.CurrentItem.CurrentItem = content;
                     return null;
                 }
-            }
-            if (Screen.VisibleChain().OfType<TabbedPage>().LastOrDefault() is TabbedPage tabbed && tabbed.Children.FirstOrDefault(p => p.Title == label) is Page child)
-            {
-                tabbed.CurrentPage = child;
-                return null;
             }
             return $"no tab '{label}' on screen";
         }
@@ -503,23 +500,11 @@ namespace HeadlessPhone
             return "no camera scanner on screen";
         }
 
-        static string Steps(int steps)
-        {
-            var sensors = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType("Plugin.DeviceSensors.CrossDeviceSensors")).FirstOrDefault(t => t != null);
-            var pedometer = sensors?.GetProperty("Current")?.GetValue(null) is object sensorsNow
-                ? Screen.Property(sensorsNow, "Pedometer")?.GetValue(sensorsNow) : null;
-            var walk = pedometer?.GetType().GetMethods().FirstOrDefault(m => m.Name != "StartReading" && !m.IsSpecialName
-                && m.GetParameters().Length == 1 && m.GetParameters()[0].ParameterType == typeof(int));
-            if (walk == null)
-                return "the phone has no step sensor hook";
-            walk.Invoke(pedometer, new object[] { steps });
-            return null;
-        }
-
         // ---- what the screen shows ----
 
         string Show()
         {
+            screen.Seen();
             var text = new StringBuilder();
             var chain = Screen.VisibleChain();
             var page = chain.LastOrDefault();
@@ -555,14 +540,6 @@ namespace HeadlessPhone
             foreach (var dialog in dialogs)
                 text.AppendLine(DescribeDialog(dialog));
             return text.ToString();
-        }
-
-        static IEnumerable<string> Tree(Element e, int depth)
-        {
-            yield return new string(' ', depth * 2) + e.GetType().Name + " " + Screen.NameOf(e) + (e is VisualElement v && !v.IsVisible ? " (hidden)" : "");
-            foreach (var c in ((IElementController)e).LogicalChildren)
-                foreach (var line in Tree(c, depth + 1))
-                    yield return line;
         }
 
         static IEnumerable<Element> Ancestors(Element element)

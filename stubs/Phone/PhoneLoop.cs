@@ -237,12 +237,8 @@ namespace HeadlessPhone
                 Interlocked.Decrement(ref inFlight);
         }
 
-        public void OnCompleted()
-        {
-        }
+        public void OnCompleted() { }
 
-        public void OnError(Exception error)
-        {
-        }
+        public void OnError(Exception error) { }
     }
 }

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -35,7 +36,8 @@ namespace HeadlessPhone
 
         public Ticker CreateTicker() => new PhoneTicker();
 
-        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+        // The app's assemblies: those of this phone's load context (see AppProcess).
+        public Assembly[] GetAssemblies() => AssemblyLoadContext.GetLoadContext(GetType().Assembly).Assemblies.ToArray();
 
         public string GetHash(string input) => GetMD5Hash(input);
 
@@ -45,24 +47,12 @@ namespace HeadlessPhone
                 return string.Concat(md5.ComputeHash(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
         }
 
-        // The Android sizes of the named fonts, in device-independent units.
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
-        {
-            switch (size)
-            {
-                case NamedSize.Micro: return 10;
-                case NamedSize.Small: return 14;
-                case NamedSize.Medium: return 17;
-                case NamedSize.Large: return 22;
-                case NamedSize.Body: return 16;
-                case NamedSize.Caption: return 12;
-                case NamedSize.Header: return 96;
-                case NamedSize.Subtitle: return 16;
-                case NamedSize.Title: return 24;
-                default:
-                    return typeof(InputView).IsAssignableFrom(targetElementType) ? 18 : 14;
-            }
-        }
+        // The Android sizes of the named fonts (Default, Micro, Small, Medium, Large, Body, Header,
+        // Title, Subtitle, Caption), in device-independent units; inputs default to 18.
+        static readonly double[] namedSizes = { 14, 10, 14, 17, 22, 16, 96, 24, 16, 12 };
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) =>
+            size == NamedSize.Default && typeof(InputView).IsAssignableFrom(targetElementType) ? 18 : namedSizes[(int)size];
 
         public Color GetNamedColor(string name) => Color.Default;
 

@@ -13,7 +13,6 @@ namespace HeadlessPhone
                 Console.Error.WriteLine("usage: Phone ZalteVan|Carousel SERVER_URL");
                 return 2;
             }
-            if (Environment.GetEnvironmentVariable("PHONE_DEBUG") != null) AppDomain.CurrentDomain.FirstChanceException += (s, e) => Console.WriteLine("[first chance] " + e.Exception.GetType().Name + ": " + e.Exception.Message);
             using (var phone = new Handset(args[0], args[1]))
             {
                 Console.Write(phone.Run("show"));

@@ -23,9 +23,19 @@ namespace HeadlessPhone
         readonly ConditionalWeakTable<Element, Dictionary<object, View>> itemViews = new ConditionalWeakTable<Element, Dictionary<object, View>>();
         readonly ConditionalWeakTable<View, Tuple<Element, object>> itemOf = new ConditionalWeakTable<View, Tuple<Element, object>>();
 
+        // The pages that came on screen since the user last looked (Phone.Show).
+        readonly HashSet<Page> unseen = new HashSet<Page>();
         readonly Action<Exception> failed;
+        readonly Action<Page> passed;
 
-        public Screen(Action<Exception> failed) => this.failed = failed;
+        public Screen(Action<Exception> failed, Action<Page> passed)
+        {
+            this.failed = failed;
+            this.passed = passed;
+        }
+
+        /// <summary>The user looks at the screen: the pages on it count as seen.</summary>
+        public void Seen() => unseen.Clear();
 
         public static Page MainPage => Application.Current?.MainPage;
 
@@ -62,8 +72,6 @@ namespace HeadlessPhone
                     var content = ((IShellContentController)section.CurrentItem).GetOrCreateContent();
                     var stack = section.Stack;
                     return stack.Count > 1 && stack[stack.Count - 1] != null ? stack[stack.Count - 1] : content;
-                case FlyoutPage flyout:
-                    return flyout.Detail;
                 case IPageContainer<Page> container:
                     return container.CurrentPage;
                 default:
@@ -92,9 +100,15 @@ namespace HeadlessPhone
         void Reconcile()
         {
             var now = VisibleChain();
+            var before = shown;
             // The main page under a modal one stays (a Shell counts its modal pages as its own).
-            foreach (var page in shown.AsEnumerable().Reverse().Where(p => !now.Contains(p) && p != MainPage).ToList())
+            foreach (var page in before.AsEnumerable().Reverse().Where(p => !now.Contains(p) && p != MainPage).ToList())
+            {
+                // A page that came and went within one command is told of, so what it said is not lost.
+                if (unseen.Remove(page))
+                    passed(page);
                 page.SendDisappearing();
+            }
             shown = now;
             foreach (var page in now)
             {
@@ -114,6 +128,8 @@ namespace HeadlessPhone
                         failed(e);
                     }
                 }
+                if (page == now[now.Count - 1] && !before.Contains(page))
+                    unseen.Add(page);
                 page.SendAppearing();
             }
         }
@@ -151,10 +167,7 @@ namespace HeadlessPhone
                 return new[] { cellWithView.View };
             if (!(element is Layout) && ListItems(element) is IEnumerable items)
                 return ItemViews(element, items);
-            var children = ((IElementController)element).LogicalChildren.AsEnumerable();
-            if (element is Page page && !(page is Shell))
-                children = children.Concat(page.ToolbarItems);
-            return children;
+            return ((IElementController)element).LogicalChildren;
         }
 
         /// <summary>A list that makes its rows from an item template.</summary>
@@ -206,6 +219,8 @@ namespace HeadlessPhone
         /// <summary>The list and item that a view made from an item template shows, if it is one.</summary>
         public Tuple<Element, object> ItemOf(View view) => itemOf.TryGetValue(view, out var item) ? item : null;
 
+        static readonly FieldInfo namesField = typeof(NameScope).GetField("_names", BindingFlags.NonPublic | BindingFlags.Instance);
+
         /// <summary>The element's x:Name (from its name scope), else its StyleId or AutomationId.</summary>
         public static string NameOf(Element element)
         {
@@ -213,7 +228,7 @@ namespace HeadlessPhone
             {
                 if (NameScope.GetNameScope(scopeOwner) is NameScope scope)
                 {
-                    var names = (IDictionary)typeof(NameScope).GetField("_names", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(scope);
+                    var names = (IDictionary)namesField?.GetValue(scope);
                     if (names != null)
                         foreach (DictionaryEntry entry in names)
                             if (ReferenceEquals(entry.Value, element))
@@ -230,20 +245,12 @@ namespace HeadlessPhone
             {
                 case Label label:
                     return label.FormattedText != null ? label.FormattedText.ToString() : label.Text;
+                case CheckBox check:
+                    return check.IsChecked ? "checked" : "unchecked";
                 case Picker picker:
                     return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "";
                 case DatePicker date:
-                    return date.Date.ToString(string.IsNullOrEmpty(date.Format) ? "d" : date.Format);
-                case TimePicker time:
-                    return time.Time.ToString();
-                case Switch toggle:
-                    return toggle.IsToggled ? "on" : "off";
-                case CheckBox check:
-                    return check.IsChecked ? "checked" : "unchecked";
-                case MenuItem item:
-                    return item.Text;
-                case TextCell cell:
-                    return cell.Text;
+                    return date.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
             }
             foreach (var name in new[] { "Text", "Label", "Value", "MarkdownText", "Markdown" })
             {
@@ -267,20 +274,24 @@ namespace HeadlessPhone
         /// <summary>The hint an input shows while empty.</summary>
         static string HintOf(Element element)
         {
-            foreach (var name in new[] { "Placeholder", "Hint", "Title", "Watermark" })
+            foreach (var name in new[] { "Placeholder", "Hint", "Title" })
                 if (Property(element, name)?.GetValue(element) is string hint && !string.IsNullOrEmpty(hint))
                     return hint;
             return null;
         }
 
         public static bool TakesInput(Element element) =>
-            element is InputView || element is Picker || element is DatePicker || element is TimePicker || element is Switch || element is CheckBox || element is Slider
-            || Property(element, "Mask") != null;
+            element is InputView || element is CheckBox || element is Picker || element is DatePicker;
 
         public static bool Tappable(Element element) =>
-            element is Button || element is ImageButton || element is MenuItem
+            element is IButtonController
             || element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any()
+            || element is Label label && TappableSpans(label).Count > 0
             || TapMethod(element) != null;
+
+        /// <summary>The parts of a label's formatted text that take a tap.</summary>
+        public static List<Span> TappableSpans(Label label) =>
+            label.FormattedText?.Spans.Where(span => span.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).ToList() ?? new List<Span>();
 
         /// <summary>A stand-in control's own tap: a public SendClicked() or Tap() of a type outside Xamarin.Forms.</summary>
         public static MethodInfo TapMethod(Element element)
@@ -330,9 +341,9 @@ namespace HeadlessPhone
                 line.Append(" hint=\"").Append(hint).Append('"');
             if (Property(element, "HasError")?.GetValue(element) is true)
                 line.Append(" error=\"").Append(Property(element, "ErrorText")?.GetValue(element)).Append('"');
-            if (element is VisualElement visual && !visual.IsEnabled || element is MenuItem item && !item.IsEnabled)
+            if (element is VisualElement visual && !visual.IsEnabled)
                 line.Append(" (disabled)");
-            else if (tap && !(element is Button || element is MenuItem))
+            else if (tap && !(element is Button))
                 line.Append(" (tap)");
             return line.ToString();
         }
