@@ -1,8 +1,29 @@
+using HeadlessPhone;
+using Loyalty;
 using Xunit;
 
 namespace AlneTra.Tests
 {
+    // The start of each flavour on the headless phone against the loyalty server.
     public class StartTests
     {
+        [Fact]
+        public void ZalteVanShowsItsSplashThenTheLoginPage()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = new Phone("ZalteVan", server.Url);
+            Assert.Equal("AlneTra.ZalteVan.Views.LoginPage", phone.PageType);
+            var screen = phone.Run("show");
+            Assert.Contains("Entry mobile", screen);
+            Assert.Contains("Button loginButton \"Login\" (disabled)", screen);
+        }
+
+        [Fact]
+        public void CarouselStartsAppShellOnItsFirstPage()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = new Phone("Carousel", server.Url);
+            Assert.StartsWith("AlneTra.Views.", phone.PageType);
+        }
     }
 }
