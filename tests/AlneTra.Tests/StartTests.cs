@@ -25,5 +25,6 @@ namespace AlneTra.Tests
             using var phone = new Phone("Carousel", server.Url);
             Assert.StartsWith("AlneTra.Views.", phone.PageType);
         }
+    
     }
 }

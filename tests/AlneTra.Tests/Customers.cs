@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using HeadlessPhone;
+using Loyalty;
+
+namespace AlneTra.Tests
+{
+    // A customer that signed up and activated before the test, through the server's own calls.
+    static class Customers
+    {
+        public static Customer Activated(LoyaltyServer server, string mobile, string password, string email = "ayla@example.com")
+        {
+            lock (server.Store)
+            {
+                server.Store.AddCustomer(new Args(new Dictionary<string, string>
+                {
+                    ["Name"] = "Ayla", ["Surname"] = "Demir", ["Email"] = email, ["Mobile"] = mobile,
+                    ["Password"] = password, ["RePassword"] = password, ["Gender"] = "2",
+                }));
+                var customer = server.Store.FindCustomer(mobile);
+                server.Store.Validate(new Args(new Dictionary<string, string> { ["MobilePhone"] = mobile, ["ConfirmCode"] = customer.ActivationCode }));
+                return customer;
+            }
+        }
+
+        // Logs in on the ZalteVan login page as the user does.
+        public static Phone ZalteVanLoggedIn(LoyaltyServer server, string mobile, string pin)
+        {
+            var phone = new Phone("ZalteVan", server.Url);
+            phone.Run("type mobile " + mobile);
+            phone.Run("type password " + pin);
+            phone.Run("tap loginButton");
+            return phone;
+        }
+    }
+}
