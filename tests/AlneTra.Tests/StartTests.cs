@@ -25,6 +25,5 @@ namespace AlneTra.Tests
             using var phone = new Phone("Carousel", server.Url);
             Assert.StartsWith("AlneTra.Views.", phone.PageType);
         }
-    
     }
 }
