@@ -14,7 +14,8 @@ namespace AlneTra.Tests
             using var phone = new Phone("ZalteVan", server.Url);
             Assert.Equal("AlneTra.ZalteVan.Views.LoginPage", phone.PageType);
             var screen = phone.Run("show");
-            Assert.Contains("Entry mobile", screen);
+            // The texts come from AppResources.
+            Assert.Contains("Entry mobile \"\" hint=\"Mobile Number\"", screen);
             Assert.Contains("Button loginButton \"Login\" (disabled)", screen);
         }
 
