@@ -33,6 +33,16 @@ namespace HeadlessPhone
             NApp.Configuration.ApiManagerConfiguration.ApiUrl = serverUrl.TrimEnd('/');
         }
 
+        /// <summary>
+        /// MainActivity's back key on a modal page that keeps it: the app's modal pages count
+        /// themselves in NApp.ModalCount and close on the "Backwards" message.
+        /// </summary>
+        static void SendBackwards()
+        {
+            if (NApp.IsModal)
+                MessagingCenter.Send(string.Empty, "Backwards");
+        }
+
         /// <summary>The step sensor counts that many more steps.</summary>
         static string Steps(int steps)
         {

@@ -237,6 +237,9 @@ namespace HeadlessPhone
             {
                 // Keys one at a time, as the keyboard does, so behaviours and masks see each one.
                 SetFocus(input, true);
+                // An entry whose focus opened a date picker takes the date there.
+                if (OnScreen().FirstOrDefault(e => e.GetType().GetMethod("PickDate", new[] { typeof(DateTime) }) != null) is Element opened)
+                    return TypeInto(opened, text);
                 input.Text = "";
                 foreach (var key in text)
                     if ((input.Text ?? "").Length < input.MaxLength)
@@ -286,7 +289,7 @@ namespace HeadlessPhone
 
         static void SetFocus(Element element, bool focused)
         {
-            var key = typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) as BindablePropertyKey;
+            var key = typeof(VisualElement).GetField("IsFocusedPropertyKey", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null) as BindablePropertyKey;
             if (element is VisualElement && key != null)
                 ((IElementController)element).SetValueFromRenderer(key, focused);
         }
@@ -421,6 +424,15 @@ namespace HeadlessPhone
                 return "this screen has no menu";
             var items = ((IShellController)shell).GenerateFlyoutGrouping().SelectMany(g => g).ToList();
             string TitleOf(Element e) => e is BaseShellItem item ? item.Title : (e as MenuItem)?.Text;
+            if (title.Length == 0)
+            {
+                // The user opens the side menu and reads it (its header, then its items); it closes again.
+                shell.FlyoutIsPresented = true;
+                var lines = (shell.FlyoutHeader is Element header ? screen.Walk(header).Select(e => Screen.Describe(e, false)).Where(l => l != null) : Enumerable.Empty<string>())
+                    .Concat(items.Select(e => $"item \"{TitleOf(e)}\"")).ToList();
+                shell.FlyoutIsPresented = false;
+                return "side menu:" + string.Concat(lines.Select(l => Environment.NewLine + "  " + l));
+            }
             var chosen = items.FirstOrDefault(e => TitleOf(e) == title);
             if (chosen == null)
                 return $"the menu has no '{title}' (menu: {string.Join(", ", items.Select(TitleOf))})";
@@ -454,6 +466,8 @@ namespace HeadlessPhone
             {
                 if (!modals[modals.Count - 1].SendBackButtonPressed())
                     _ = main.Navigation.PopModalAsync();
+                else
+                    SendBackwards();
                 return null;
             }
             return main.SendBackButtonPressed() ? null : "the app went to the background";

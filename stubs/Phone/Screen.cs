@@ -251,6 +251,11 @@ namespace HeadlessPhone
                     return picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : "";
                 case DatePicker date:
                     return date.Date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
+                case WebView web:
+                    // The page's text (its tags dropped), or the address it opens.
+                    return web.Source is HtmlWebViewSource html && html.Html != null
+                        ? System.Text.RegularExpressions.Regex.Replace(System.Text.RegularExpressions.Regex.Replace(html.Html, "<!--.*?-->|<[^>]*>", " "), @"\s+", " ").Trim()
+                        : (web.Source as UrlWebViewSource)?.Url;
             }
             foreach (var name in new[] { "Text", "Label", "Value", "MarkdownText", "Markdown" })
             {

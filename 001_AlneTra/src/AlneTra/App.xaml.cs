@@ -216,6 +216,7 @@ namespace AlneTra
             if (GlobalResources.Current.IgnoreTabChangedEvent)
             {
                 GlobalResources.Current.IgnoreTabChangedEvent = false;
+                lastSender = null;
                 return;
             }
             var tabHost = sender as TabHostView;

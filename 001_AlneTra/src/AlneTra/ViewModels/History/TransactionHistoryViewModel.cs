@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
+using System.Threading.Tasks;
+using Carousel.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using AlneTra.Models.History;
 using AlneTra.ViewModels.Login;
 using AlneTra.Carousel.Services;
+using AlneTra.Resources;
 
 namespace AlneTra.ViewModels.History
 {
@@ -21,34 +26,33 @@ namespace AlneTra.ViewModels.History
         public Command ItemSelectedCommand { get; set; }
         public TransactionHistoryViewModel()
         {
-            Random r = new Random(123456789);
-            // Fixed sample entries. Dates are relative to DateTime.Now, so the entries always
-            // appear 11, 23, 40 and 50 days old.
-            TransactionDetails = new ObservableCollection<Transactions>()
-            {
-                new Transactions
-                {
-                  // TransactionAmount is a display string that already carries its sign and unit.
-                  // IsCredited holds the direction separately, so keep the two consistent.
-                  CustomerName="ENGLISH HOME", TransactionDescription="Alışveriş",Image = App.NebulaBaseImageUrl+"EnglishHome.jpg",TransactionAmount = "+ 120.13₺", Date = DateTime.Now.AddDays(-11),IsCredited=true
-                },
-                new Transactions
-                {
-                  CustomerName="Carousel AVM", TransactionDescription="Okula Dönüş Kampanyası Ödülü",Image = App.NebulaBaseImageUrl+"AVM.jpg",TransactionAmount = "+ 5₺", Date = DateTime.Now.AddDays(-23),IsCredited=true
-                },
-                new Transactions
-                {
-                  CustomerName="YVES ROCHER", TransactionDescription="Bonus Harcama",Image = App.NebulaBaseImageUrl+"YVEs.jpg",TransactionAmount = "- 5₺", Date = DateTime.Now.AddDays(-40),IsCredited=false
-                },
-                new Transactions
-                {
-                  CustomerName="BURGER KING", TransactionDescription="Hediye Menü Kullanımı",Image = App.NebulaBaseImageUrl+"BURGERKING.jpg",TransactionAmount = "- 2 Menü", Date = DateTime.Now.AddDays(-50),IsCredited=false
-                }
-            };
+            TransactionDetails = new ObservableCollection<Transactions>();
 
             ItemSelectedCommand = new Command(ItemSelected);
             BackButtonCommand = new Command(BackButtonClicked);
         }
+
+        /// <summary>
+        /// The signed-in customer's transactions of the last three months, as the server orders
+        /// them. An earning shows its purchase and the bonus it gave, a spending the bonus spent.
+        /// </summary>
+        public async Task Init()
+        {
+            var res = await CarouselServices.GetTransactions(new TransactionLogListCriteria { StartDate = DateTime.Now.AddMonths(-3), EndDate = DateTime.Now, CardNo = CarouselServices.Fields.CardNo, OmitVoidTransactions = true });
+            if (res == null || !res.IsSuccess)
+            {
+                await Shell.Current.DisplayAlert(AppResources.warningError, res?.Message ?? AppResources.warningBonusError, AppResources.warningAccept);
+                return;
+            }
+            foreach (var t in res.Result ?? new List<TransactionLogListResult>())
+                TransactionDetails.Add(new Transactions
+                {
+                    CustomerName = t.MerchantName, TransactionDescription = t.TransactionName, IsCredited = t.CBAmount > 0,
+                    TransactionAmount = t.CBAmount > 0 ? $"+ {t.Amount:0.00}₺ (+{t.CBAmount:0.00} {CarouselServices.Fields.SlotUnit})" : $"- {t.Amount:0.00} {CarouselServices.Fields.SlotUnit}",
+                    Date = DateTime.ParseExact(t.TransactionDate, new[] { "dd.MM.yyyy HH:mm:ss", "dd.MM.yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None)
+                });
+        }
+
         void ItemSelected(object selectedItem)
         {
         }

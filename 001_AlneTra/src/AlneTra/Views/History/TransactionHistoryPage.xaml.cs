@@ -20,7 +20,7 @@ public partial class TransactionHistoryPage : ContentPage
         return true;
     }
 
-    protected override void OnAppearing()
+    protected override async void OnAppearing()
     {
         MessagingCenter.Subscribe<string>(this, "Backwards", sender =>
         {
@@ -28,6 +28,7 @@ public partial class TransactionHistoryPage : ContentPage
         });
         // Must stay paired with the decrement in OnDisappearing.
         NApp.ModalCount++;
+        await (BindingContext as TransactionHistoryViewModel).Init();
     }
 
     protected override void OnDisappearing()

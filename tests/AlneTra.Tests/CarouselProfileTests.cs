@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using HeadlessPhone;
+using Loyalty;
+using Xunit;
+
+namespace AlneTra.Tests
+{
+    // The Carousel stores by sector and the profile tab (wallet, transactions, notifications,
+    // terms), on the headless phone against the loyalty server.
+    public class CarouselProfileTests
+    {
+        // From the app's start to the home page as a guest: onboarding, membership prompt, login's skip.
+        static Phone Guest(LoyaltyServer server)
+        {
+            var phone = new Phone("Carousel", server.Url);
+            phone.Run("tap SkipButton");
+            phone.Run("tap btRegister");
+            phone.Run("tap Skip");
+            return phone;
+        }
+
+        // Logs in as the user does: the Turkish phone mask needs the app in Türkçe first.
+        static Phone LoggedIn(LoyaltyServer server, string mobile, string password)
+        {
+            var phone = new Phone("Carousel", server.Url);
+            phone.Run("tap SkipButton");
+            phone.Run("tap btRegister");
+            phone.Run("tap ChangeLanguageLabel");
+            phone.Run("answer Türkçe");
+            phone.Run("type MobileEntry " + mobile);
+            phone.Run("type PasswordEntry " + password);
+            phone.Run("tap btLogin");
+            return phone;
+        }
+
+        static Reply Call(LoyaltyServer server, System.Func<Args, Reply> call, Dictionary<string, string> args)
+        {
+            lock (server.Store)
+                return call(new Args(args));
+        }
+
+        [Fact]
+        public void StoresOfASectorAreListed()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            phone.Run("tab Mağazalar");
+            var screen = phone.Run("tap btAlisveris");
+            Assert.Equal("AlneTra.Views.Merchants.RestaurantPage", phone.PageType);
+            Assert.Contains("\"Green Market Central\"", screen);
+            Assert.Contains("\"Green Market Seaside\"", screen);
+            Assert.DoesNotContain("Coffee Corner", screen);
+        }
+
+        [Fact]
+        public void AStoreShowsItsDetailAndBackClosesIt()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            phone.Run("tab Mağazalar");
+            phone.Run("tap btEglence");
+            var screen = phone.Run("tap MerchantList#1");
+            Assert.Equal("AlneTra.Views.MerchantDetail.RoomBookingPage", phone.PageType);
+            Assert.Contains("Label \"Star Cinema\"", screen);
+            Assert.Contains("Label \"3\"", screen);
+            Assert.Contains("Label \"+994125550301\"", screen);
+            Assert.Contains("Image \"https://media.loyalty.example/merchants/4.jpg\"", screen);
+            phone.Run("back");
+            Assert.Equal("AlneTra.Views.Merchants.RestaurantPage", phone.PageType);
+        }
+
+        [Fact]
+        public void TheProfileTabShowsTheCustomer()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            var screen = phone.Run("tab Profil");
+            Assert.Equal("AlneTra.Views.SettingPage", phone.PageType);
+            Assert.Contains("Label \"Ayla Demir\"", screen);
+            Assert.Contains("Label \"5321234567\"", screen);
+        }
+
+        [Fact]
+        public void TheWalletListsThePrizesWon()
+        {
+            using var server = LoyaltyServer.Start();
+            var customer = Customers.Activated(server, "5321234567", "1234");
+            Assert.True(Call(server, server.Store.GiveCampaignPrize, new() { ["CustomerId"] = $"{customer.Id}", ["CampaignId"] = "1", ["PrizeId"] = "1" }).IsSuccess);
+            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Cüzdanım\"");
+            Assert.Equal("AlneTra.Carousel.Views.WalletPage", phone.PageType);
+            Assert.Contains("Label \"Free coffee\"", screen);
+            Assert.Contains("Label \"Any size\"", screen);
+            screen = phone.Run("tap listView#1");
+            Assert.Contains("Image DisplayImage \"https://media.loyalty.example/prizes/1.jpg\"", screen);
+        }
+
+        [Fact]
+        public void TheTransactionHistoryShowsTheCustomersTransactions()
+        {
+            using var server = LoyaltyServer.Start();
+            var customer = Customers.Activated(server, "5321234567", "1234");
+            Call(server, server.Store.ApprovePreauthorization, new() { ["VCardId"] = $"{customer.Card.CardId}", ["RRN"] = "500100000001" });
+            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Transactions History\"");
+            Assert.Equal("AlneTra.Views.History.TransactionHistoryPage", phone.PageType);
+            Assert.Contains("Label \"Green Market Central\"", screen);
+            Assert.Contains("Label \"Purchase bonus\"", screen);
+            Assert.DoesNotContain("ENGLISH HOME", screen);
+        }
+
+        [Fact]
+        public void NotificationsOpenFromTheProfileTabNewestFirst()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Notifications\"");
+            Assert.Equal("AlneTra.Views.Notification.SocialNotificationPage", phone.PageType);
+            Assert.Matches("(?s)row notificationList#1\\s+Label \"Weekend offer\".*row notificationList#2\\s+Label \"Welcome\"", screen);
+        }
+
+        // The sector filter: each sector button, and the "Yeme - İçme" tab by default, lists its group only.
+        [Theory]
+        [InlineData("tab Mağazalar", "tap btEglence", "Star Cinema")]
+        [InlineData("tab Mağazalar", "tap btYemeIcme", "Coffee Corner")]
+        [InlineData("show", "tab Yeme - İçme", "Coffee Corner")]
+        public void ASectorListsOnlyItsOwnStores(string first, string open, string only)
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            phone.Run(first);
+            var screen = phone.Run(open);
+            Assert.Contains("row MerchantList#1", screen);
+            Assert.DoesNotContain("row MerchantList#2", screen);
+            Assert.Contains($"Label \"{only}\"", screen);
+        }
+
+        // A transaction's row: an earning is credited with its purchase and the bonus it gave, a
+        // spending debited with the bonus spent, newest first.
+        [Fact]
+        public void EarningsAndSpendingsShowTheirSignAndBonus()
+        {
+            using var server = LoyaltyServer.Start();
+            var customer = Customers.Activated(server, "5321234567", "1234");
+            Call(server, server.Store.ApprovePreauthorization, new() { ["VCardId"] = $"{customer.Card.CardId}", ["RRN"] = "500100000001" });
+            Call(server, server.Store.ExecuteVirtualRuleManager, new() { ["CardNo"] = customer.Card.CardNo, ["MerchantNo"] = "20000001", ["Amount"] = "500" });
+            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Transactions History\"");
+            Assert.Matches("(?s)Label \"Coffee Corner\"\\s+Label \"- 5[.,]00 Bonus\".*Label \"Green Market Central\"\\s+Label \"\\+ 125[.,]00₺ \\(\\+12[.,]50 Bonus\\)\"", screen);
+        }
+
+        // Without a signed-in customer: the history says why it is empty, and no notifications show.
+        [Fact]
+        public void AGuestHasNoTransactionsAndNoNotifications()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Transactions History\"");
+            Assert.Contains("dialog: alert \"Error\" \"Card not found.\"", screen);
+            phone.Run("answer Accept");
+            phone.Run("back");
+            screen = phone.Run("tap \"Notifications\"");
+            Assert.Contains("Label noNotifications \"No new notifications\"", screen);
+        }
+    }
+}
