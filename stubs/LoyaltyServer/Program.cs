@@ -20,7 +20,7 @@ namespace Loyalty
         public static Reply Fail(string message, object result = null) => new(false, message, result);
     }
 
-    /// <summary>Query parameters and JSON body fields of one call, looked up case-insensitively.</summary>
+    /// <summary>Cookies, query parameters and JSON body fields of one call, looked up case-insensitively.</summary>
     public sealed class Args
     {
         readonly Dictionary<string, string> values = new(StringComparer.OrdinalIgnoreCase);
@@ -33,7 +33,7 @@ namespace Loyalty
 
         public static async Task<Args> ReadAsync(HttpRequest request)
         {
-            var args = new Args(request.Query.Select(q => KeyValuePair.Create(q.Key, q.Value.ToString())));
+            var args = new Args(request.Cookies.Concat(request.Query.Select(q => KeyValuePair.Create(q.Key, q.Value.ToString()))));
             if (request.ContentType?.Contains("json", StringComparison.OrdinalIgnoreCase) == true)
             {
                 try
@@ -150,7 +150,13 @@ namespace Loyalty
                     {
                         var args = await Args.ReadAsync(request);
                         lock (store)
-                            return call(args);
+                        {
+                            var reply = call(args);
+                            // A login opens a session; the app's HTTP client sends its cookie back on each later call.
+                            if (reply.Result?.GetType().GetProperty("SessionGuid")?.GetValue(reply.Result) is string session)
+                                request.HttpContext.Response.Cookies.Append("SessionGuid", session);
+                            return reply;
+                        }
                     });
                 }
             }

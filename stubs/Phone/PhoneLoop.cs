@@ -97,7 +97,7 @@ namespace HeadlessPhone
             if (firstTick)
                 Interlocked.Increment(ref shortTimers);
             Timer timer = null;
-            timer = new Timer(_ => { System.Console.WriteLine("ZVDEBUG fired " + interval); Enqueue(() =>
+            timer = new Timer(_ => Enqueue(() =>
             {
                 if (firstTick)
                 {
@@ -114,12 +114,12 @@ namespace HeadlessPhone
                     lock (timers)
                     {
                         if (again && timers.Contains(timer))
-                            System.Console.WriteLine("ZVDEBUG change " + timer.Change(interval, Timeout.InfiniteTimeSpan));
+                            timer.Change(interval, Timeout.InfiniteTimeSpan);
                         else if (timers.Remove(timer))
                             timer.Dispose();
                     }
                 }
-            }); }, null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+            }), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
             lock (timers)
                 timers.Add(timer);
             timer.Change(interval, Timeout.InfiniteTimeSpan);

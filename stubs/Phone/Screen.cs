@@ -61,6 +61,25 @@ namespace HeadlessPhone
 
         public static Page VisiblePage => VisibleChain().LastOrDefault();
 
+        /// <summary>The pages on screen under the popups on top of the modal stack.</summary>
+        static List<Page> UnderPopups()
+        {
+            var pages = new List<Page>();
+            var modals = MainPage?.Navigation.ModalStack;
+            for (var i = (modals?.Count ?? 0) - 1; i >= 0 && IsPopup(modals[i]); i--)
+                for (var page = i > 0 ? modals[i - 1] : MainPage; page != null && !pages.Contains(page); page = Inner(page))
+                    pages.Add(page);
+            return pages;
+        }
+
+        static bool IsPopup(Page page)
+        {
+            for (var type = page.GetType(); type != null; type = type.BaseType)
+                if (type.FullName == "Rg.Plugins.Popup.Pages.PopupPage")
+                    return true;
+            return false;
+        }
+
         static Page Inner(Page page)
         {
             switch (page)
@@ -101,15 +120,17 @@ namespace HeadlessPhone
         {
             var now = VisibleChain();
             var before = shown;
+            // A popup (Rg.Plugins.Popup) is drawn over the pages under it, which stay on screen.
+            var staying = now.Concat(UnderPopups()).ToList();
             // The main page under a modal one stays (a Shell counts its modal pages as its own).
-            foreach (var page in before.AsEnumerable().Reverse().Where(p => !now.Contains(p) && p != MainPage).ToList())
+            foreach (var page in before.AsEnumerable().Reverse().Where(p => !staying.Contains(p) && p != MainPage).ToList())
             {
                 // A page that came and went within one command is told of, so what it said is not lost.
                 if (unseen.Remove(page))
                     passed(page);
                 page.SendDisappearing();
             }
-            shown = now;
+            shown = staying;
             foreach (var page in now)
             {
                 ((IVisualElementController)page).IsPlatformEnabled = true;

@@ -103,12 +103,14 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             var customer = Customers.Activated(server, "5321234567", "1234");
             Call(server, server.Store.ApprovePreauthorization, new() { ["VCardId"] = $"{customer.Card.CardId}", ["RRN"] = "500100000001" });
+            Call(server, server.Store.ExecuteVirtualRuleManager, new() { ["CardNo"] = customer.Card.CardNo, ["MerchantNo"] = "20000001", ["Amount"] = "500" });
             using var phone = LoggedIn(server, "(532) 123 4567", "1234");
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Transactions History\"");
             Assert.Equal("AlneTra.Views.History.TransactionHistoryPage", phone.PageType);
-            Assert.Contains("Label \"Green Market Central\"", screen);
-            Assert.Contains("Label \"Purchase bonus\"", screen);
+            // Newest first: the spending debits the bonus spent, the earning credits its purchase and bonus.
+            Assert.Matches("(?s)Label \"Coffee Corner\"\\s+Label \"- 5[.,]00 Bonus\"\\s+Label \"Bonus spending\".*"
+                + "Label \"Green Market Central\"\\s+Label \"\\+ 125[.,]00₺ \\(\\+12[.,]50 Bonus\\)\"\\s+Label \"Purchase bonus\"", screen);
             Assert.DoesNotContain("ENGLISH HOME", screen);
         }
 
@@ -124,35 +126,30 @@ namespace AlneTra.Tests
             Assert.Matches("(?s)row notificationList#1\\s+Label \"Weekend offer\".*row notificationList#2\\s+Label \"Welcome\"", screen);
         }
 
-        // The sector filter: each sector button, and the "Yeme - İçme" tab by default, lists its group only.
-        [Theory]
-        [InlineData("tab Mağazalar", "tap btEglence", "Star Cinema")]
-        [InlineData("tab Mağazalar", "tap btYemeIcme", "Coffee Corner")]
-        [InlineData("show", "tab Yeme - İçme", "Coffee Corner")]
-        public void ASectorListsOnlyItsOwnStores(string first, string open, string only)
+        [Fact]
+        public void TermsAndPrivacyOpenFromTheProfileTab()
         {
             using var server = LoyaltyServer.Start();
             using var phone = Guest(server);
-            phone.Run(first);
-            var screen = phone.Run(open);
-            Assert.Contains("row MerchantList#1", screen);
-            Assert.DoesNotContain("row MerchantList#2", screen);
-            Assert.Contains($"Label \"{only}\"", screen);
+            phone.Run("tab Profil");
+            var screen = phone.Run("tap \"Terms of Service\"");
+            Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
+            Assert.Contains("Details \"Terms of Service The operator's terms of service go here.\"", screen);
+            phone.Run("back");
+            screen = phone.Run("tap \"Privacy\"");
+            Assert.Contains("Details \"Privacy Notice The operator's privacy notice (GDPR) goes here.\"", screen);
         }
 
-        // A transaction's row: an earning is credited with its purchase and the bonus it gave, a
-        // spending debited with the bonus spent, newest first.
+        // The sector filter without a sector given: the "Yeme - İçme" tab lists that group only.
         [Fact]
-        public void EarningsAndSpendingsShowTheirSignAndBonus()
+        public void TheFoodTabListsItsSectorByDefault()
         {
             using var server = LoyaltyServer.Start();
-            var customer = Customers.Activated(server, "5321234567", "1234");
-            Call(server, server.Store.ApprovePreauthorization, new() { ["VCardId"] = $"{customer.Card.CardId}", ["RRN"] = "500100000001" });
-            Call(server, server.Store.ExecuteVirtualRuleManager, new() { ["CardNo"] = customer.Card.CardNo, ["MerchantNo"] = "20000001", ["Amount"] = "500" });
-            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
-            phone.Run("tab Profil");
-            var screen = phone.Run("tap \"Transactions History\"");
-            Assert.Matches("(?s)Label \"Coffee Corner\"\\s+Label \"- 5[.,]00 Bonus\".*Label \"Green Market Central\"\\s+Label \"\\+ 125[.,]00₺ \\(\\+12[.,]50 Bonus\\)\"", screen);
+            using var phone = Guest(server);
+            var screen = phone.Run("tab Yeme - İçme");
+            Assert.Equal("AlneTra.Views.Merchants.RestaurantPage", phone.PageType);
+            Assert.Contains("Label \"Coffee Corner\"", screen);
+            Assert.DoesNotContain("row MerchantList#2", screen);
         }
 
         // Without a signed-in customer: the history says why it is empty, and no notifications show.

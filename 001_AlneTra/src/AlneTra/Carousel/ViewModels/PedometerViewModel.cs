@@ -10,8 +10,8 @@ namespace AlneTra.Carousel.ViewModels
 {
     /// <summary>
     /// Step goal of a pedometer campaign. PedometerPage counts the steps and fills the progress;
-    /// the finish button saves them, and once a completed goal is saved the win button leads to
-    /// the campaign's prizes.
+    /// the finish button saves them, and once a completed goal is saved the win button claims the
+    /// campaign's prize.
     /// </summary>
     public class PedometerViewModel : BaseViewModel
     {
@@ -70,11 +70,24 @@ namespace AlneTra.Carousel.ViewModels
         }
 
         /// <summary>
-        /// Opens the campaign's prize list, where the customer picks the prize.
+        /// Claims the campaign's prize (PrizeId 0: the server's default), as the referral reward
+        /// does; the prize list would only lead back to the campaign, as its prizes are not coupons.
         /// </summary>
         async void OnChoosePrize()
         {
-            await Shell.Current.GoToAsync($"CampaignPrizeListPage?campaignId={Campaign.CampaignId}");
+            var result = await CarouselServices.GiveCampaignPrize(new GiveCampaignPrizeInput()
+            {
+                CampaignId = Campaign.CampaignId,
+                PrizeId = 0,
+                CustomerId = CarouselServices.Fields.CustomerId,
+            });
+            if (!result.IsSuccess)
+            {
+                await Shell.Current.DisplayAlert("", result.Message, AppResources.Ok);
+                return;
+            }
+            if (await Shell.Current.DisplayAlert("", result.Message, "Cüzdanıma Git", AppResources.Ok))
+                await Shell.Current.GoToAsync("//main/settings/");
         }
     }
 }

@@ -44,7 +44,6 @@ namespace AlneTra.ZalteVan.Views
             cts = new CancellationTokenSource();
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                System.Console.WriteLine("ZVDEBUG tick " + time + cts.IsCancellationRequested);
                 if (!cts.IsCancellationRequested)
                 {
                     time--;
@@ -101,7 +100,7 @@ namespace AlneTra.ZalteVan.Views
             base.OnDisappearing();
             NApp.DisableBackButton = false;
             // Stops further ticks once the page is hidden.
-            cts.Cancel(); System.Console.WriteLine("ZVDEBUG disappearing " + System.Environment.StackTrace);
+            cts.Cancel();
         }
     }
 }
