@@ -15,20 +15,41 @@ namespace HeadlessPhone
     /// </summary>
     public sealed class Phone : IDisposable
     {
-        readonly AppProcess process = new AppProcess();
-        readonly object handset;
+        readonly string project, serverUrl;
+        AppProcess process;
+        object handset;
 
         public Phone(string project, string serverUrl)
         {
+            this.project = project;
+            this.serverUrl = serverUrl;
+            Start(null);
+        }
+
+        void Start(object stored)
+        {
+            process = new AppProcess();
             var type = process.LoadFromAssemblyPath(typeof(Phone).Assembly.Location).GetType("HeadlessPhone.Handset", true);
-            handset = Call(() => Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { project, serverUrl }, null));
+            handset = Call(() => Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { project, serverUrl, stored }, null));
         }
 
         /// <summary>How long a command may keep the app busy before the phone answers anyway.</summary>
         public static TimeSpan Cap { get; set; } = TimeSpan.FromSeconds(15);
 
-        /// <summary>Runs one command (show, type, tap, tab, menu, back, answer, scan, steps, location).</summary>
-        public string Run(string command) => (string)Invoke("Run", command);
+        /// <summary>Runs one command (show, type, tap, tab, menu, back, answer, scan, steps, location, start).</summary>
+        public string Run(string command) => command.Trim() == "start" ? Restart() : (string)Invoke("Run", command);
+
+        /// <summary>
+        /// The user ends the app (its process goes) and starts it again from its icon: what the
+        /// app stored on the device stays, nothing else does.
+        /// </summary>
+        string Restart()
+        {
+            var stored = Invoke("get_Stored");
+            Dispose();
+            Start(stored);
+            return Run("show");
+        }
 
         /// <summary>The full type name of the page the user sees.</summary>
         public string PageType => (string)Invoke("get_PageType");

@@ -28,14 +28,15 @@ namespace HeadlessPhone
 
         /// <summary>
         /// Starts the app of that project ("ZalteVan" or "Carousel") talking to the server at that
-        /// URL, on a fresh device (nothing stored).
+        /// URL, on a fresh device (nothing stored), or on one holding what Stored gave.
         /// </summary>
-        public Handset(string project, string serverUrl)
+        public Handset(string project, string serverUrl, object stored = null)
         {
             current = this;
             HttpWatch.Start();
             Preferences.Clear();
             SecureStorage.RemoveAll();
+            Store.Restore(stored);
             Geolocation.DeviceLocation = null;
             screen = new Screen(Crash, page => Tell($"(passed {page.GetType().FullName}: {string.Join(" | ", screen.Walk(page).Select(Screen.TextOf).Where(t => !string.IsNullOrWhiteSpace(t)).Distinct())})"));
             loop.AfterEach = screen.Update;
@@ -65,6 +66,9 @@ namespace HeadlessPhone
             }
             Settle();
         }
+
+        /// <summary>What the app stored on the device (preferences and secure storage).</summary>
+        public object Stored => Store.Copy();
 
         /// <summary>The type of the page the user sees.</summary>
         public string PageType => loop.Invoke(() => Screen.VisiblePage?.GetType().FullName);

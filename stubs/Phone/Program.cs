@@ -13,7 +13,7 @@ namespace HeadlessPhone
                 Console.Error.WriteLine("usage: Phone ZalteVan|Carousel SERVER_URL");
                 return 2;
             }
-            using (var phone = new Handset(args[0], args[1]))
+            using (var phone = new Phone(args[0], args[1]))
             {
                 Console.Write(phone.Run("show"));
                 string line;
