@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using Rg.Plugins.Popup.Pages;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -161,7 +162,7 @@ namespace HeadlessPhone
                         Geolocation.DeviceLocation = new Location(latitude, longitude, 0);
                         return null;
                     default:
-                        return $"unknown command '{verb}' (show, type NAME TEXT, tap NAME|\"TEXT\", tab TEXT, menu TEXT, back, answer TEXT, scan TEXT, steps N, location LAT LON, quit)";
+                        return $"unknown command '{verb}' (show, type NAME TEXT, tap NAME|\"TEXT\", tab TEXT, menu TEXT, back, answer TEXT, scan TEXT, steps N, location LAT LON, start, quit)";
                 }
             }
             catch (Refused e)
@@ -196,7 +197,9 @@ namespace HeadlessPhone
             var all = OnScreen().Select(e => (element: e, text: Screen.TextOf(e)?.Trim())).Where(e => !string.IsNullOrEmpty(e.text)).ToList();
             return all.FirstOrDefault(e => e.text == text).element
                 ?? all.FirstOrDefault(e => string.Equals(e.text, text, StringComparison.CurrentCultureIgnoreCase)).element
-                ?? all.FirstOrDefault(e => e.text.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0).element;
+                ?? all.FirstOrDefault(e => e.text.IndexOf(text, StringComparison.CurrentCultureIgnoreCase) >= 0).element
+                // A picture that takes a tap shows its address.
+                ?? OnScreen().FirstOrDefault(e => Screen.Tappable(e) && Screen.PictureOf(e) == text);
         }
 
         /// <summary>"NAME#N": the N-th row (from 1) of the list named NAME.</summary>
@@ -462,6 +465,11 @@ namespace HeadlessPhone
                     dialogs.Remove(prompt);
                     return null;
             }
+            if (Screen.TopRoot is PopupPage popup)
+            {
+                popup.SendBackButtonPressed();
+                return null;
+            }
             var main = Screen.MainPage;
             if (main == null)
                 return "no app on screen";
@@ -528,7 +536,7 @@ namespace HeadlessPhone
             var page = chain.LastOrDefault();
             if (page == null)
                 return "(nothing on screen)" + Environment.NewLine;
-            var modal = Screen.MainPage.Navigation.ModalStack.Count > 0 ? " (modal)" : "";
+            var modal = Screen.MainPage.Navigation.ModalStack.Count > 0 || page is PopupPage ? " (modal)" : "";
             text.AppendLine($"page: {page.GetType().FullName} \"{page.Title}\"{modal}");
             if (chain.FirstOrDefault() is Shell shell && shell.CurrentItem is ShellItem item
                 && ((IShellItemController)item).ShowTabs && Shell.GetTabBarIsVisible(page))

@@ -1,6 +1,6 @@
 // Stands in for the renderers of the Xamarin.Forms Android platform: it works out which pages are
-// on screen (main page, shell section, navigation and modal stacks), lays them out on the phone's
-// screen, sends them OnAppearing / OnDisappearing as they come and go, and reads the views on
+// on screen (main page, shell section, navigation and modal stacks, popups), lays them out on the
+// phone's screen, sends them OnAppearing / OnDisappearing as they come and go, and reads the views on
 // screen as text: what they show, their x:Name, and which ones take a tap or typing.
 using System;
 using System.Collections;
@@ -9,6 +9,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -39,8 +40,11 @@ namespace HeadlessPhone
 
         public static Page MainPage => Application.Current?.MainPage;
 
+        /// <summary>The popup on top, else the modal page on top, else the main page.</summary>
+        public static Page TopRoot => (Page)PopupNavigation.Instance.PopupStack.LastOrDefault() ?? ModalRoot;
+
         /// <summary>The modal page on top, or the main page.</summary>
-        public static Page TopRoot
+        static Page ModalRoot
         {
             get
             {
@@ -61,23 +65,14 @@ namespace HeadlessPhone
 
         public static Page VisiblePage => VisibleChain().LastOrDefault();
 
-        /// <summary>The pages on screen under the popups on top of the modal stack.</summary>
+        /// <summary>The popups and, under them, the pages they are drawn over.</summary>
         static List<Page> UnderPopups()
         {
-            var pages = new List<Page>();
-            var modals = MainPage?.Navigation.ModalStack;
-            for (var i = (modals?.Count ?? 0) - 1; i >= 0 && IsPopup(modals[i]); i--)
-                for (var page = i > 0 ? modals[i - 1] : MainPage; page != null && !pages.Contains(page); page = Inner(page))
+            var pages = new List<Page>(PopupNavigation.Instance.PopupStack);
+            if (pages.Count > 0)
+                for (var page = ModalRoot; page != null && !pages.Contains(page); page = Inner(page))
                     pages.Add(page);
             return pages;
-        }
-
-        static bool IsPopup(Page page)
-        {
-            for (var type = page.GetType(); type != null; type = type.BaseType)
-                if (type.FullName == "Rg.Plugins.Popup.Pages.PopupPage")
-                    return true;
-            return false;
         }
 
         static Page Inner(Page page)
@@ -328,7 +323,7 @@ namespace HeadlessPhone
         }
 
         /// <summary>The picture an image shows (its file or address).</summary>
-        static string PictureOf(Element element)
+        public static string PictureOf(Element element)
         {
             switch (Property(element, "Source")?.GetValue(element))
             {

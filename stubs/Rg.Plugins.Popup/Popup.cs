@@ -1,7 +1,7 @@
-// Stand-in for Rg.Plugins.Popup: popup pages shown over the app. A popup is pushed as a modal page
-// on the main page's navigation, so the phone shows it on top of the current page; the popup
-// stack follows those pushes and pops. Animations are kept as settings only (the headless phone
-// draws nothing).
+// Stand-in for Rg.Plugins.Popup: popup pages shown over the app. A popup is kept on the popup
+// stack, outside the app's navigation (its pages neither disappear nor appear again), and the
+// phone shows the top one over the current page. Animations are kept as settings only (the
+// headless phone draws nothing).
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -101,12 +101,11 @@ namespace Rg.Plugins.Popup.Services
 
         public IReadOnlyList<PopupPage> PopupStack => popupStack;
 
-        static INavigation Navigation => Application.Current.MainPage.Navigation;
-
         public Task PushAsync(PopupPage page, bool animate = true)
         {
+            page.Parent = Application.Current.MainPage;
             popupStack.Add(page);
-            return Navigation.PushModalAsync(page, animate);
+            return Task.CompletedTask;
         }
 
         public Task PopAsync(bool animate = true)
@@ -126,7 +125,7 @@ namespace Rg.Plugins.Popup.Services
             if (stack.Count == 0 || stack[stack.Count - 1] != page)
                 return Task.CompletedTask;
             stack.RemoveAt(stack.Count - 1);
-            return Navigation.PopModalAsync(animate);
+            return Task.CompletedTask;
         }
     }
 }

@@ -162,7 +162,12 @@ namespace Syncfusion.SfRotator.XForms
 
         void OnCollectionChanged(object sender, NotifyCollectionChangedEventArgs e) => ShowSelectedItem();
 
-        void ShowSelectedItem()
+        // As on the platform, which draws the item once the page is on screen, the item view is made
+        // on a later pass of the main loop: one made while its page is still being built loses the
+        // content a ContentPresenter in it binds to once the page joins the app.
+        void ShowSelectedItem() => Device.BeginInvokeOnMainThread(ShowItem);
+
+        void ShowItem()
         {
             var item = ItemsSource?.Cast<object>().ElementAtOrDefault(SelectedIndex);
             if (item == null || ItemTemplate == null)

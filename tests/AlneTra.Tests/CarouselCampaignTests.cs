@@ -1,22 +1,253 @@
+using System.Linq;
 using HeadlessPhone;
 using Loyalty;
 using Xunit;
 
 namespace AlneTra.Tests
 {
-    // The Carousel home, its campaigns and prizes, on the headless phone against the loyalty server.
+    // The Carousel home, its campaigns, prizes and the pedometer, on the headless phone against
+    // the loyalty server.
     public class CarouselCampaignTests
     {
+        // From the app's start to the home page as a guest: onboarding, membership prompt, login's skip.
+        static Phone Guest(LoyaltyServer server)
+        {
+            var phone = new Phone("Carousel", server.Url);
+            phone.Run("tap SkipButton");
+            phone.Run("tap btRegister");
+            phone.Run("tap SkipLabel");
+            return phone;
+        }
+
+        // From the app's start to the home page, logged in (in Turkish: the phone mask is Turkish).
+        static Phone LoggedIn(LoyaltyServer server, string mobile, string password)
+        {
+            var phone = new Phone("Carousel", server.Url);
+            phone.Run("tap SkipButton");
+            phone.Run("tap btRegister");
+            phone.Run("tap ChangeLanguageLabel");
+            phone.Run("answer Türkçe");
+            phone.Run("type MobileEntry " + mobile);
+            phone.Run("type PasswordEntry " + password);
+            phone.Run("tap btLogin");
+            return phone;
+        }
+
+        static PrizeGiven[] Given(LoyaltyServer server)
+        {
+            lock (server.Store)
+                return server.Store.PrizesGiven.ToArray();
+        }
+
         [Fact]
-        public void HomeListsTheCampaignsToAGuest()
+        public void HomeListsCampaignsAndPromotedPrizesAndShowsACampaignPopupOnce()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap Skip");
-            phone.Run("tap btRegister");
-            var screen = phone.Run("tap SkipLabel");
-            System.IO.File.WriteAllText("/tmp/g11/home.txt", screen);
-            Assert.Contains("Coffee prizes", screen);
+            lock (server.Store)
+                server.Store.Seed.Campaigns[3] = server.Store.Seed.Campaigns[3] with { IsShowPopup = true };
+            using var phone = Guest(server);
+            var popup = phone.Run("show");
+            Assert.Contains("Label PageText \"Concerts on the roof terrace\"", popup);
+            phone.Run("tap AcceptButton");
+            Assert.Equal("open: https://loyalty.example/festival", phone.LastOpened);
+            phone.Run("tab Profil");
+            var home = phone.Run("tab Ana Sayfa");
+            Assert.Equal("AlneTra.Views.ArticleCardPage", phone.PageType);
+            Assert.Contains("Image \"https://media.loyalty.example/prizes/1s.jpg\" (tap)", home);
+            Assert.Contains("Label \"Coffee Corner\"", home);
+            Assert.Contains("Label \"Coffee prizes\"", home);
+            Assert.Contains("Label \"Summer festival\"", home);
+        }
+
+        [Fact]
+        public void ACampaignOpensWithItsImagesSubtitleDescriptionAndDates()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            var screen = phone.Run("tap listCampaigns#1");
+            Assert.Equal("AlneTra.Views.DetailPage", phone.PageType);
+            Assert.Contains("Image \"https://media.loyalty.example/campaigns/1.jpg\"", screen);
+            Assert.Contains("MdView mdSubtitle \"Pick a prize at Coffee Corner\"", screen);
+            Assert.Contains("Members choose one prize a day while stocks last.", screen);
+            Assert.Contains("Label \"01 Jan - 31 Dec\"", screen);
+            phone.Run("tap backButton");
+            Assert.Equal("AlneTra.Views.ArticleCardPage", phone.PageType);
+        }
+
+        [Fact]
+        public void ALinkCampaignOpensItsPageInTheBrowser()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            phone.Run("tap listCampaigns#4");
+            phone.Run("tap btOpenLink");
+            Assert.Equal("open: https://loyalty.example/festival", phone.LastOpened);
+        }
+
+        [Fact]
+        public void AMemberChoosesAPrizeAndGetsIt()
+        {
+            using var server = LoyaltyServer.Start();
+            var ayla = Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("tap listCampaigns#1");
+            phone.Run("tap btChoosePrize");
+            phone.Run("tap listView#1");
+            Assert.Contains("dialog: alert \"\" \"Do you want Free coffee?\" [Yes] [Cancel]", phone.Run("tap AcceptButton"));
+            Assert.Contains("\"Free coffee has been added to your wallet.\" [Cüzdanıma Git] [Ok]", phone.Run("answer Yes"));
+            Assert.Equal(new[] { (ayla.Id, 1, 1) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
+        }
+
+        [Fact]
+        public void AMemberSharesTheirInvitationCode()
+        {
+            using var server = LoyaltyServer.Start();
+            var ayla = Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            Assert.Contains($"Label \"{ayla.ReferenceCode}\"", phone.Run("tap listCampaigns#2"));
+            phone.Run("tap btAddReferral");
+            Assert.Equal($"share: Join me with my invitation code {ayla.ReferenceCode}", phone.LastOpened);
+        }
+
+        [Fact]
+        public void AMemberWhoseFriendsJoinedGetsTheReferralReward()
+        {
+            using var server = LoyaltyServer.Start();
+            var ayla = Customers.Activated(server, "5321234567", "1234");
+            for (var i = 1; i <= 3; i++)
+            {
+                var friend = Customers.Activated(server, "532000000" + i, "1111", $"friend{i}@example.com");
+                lock (server.Store)
+                    friend.InvitedBy = ayla.ReferenceCode;
+            }
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("tap listCampaigns#2");
+            Assert.Contains("\"Gift voucher 10 has been added to your wallet.\" [Cüzdanıma Git] [Ok]", phone.Run("tap btGivePrize"));
+            Assert.Equal(new[] { (ayla.Id, 2, 3) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
+        }
+
+        [Fact]
+        public void AMemberWalksTheStepsInTheMallSavesThemAndWinsThePrize()
+        {
+            using var server = LoyaltyServer.Start();
+            var ayla = Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("location 40.3790 49.8480");
+            phone.Run("tap listCampaigns#3");
+            phone.Run("tap btGotoPedometer");
+            Assert.Contains("Label lbCompleted \"Well done! You reached today's goal.\"", phone.Run("steps 5200"));
+            phone.Run("tap FinishButton");
+            phone.Run("answer Accept");
+            Assert.Contains("\"Smoothie has been added to your wallet.\"", phone.Run("tap WinButton"));
+            lock (server.Store)
+                Assert.Equal(new[] { (ayla.Id, 3, 5000) }, server.Store.Steps.Select(s => (s.CustomerId, s.CampaignId, s.StepCount)));
+            Assert.Equal(new[] { (ayla.Id, 3, 4) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
+        }
+
+        // ---- step counting and the area check
+
+        // Inside the mall's box, or within IgnoredRange (100 m) of a corner, the steps count; else the page says no.
+        [Theory]
+        [InlineData("40.3790 49.8480", true)]
+        [InlineData("40.3780 49.8475", true)]
+        [InlineData("40.3770 49.8475", false)]
+        public void StepsCountOnlyInsideTheMall(string location, bool counts)
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("location " + location);
+            phone.Run("tap listCampaigns#3");
+            var screen = phone.Run("tap btGotoPedometer");
+            Assert.Equal(!counts, screen.Contains("Label lbError \"Kampanya sadece AVM içerisinde geçerli.\""));
+            Assert.Equal(counts, screen.Contains("Label \"/ 5000 Adım\""));
+        }
+
+        // The sensor reports a running total: each reading adds what it grew by, up to the goal.
+        [Fact]
+        public void StepsAddUpFromTheSensorToTheGoal()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("location 40.3790 49.8480");
+            phone.Run("tap listCampaigns#3");
+            phone.Run("tap btGotoPedometer");
+            phone.Run("steps 100");
+            Assert.Contains("Label \"350\"", phone.Run("steps 250"));
+            Assert.Contains("Label \"5000\"", phone.Run("steps 9000"));
+        }
+
+        // ---- the register prompt, prize quotas and the gain limit
+
+        // A guest who goes for a prize or the pedometer is asked to sign up, and gets nothing.
+        [Theory]
+        [InlineData("Sign up to win prizes.", "tap listCampaigns#1", "tap btChoosePrize", "tap listView#1", "tap AcceptButton")]
+        [InlineData("Sign up to count your steps.", "tap listCampaigns#3", "tap btGotoPedometer")]
+        public void AGuestIsAskedToSignUp(string prompt, params string[] commands)
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Guest(server);
+            var screen = "";
+            foreach (var command in commands)
+                screen = phone.Run(command);
+            Assert.Contains($"Label PromptText \"{prompt}\"", screen);
+            phone.Run("tap AcceptButton");
+            Assert.Equal("AlneTra.Views.Login.LoginPage", phone.PageType);
+            Assert.Empty(Given(server));
+        }
+
+        // One prize per customer in the coffee campaign: the server refuses a second one the app
+        // still offers, and the app, once it knows, says so before asking.
+        [Fact]
+        public void TheGainLimitStopsASecondPrize()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("tap listCampaigns#1");
+            phone.Run("tap btChoosePrize");
+            phone.Run("tap btShowAll");
+            phone.Run("tap listView#1");
+            phone.Run("tap AcceptButton");
+            phone.Run("answer Yes");
+            phone.Run("answer Ok");
+            phone.Run("tap listView#2");
+            phone.Run("tap AcceptButton");
+            Assert.Contains("\"You have already won a prize in this campaign.\" [Ok]", phone.Run("answer Yes"));
+            using var again = LoggedIn(server, "5321234567", "1234");
+            again.Run("tap listCampaigns#1");
+            again.Run("tap btChoosePrize");
+            again.Run("tap listView#1");
+            Assert.Contains("dialog: alert \"\" \"You have already won a prize in this campaign.\" [Ok]", again.Run("tap AcceptButton"));
+            Assert.Single(Given(server));
+        }
+
+        // The cinema ticket has one a day: gone before the tap, the list says so; gone while the
+        // member decides, the server does.
+        [Fact]
+        public void ADailyQuotaUsedUpStopsTheClaim()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            var other = Customers.Activated(server, "5329876543", "4321", "can@example.com");
+            using var phone = LoggedIn(server, "5321234567", "1234");
+            phone.Run("tap listCampaigns#1");
+            phone.Run("tap btChoosePrize");
+            phone.Run("tap btShowAll");
+            phone.Run("tap listView#2");
+            lock (server.Store)
+                server.Store.GiveCampaignPrize(new Args(new System.Collections.Generic.Dictionary<string, string> { ["CustomerId"] = other.Id.ToString(), ["CampaignId"] = "1", ["PrizeId"] = "2" }));
+            phone.Run("tap AcceptButton");
+            Assert.Contains("\"No prizes of this kind are left today.\" [Ok]", phone.Run("answer Yes"));
+            using var again = LoggedIn(server, "5321234567", "1234");
+            again.Run("tap listCampaigns#1");
+            again.Run("tap btChoosePrize");
+            again.Run("tap btShowAll");
+            var screen = again.Run("tap listView#2");
+            Assert.Contains("dialog: alert \"\" \"No prizes of this kind are left today.\" [Ok]", screen);
+            Assert.DoesNotContain("PopupImage", screen);
+            Assert.Single(Given(server));
         }
     }
 }

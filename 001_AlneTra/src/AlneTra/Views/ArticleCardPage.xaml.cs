@@ -58,7 +58,6 @@ namespace AlneTra.Views
         protected async override void OnAppearing()
         {
             base.OnAppearing();
-            System.Console.WriteLine("DEBUGG appearing " + System.Environment.StackTrace);
             await TrackingManager.TrackPageAsync("Page" + GetType().Name);
             await ViewModel.Init();
 

@@ -21,7 +21,7 @@ namespace AlneTra.ZalteVan.Views
             InitializeComponent();
             // Needs an all-digit number; Convert.ToInt64 throws FormatException or
             // OverflowException otherwise.
-            this.mobile.Text = string.IsNullOrEmpty(PhoneNumber) ? "" : Convert.ToInt64(PhoneNumber).ToString(AppResources.MobileMask);
+            this.mobile.Text = string.IsNullOrEmpty(PhoneNumber) ? "" : Convert.ToInt64(PhoneNumber).ToString("00 000 00 00");
 
             if (string.IsNullOrEmpty(PhoneNumber))
             {

@@ -40,6 +40,7 @@ namespace AlneTra.ZalteVan.Views
             string pass = password.Text;
             string phone = mobile.Text;
 
+            this.passwordHelper.HasError = false;
             if (string.IsNullOrWhiteSpace(pass))
             {
                 this.passwordHelper.HasError = true;
@@ -49,8 +50,6 @@ namespace AlneTra.ZalteVan.Views
                 this.passwordHelper.HasError = true;
             }
 
-            // Password error is only ever set true here, so once flagged it stays flagged for
-            // later calls unless cleared elsewhere.
             if (this.passwordHelper.HasError || this.mobileHelper.HasError)
             {
                 return false;
