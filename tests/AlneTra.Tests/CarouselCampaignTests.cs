@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Linq;
+using AlneTra.Resources;
 using HeadlessPhone;
 using Loyalty;
 using Xunit;
@@ -32,6 +34,9 @@ namespace AlneTra.Tests
             phone.Run("tap btLogin");
             return phone;
         }
+
+        // The app's texts in the language the member logged in with.
+        static string Tr(string name) => AppResources.ResourceManager.GetString(name, new CultureInfo("tr"));
 
         static PrizeGiven[] Given(LoyaltyServer server)
         {
@@ -93,8 +98,8 @@ namespace AlneTra.Tests
             phone.Run("tap listCampaigns#1");
             phone.Run("tap btChoosePrize");
             phone.Run("tap listView#1");
-            Assert.Contains("dialog: alert \"\" \"Do you want Free coffee?\" [Yes] [Cancel]", phone.Run("tap AcceptButton"));
-            Assert.Contains("\"Free coffee has been added to your wallet.\" [Cüzdanıma Git] [Ok]", phone.Run("answer Yes"));
+            Assert.Contains($"dialog: alert \"\" \"Do you want Free coffee?\" [{Tr("Yes")}] [{Tr("Cancel")}]", phone.Run("tap AcceptButton"));
+            Assert.Contains($"\"Free coffee has been added to your wallet.\" [Cüzdanıma Git] [{Tr("Ok")}]", phone.Run("answer " + Tr("Yes")));
             Assert.Equal(new[] { (ayla.Id, 1, 1) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
         }
 
@@ -122,7 +127,7 @@ namespace AlneTra.Tests
             }
             using var phone = LoggedIn(server, "5321234567", "1234");
             phone.Run("tap listCampaigns#2");
-            Assert.Contains("\"Gift voucher 10 has been added to your wallet.\" [Cüzdanıma Git] [Ok]", phone.Run("tap btGivePrize"));
+            Assert.Contains($"\"Gift voucher 10 has been added to your wallet.\" [Cüzdanıma Git] [{Tr("Ok")}]", phone.Run("tap btGivePrize"));
             Assert.Equal(new[] { (ayla.Id, 2, 3) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
         }
 
@@ -137,7 +142,7 @@ namespace AlneTra.Tests
             phone.Run("tap btGotoPedometer");
             Assert.Contains("Label lbCompleted \"Well done! You reached today's goal.\"", phone.Run("steps 5200"));
             phone.Run("tap FinishButton");
-            phone.Run("answer Accept");
+            phone.Run("answer " + Tr("warningAccept"));
             Assert.Contains("\"Smoothie has been added to your wallet.\"", phone.Run("tap WinButton"));
             lock (server.Store)
                 Assert.Equal(new[] { (ayla.Id, 3, 5000) }, server.Store.Steps.Select(s => (s.CustomerId, s.CampaignId, s.StepCount)));
@@ -210,16 +215,16 @@ namespace AlneTra.Tests
             phone.Run("tap btShowAll");
             phone.Run("tap listView#1");
             phone.Run("tap AcceptButton");
-            phone.Run("answer Yes");
-            phone.Run("answer Ok");
+            phone.Run("answer " + Tr("Yes"));
+            phone.Run("answer " + Tr("Ok"));
             phone.Run("tap listView#2");
             phone.Run("tap AcceptButton");
-            Assert.Contains("\"You have already won a prize in this campaign.\" [Ok]", phone.Run("answer Yes"));
+            Assert.Contains($"\"You have already won a prize in this campaign.\" [{Tr("Ok")}]", phone.Run("answer " + Tr("Yes")));
             using var again = LoggedIn(server, "5321234567", "1234");
             again.Run("tap listCampaigns#1");
             again.Run("tap btChoosePrize");
             again.Run("tap listView#1");
-            Assert.Contains("dialog: alert \"\" \"You have already won a prize in this campaign.\" [Ok]", again.Run("tap AcceptButton"));
+            Assert.Contains($"dialog: alert \"\" \"You have already won a prize in this campaign.\" [{Tr("Ok")}]", again.Run("tap AcceptButton"));
             Assert.Single(Given(server));
         }
 
@@ -239,13 +244,13 @@ namespace AlneTra.Tests
             lock (server.Store)
                 server.Store.GiveCampaignPrize(new Args(new System.Collections.Generic.Dictionary<string, string> { ["CustomerId"] = other.Id.ToString(), ["CampaignId"] = "1", ["PrizeId"] = "2" }));
             phone.Run("tap AcceptButton");
-            Assert.Contains("\"No prizes of this kind are left today.\" [Ok]", phone.Run("answer Yes"));
+            Assert.Contains($"\"No prizes of this kind are left today.\" [{Tr("Ok")}]", phone.Run("answer " + Tr("Yes")));
             using var again = LoggedIn(server, "5321234567", "1234");
             again.Run("tap listCampaigns#1");
             again.Run("tap btChoosePrize");
             again.Run("tap btShowAll");
             var screen = again.Run("tap listView#2");
-            Assert.Contains("dialog: alert \"\" \"No prizes of this kind are left today.\" [Ok]", screen);
+            Assert.Contains($"dialog: alert \"\" \"No prizes of this kind are left today.\" [{Tr("Ok")}]", screen);
             Assert.DoesNotContain("PopupImage", screen);
             Assert.Single(Given(server));
         }

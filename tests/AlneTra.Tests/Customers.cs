@@ -22,6 +22,15 @@ namespace AlneTra.Tests
             }
         }
 
+        // Starts ZalteVan on a fresh phone and picks English on the login page, as an
+        // English-speaking user does (the app starts in Azerbaijani).
+        public static Phone ZalteVanInEnglish(LoyaltyServer server)
+        {
+            var phone = new Phone("ZalteVan", server.Url);
+            phone.Run("tap lbLanguageEN");
+            return phone;
+        }
+
         // Logs in on the ZalteVan login page as the user does.
         public static Phone ZalteVanLoggedIn(LoyaltyServer server, string mobile, string pin)
         {

@@ -14,9 +14,9 @@ namespace AlneTra.Tests
             using var phone = new Phone("ZalteVan", server.Url);
             Assert.Equal("AlneTra.ZalteVan.Views.LoginPage", phone.PageType);
             var screen = phone.Run("show");
-            // The texts come from AppResources.
-            Assert.Contains("Entry mobile \"\" hint=\"Mobile Number\"", screen);
-            Assert.Contains("Button loginButton \"Login\" (disabled)", screen);
+            // The texts come from AppResources, in ZalteVan's default language.
+            Assert.Contains("Entry mobile \"\" hint=\"Mobil nömrə\"", screen);
+            Assert.Contains("Button loginButton \"Daxil ol\" (disabled)", screen);
         }
 
         [Fact]

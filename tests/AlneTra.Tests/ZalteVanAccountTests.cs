@@ -7,7 +7,7 @@ using Xunit;
 
 namespace AlneTra.Tests
 {
-    // ZalteVan: the start, logging in and out, signing up, activation and a new PIN (Z1-Z3, Z5-Z8, Z26, Z27).
+    // ZalteVan: the start, logging in and out, signing up, activation and a new PIN (Z1-Z8, Z26, Z27).
     public class ZalteVanAccountTests
     {
         const string Campaigns = "AlneTra.ZalteVan.Views.CampaignsPage";
@@ -82,10 +82,20 @@ namespace AlneTra.Tests
         }
 
         [Fact]
-        public void AGuestSkipsTheLoginAndCanSignUpFromTheMenu()
+        public void TheLanguageLabelsChangeTheTexts()
         {
             using var server = LoyaltyServer.Start();
             using var phone = new Phone("ZalteVan", server.Url);
+            Assert.Contains("Button loginButton \"Daxil ol\"", phone.Run("tap lbLanguageAZ"));
+            Assert.Contains("Button loginButton \"Войти\"", phone.Run("tap lbLanguageRU"));
+            Assert.Contains("Button loginButton \"Login\"", phone.Run("tap lbLanguageEN"));
+        }
+
+        [Fact]
+        public void AGuestSkipsTheLoginAndCanSignUpFromTheMenu()
+        {
+            using var server = LoyaltyServer.Start();
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             Assert.Equal(Campaigns, phone.PageType);
             Assert.Contains("(menu: Main, About, Signup)", phone.Run("menu Profile"));
@@ -110,7 +120,7 @@ namespace AlneTra.Tests
         public void SigningUpSendsAnActivationCodeAndAsksForIt()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             var screen = SignUp(phone, "502223344");
             Assert.Equal("AlneTra.ZalteVan.Views.ActivationPage", phone.PageType);
             Assert.Contains("Entry mobile \"50 222 33 44\"", screen);
@@ -128,7 +138,7 @@ namespace AlneTra.Tests
         public void TheSmsCodeActivatesTheAccount()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             SignUp(phone, "502223344");
             lock (server.Store)
                 phone.Run("type password " + server.Store.FindCustomer("502223344").ActivationCode);
@@ -144,7 +154,7 @@ namespace AlneTra.Tests
         public void ANewCodeCanBeAskedForOnceTheFirstHasRunOut()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             SignUp(phone, "502223344");
             Assert.Contains("Button btnRequestCode \"Resend Activation Code\" (disabled)", phone.Run("show"));
             Thread.Sleep(TimeSpan.FromSeconds(302));
@@ -169,7 +179,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             var customer = Customers.Activated(server, "501234567", "1234");
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap \"Reset password\"");
             phone.Run("type mobile 501234567");
             var screen = phone.Run("tap newPasswordButton");
@@ -189,7 +199,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "501234567", "1234");
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("type mobile 501234567");
             phone.Run("type password 123");
             Assert.Contains("SfTextInputLayout passwordHelper hint=\"Password\" error=\"Required\"", phone.Run("tap loginButton"));
@@ -206,7 +216,7 @@ namespace AlneTra.Tests
         public void SignUpChecksTheMobileThePasswordsAndTheEmail()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             var screen = SignUp(phone, "50222334", "1357", "1358", "leyla@example");
             Assert.Contains("SfTextInputLayout mobileHelper hint=\"Mobile Number\" error=\"Required\"", screen);
             Assert.Contains("SfTextInputLayout password2Helper hint=\"Retype Password\" error=\"Password does not match\"", screen);
@@ -220,7 +230,7 @@ namespace AlneTra.Tests
         public void ActivationWantsTheCodeAndRefusesAWrongOne()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             SignUp(phone, "502223344");
             Assert.Contains("SfTextInputLayout passwordHelper hint=\"Activation Code\" error=\"Required\"", phone.Run("tap btnActivate"));
             lock (server.Store)
@@ -236,7 +246,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             var customer = Customers.Activated(server, "501234567", "1234");
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap \"Reset password\"");
             phone.Run("type mobile 5012345");
             Assert.Contains("SfTextInputLayout mobileHelper hint=\"Mobile Number\" error=\"Required\"", phone.Run("tap newPasswordButton"));

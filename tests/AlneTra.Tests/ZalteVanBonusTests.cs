@@ -227,7 +227,7 @@ namespace AlneTra.Tests
         public void GuestIsAskedToLogInOnTheQrTabAndInTheMenu()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             Assert.Contains("Label \"You have to be logged in to see info details!\"", phone.Run("tab QR"));
             var menu = phone.Run("menu");

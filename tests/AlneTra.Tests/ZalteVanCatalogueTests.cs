@@ -12,7 +12,7 @@ namespace AlneTra.Tests
         public void CampaignsTabListsTheServersCampaigns()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             var screen = phone.Run("tap Skip");
             Assert.Equal("AlneTra.ZalteVan.Views.CampaignsPage", phone.PageType);
             foreach (var id in new[] { 1, 2, 3 })
@@ -23,7 +23,7 @@ namespace AlneTra.Tests
         public void ACampaignShowsItsTextWithItsPhoneAndWebLinks()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             var screen = phone.Run("tap listView#1");
             Assert.Contains("Label \"Coffee prizes\"", screen);
@@ -40,7 +40,7 @@ namespace AlneTra.Tests
         public void ACampaignsShopsAreItsBranches()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             phone.Run("tap listView#1");
             var screen = phone.Run("tap Shops");
@@ -53,7 +53,7 @@ namespace AlneTra.Tests
         public void ABrandShowsItsBranches()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             Assert.Contains("Label \"Star Cinema\"", phone.Run("tab Merchants"));
             var screen = phone.Run("tap listView#1");
@@ -66,7 +66,7 @@ namespace AlneTra.Tests
         public void CallingABranchDialsItsNumberOnceConfirmed()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             phone.Run("tab Merchants");
             phone.Run("tap listView#1");
@@ -82,7 +82,7 @@ namespace AlneTra.Tests
         public void ABranchOnTheMapHasItsPin()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             phone.Run("tab Merchants");
             phone.Run("tap listView#3");
@@ -95,7 +95,7 @@ namespace AlneTra.Tests
         public void CallUsDialsTheSupportNumber()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             phone.Run("tab Support");
             phone.Run("tap CallUs");
@@ -136,7 +136,7 @@ namespace AlneTra.Tests
         public void AboutShowsTheAppsAboutPage()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             var screen = phone.Run("menu About");
             Assert.Equal("AlneTra.ZalteVan.Views.AboutPage", phone.PageType);
@@ -154,7 +154,7 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             lock (server.Store)
                 server.Store.Seed.Campaigns[0] = server.Store.Seed.Campaigns[0] with { Description = description };
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             var screen = phone.Run("tap listView#1");
             Assert.Contains("Label \"Daily prizes.\"", screen);
@@ -168,7 +168,7 @@ namespace AlneTra.Tests
         public void TheSupportFormWantsAnEmailAndAMessage()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             phone.Run("tap Skip");
             phone.Run("tab Support");
             phone.Run("type message Hello");
@@ -188,7 +188,7 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             lock (server.Store)
                 server.Store.Seed.Campaigns.Clear();
-            using var phone = new Phone("ZalteVan", server.Url);
+            using var phone = Customers.ZalteVanInEnglish(server);
             Assert.Contains("dialog: alert \"Information\" \"No campaign found.", phone.Run("tap Skip"));
             phone.Run("answer Accept");
             Assert.Contains("Label \"You have to be logged in to see info details!\"", phone.Run("tab Notifications"));

@@ -93,8 +93,7 @@ namespace AlneTra.ViewModels
             {
                 Shell.Current.IsBusy = true;
                 // Absolute route: replaces the Shell stack with the login page.
-                Logout();
-                await Shell.Current.GoToAsync("//LoginPage");
+                await Shell.Current.GoToAsync("///login");
                 Shell.Current.IsBusy = false;
             }
 

@@ -102,7 +102,7 @@ namespace AlneTra.ViewModels.Forms
             {
                 BirthDate = ContactInfo.BirthDate,
                 Email = ContactInfo.Email,
-                Gender = ContactInfo.Gender == 0 ? (int)ContactInfo.Gender : (int?)null,
+                Gender = ContactInfo.Gender != 0 ? (int)ContactInfo.Gender : (int?)null,
                 Mobile = new string(this.ContactInfo.MobileNumber.Where(x => char.IsDigit(x)).ToArray()),
                 MobileCountryCode = CarouselServices.Fields.MobileCountryCode,
                 Name = ContactInfo.Name,
