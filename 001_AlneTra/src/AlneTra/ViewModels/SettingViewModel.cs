@@ -93,7 +93,8 @@ namespace AlneTra.ViewModels
             {
                 Shell.Current.IsBusy = true;
                 // Absolute route: replaces the Shell stack with the login page.
-                await Shell.Current.GoToAsync("///login");
+                Logout();
+                await Shell.Current.GoToAsync("//LoginPage");
                 Shell.Current.IsBusy = false;
             }
 
