@@ -11,19 +11,10 @@ namespace AlneTra.Tests
     {
         const string Mobile = "5321112233";
 
-        // From the app's start to the login page: onboarding skipped, then "Üye Olun".
-        static Phone AtLogin(LoyaltyServer server)
-        {
-            var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap SkipButton");
-            phone.Run("tap btRegister");
-            return phone;
-        }
-
         static Phone LoggedIn(LoyaltyServer server)
         {
             Customers.Activated(server, Mobile, "1234");
-            var phone = AtLogin(server);
+            var phone = Customers.CarouselAtLogin(server);
             phone.Run("type MobileEntry " + Mobile);
             phone.Run("type PasswordEntry 1234");
             phone.Run("tap btLogin");
@@ -75,7 +66,7 @@ namespace AlneTra.Tests
         public void MembershipPromptLeadsToTheLoginOrToANewPassword()
         {
             using var server = LoyaltyServer.Start();
-            using (var phone = AtLogin(server))
+            using (var phone = Customers.CarouselAtLogin(server))
                 Assert.Equal("AlneTra.Views.Login.LoginPage", phone.PageType);
             using var member = new Phone("Carousel", server.Url);
             member.Run("tap SkipButton");
@@ -98,7 +89,7 @@ namespace AlneTra.Tests
         public void GuestGoesHomeWithoutLoggingIn()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             var screen = phone.Run("tap SkipLabel");
             Assert.Equal("AlneTra.Views.ArticleCardPage", phone.PageType);
             Assert.Contains("tabs: [Ana Sayfa]", screen);
@@ -111,7 +102,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, Mobile, "1234");
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             Assert.Contains("dialog: choice \"Change language\" [English] [Türkçe]", phone.Run("tap ChangeLanguageLabel"));
             var screen = phone.Run("answer Türkçe");
             Assert.Contains("Button btLogin \"Giriş Yap\"", screen);
@@ -126,7 +117,7 @@ namespace AlneTra.Tests
         public void LoginPageShowsTheTermsAndThePrivacyNotice()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             phone.Run("tap Privacy");
             var terms = phone.Run("answer \"Terms of Service\"");
             Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
@@ -141,7 +132,7 @@ namespace AlneTra.Tests
         public void NewCustomerSignsUpAndGetsTheActivationCode()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             FillSignUp(phone);
             var screen = phone.Run("tap SignUpButton");
             Assert.Equal("AlneTra.Carousel.Views.ActivationPage", phone.PageType);
@@ -160,7 +151,7 @@ namespace AlneTra.Tests
         public void NewCustomerActivatesWithTheSmsCode()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             FillSignUp(phone);
             phone.Run("tap SignUpButton");
             phone.Run("type password " + LastSms(server));
@@ -176,7 +167,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, Mobile, "1234");
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             phone.Run("tap ForgotPasswordLabel");
             phone.Run("type mobile " + Mobile);
             Assert.Contains("An SMS with the new password was sent", phone.Run("tap newPasswordButton"));
@@ -208,7 +199,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, Mobile, "1234");
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             phone.Run("type PasswordEntry 1234");
             Assert.DoesNotContain("dialog:", phone.Run("tap btLogin"));
             phone.Run("type MobileEntry 53211");
@@ -225,7 +216,7 @@ namespace AlneTra.Tests
         public void SignUpWantsConsentAndChecksPasswordsPhoneAndEmail()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             FillSignUp(phone, confirm: "4321", mobile: "53211", email: "ayla@");
             phone.Run("tap chkTOS");
             Assert.Contains("Üyelik Koşulları'nı ve Gizlilik Sözleşmesi'ni Kabul Etmeniz Gerekiyor", phone.Run("tap SignUpButton"));
@@ -244,7 +235,7 @@ namespace AlneTra.Tests
         public void CountyListHoldsOnlyTheChosenCitysCounties()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             phone.Run("tap \"Sign Up!\"");
             phone.Run("type City Adana");
             Assert.Contains("no item 'Besni'", phone.Run("type County Besni"));
@@ -255,7 +246,7 @@ namespace AlneTra.Tests
         public void ActivationWantsTheRightCode()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             FillSignUp(phone);
             phone.Run("tap SignUpButton");
             Assert.Contains("passwordHelper hint=\"Activation Code\" error=\"Required\"", phone.Run("tap btnActivate"));
@@ -269,7 +260,7 @@ namespace AlneTra.Tests
         public void NewPasswordNeedsAKnownPhone()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = AtLogin(server);
+            using var phone = Customers.CarouselAtLogin(server);
             phone.Run("tap ForgotPasswordLabel");
             Assert.Contains("newPasswordButton is disabled", phone.Run("tap newPasswordButton"));
             phone.Run("type mobile " + Mobile);

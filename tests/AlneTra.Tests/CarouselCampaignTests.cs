@@ -11,30 +11,6 @@ namespace AlneTra.Tests
     // the loyalty server.
     public class CarouselCampaignTests
     {
-        // From the app's start to the home page as a guest: onboarding, membership prompt, login's skip.
-        static Phone Guest(LoyaltyServer server)
-        {
-            var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap SkipButton");
-            phone.Run("tap btRegister");
-            phone.Run("tap SkipLabel");
-            return phone;
-        }
-
-        // From the app's start to the home page, logged in (in Turkish: the phone mask is Turkish).
-        static Phone LoggedIn(LoyaltyServer server, string mobile, string password)
-        {
-            var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap SkipButton");
-            phone.Run("tap btRegister");
-            phone.Run("tap ChangeLanguageLabel");
-            phone.Run("answer Türkçe");
-            phone.Run("type MobileEntry " + mobile);
-            phone.Run("type PasswordEntry " + password);
-            phone.Run("tap btLogin");
-            return phone;
-        }
-
         // The app's texts in the language the member logged in with.
         static string Tr(string name) => AppResources.ResourceManager.GetString(name, new CultureInfo("tr"));
 
@@ -50,7 +26,7 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             lock (server.Store)
                 server.Store.Seed.Campaigns[3] = server.Store.Seed.Campaigns[3] with { IsShowPopup = true };
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             var popup = phone.Run("show");
             Assert.Contains("Label PageText \"Concerts on the roof terrace\"", popup);
             phone.Run("tap AcceptButton");
@@ -68,7 +44,7 @@ namespace AlneTra.Tests
         public void ACampaignOpensWithItsImagesSubtitleDescriptionAndDates()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             var screen = phone.Run("tap listCampaigns#1");
             Assert.Equal("AlneTra.Views.DetailPage", phone.PageType);
             Assert.Contains("Image \"https://media.loyalty.example/campaigns/1.jpg\"", screen);
@@ -83,7 +59,7 @@ namespace AlneTra.Tests
         public void ALinkCampaignOpensItsPageInTheBrowser()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             phone.Run("tap listCampaigns#4");
             phone.Run("tap btOpenLink");
             Assert.Equal("open: https://loyalty.example/festival", phone.LastOpened);
@@ -94,7 +70,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             var ayla = Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("tap listCampaigns#1");
             phone.Run("tap btChoosePrize");
             phone.Run("tap listView#1");
@@ -108,7 +84,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             var ayla = Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             Assert.Contains($"Label \"{ayla.ReferenceCode}\"", phone.Run("tap listCampaigns#2"));
             phone.Run("tap btAddReferral");
             Assert.Equal($"share: Join me with my invitation code {ayla.ReferenceCode}", phone.LastOpened);
@@ -125,7 +101,7 @@ namespace AlneTra.Tests
                 lock (server.Store)
                     friend.InvitedBy = ayla.ReferenceCode;
             }
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("tap listCampaigns#2");
             Assert.Contains($"\"Gift voucher 10 has been added to your wallet.\" [Cüzdanıma Git] [{Tr("Ok")}]", phone.Run("tap btGivePrize"));
             Assert.Equal(new[] { (ayla.Id, 2, 3) }, Given(server).Select(g => (g.CustomerId, g.CampaignId, g.PrizeId)));
@@ -136,7 +112,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             var ayla = Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("location 40.3790 49.8480");
             phone.Run("tap listCampaigns#3");
             phone.Run("tap btGotoPedometer");
@@ -160,7 +136,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("location " + location);
             phone.Run("tap listCampaigns#3");
             var screen = phone.Run("tap btGotoPedometer");
@@ -174,7 +150,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("location 40.3790 49.8480");
             phone.Run("tap listCampaigns#3");
             phone.Run("tap btGotoPedometer");
@@ -192,7 +168,7 @@ namespace AlneTra.Tests
         public void AGuestIsAskedToSignUp(string prompt, params string[] commands)
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             var screen = "";
             foreach (var command in commands)
                 screen = phone.Run(command);
@@ -209,7 +185,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("tap listCampaigns#1");
             phone.Run("tap btChoosePrize");
             phone.Run("tap btShowAll");
@@ -220,7 +196,7 @@ namespace AlneTra.Tests
             phone.Run("tap listView#2");
             phone.Run("tap AcceptButton");
             Assert.Contains($"\"You have already won a prize in this campaign.\" [{Tr("Ok")}]", phone.Run("answer " + Tr("Yes")));
-            using var again = LoggedIn(server, "5321234567", "1234");
+            using var again = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             again.Run("tap listCampaigns#1");
             again.Run("tap btChoosePrize");
             again.Run("tap listView#1");
@@ -236,7 +212,7 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
             var other = Customers.Activated(server, "5329876543", "4321", "can@example.com");
-            using var phone = LoggedIn(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             phone.Run("tap listCampaigns#1");
             phone.Run("tap btChoosePrize");
             phone.Run("tap btShowAll");
@@ -245,7 +221,7 @@ namespace AlneTra.Tests
                 server.Store.GiveCampaignPrize(new Args(new System.Collections.Generic.Dictionary<string, string> { ["CustomerId"] = other.Id.ToString(), ["CampaignId"] = "1", ["PrizeId"] = "2" }));
             phone.Run("tap AcceptButton");
             Assert.Contains($"\"No prizes of this kind are left today.\" [{Tr("Ok")}]", phone.Run("answer " + Tr("Yes")));
-            using var again = LoggedIn(server, "5321234567", "1234");
+            using var again = Customers.CarouselLoggedIn(server, "5321234567", "1234");
             again.Run("tap listCampaigns#1");
             again.Run("tap btChoosePrize");
             again.Run("tap btShowAll");

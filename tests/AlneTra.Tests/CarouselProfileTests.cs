@@ -9,30 +9,6 @@ namespace AlneTra.Tests
     // terms), on the headless phone against the loyalty server.
     public class CarouselProfileTests
     {
-        // From the app's start to the home page as a guest: onboarding, membership prompt, login's skip.
-        static Phone Guest(LoyaltyServer server)
-        {
-            var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap SkipButton");
-            phone.Run("tap btRegister");
-            phone.Run("tap Skip");
-            return phone;
-        }
-
-        // Logs in as the user does: the Turkish phone mask needs the app in Türkçe first.
-        static Phone LoggedIn(LoyaltyServer server, string mobile, string password)
-        {
-            var phone = new Phone("Carousel", server.Url);
-            phone.Run("tap SkipButton");
-            phone.Run("tap btRegister");
-            phone.Run("tap ChangeLanguageLabel");
-            phone.Run("answer Türkçe");
-            phone.Run("type MobileEntry " + mobile);
-            phone.Run("type PasswordEntry " + password);
-            phone.Run("tap btLogin");
-            return phone;
-        }
-
         static Reply Call(LoyaltyServer server, System.Func<Args, Reply> call, Dictionary<string, string> args)
         {
             lock (server.Store)
@@ -43,7 +19,7 @@ namespace AlneTra.Tests
         public void StoresOfASectorAreListed()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             phone.Run("tab Mağazalar");
             var screen = phone.Run("tap btAlisveris");
             Assert.Equal("AlneTra.Views.Merchants.RestaurantPage", phone.PageType);
@@ -56,7 +32,7 @@ namespace AlneTra.Tests
         public void AStoreShowsItsDetailAndBackClosesIt()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             phone.Run("tab Mağazalar");
             phone.Run("tap btEglence");
             var screen = phone.Run("tap MerchantList#1");
@@ -74,7 +50,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "(532) 123 4567", "1234");
             var screen = phone.Run("tab Profil");
             Assert.Equal("AlneTra.Views.SettingPage", phone.PageType);
             Assert.Contains("Label \"Ayla Demir\"", screen);
@@ -87,7 +63,7 @@ namespace AlneTra.Tests
             using var server = LoyaltyServer.Start();
             var customer = Customers.Activated(server, "5321234567", "1234");
             Assert.True(Call(server, server.Store.GiveCampaignPrize, new() { ["CustomerId"] = $"{customer.Id}", ["CampaignId"] = "1", ["PrizeId"] = "1" }).IsSuccess);
-            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "(532) 123 4567", "1234");
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Cüzdanım\"");
             Assert.Equal("AlneTra.Carousel.Views.WalletPage", phone.PageType);
@@ -104,7 +80,7 @@ namespace AlneTra.Tests
             var customer = Customers.Activated(server, "5321234567", "1234");
             Call(server, server.Store.ApprovePreauthorization, new() { ["VCardId"] = $"{customer.Card.CardId}", ["RRN"] = "500100000001" });
             Call(server, server.Store.ExecuteVirtualRuleManager, new() { ["CardNo"] = customer.Card.CardNo, ["MerchantNo"] = "20000001", ["Amount"] = "500" });
-            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "(532) 123 4567", "1234");
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Transactions History\"");
             Assert.Equal("AlneTra.Views.History.TransactionHistoryPage", phone.PageType);
@@ -119,7 +95,7 @@ namespace AlneTra.Tests
         {
             using var server = LoyaltyServer.Start();
             Customers.Activated(server, "5321234567", "1234");
-            using var phone = LoggedIn(server, "(532) 123 4567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "(532) 123 4567", "1234");
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Notifications\"");
             Assert.Equal("AlneTra.Views.Notification.SocialNotificationPage", phone.PageType);
@@ -130,7 +106,7 @@ namespace AlneTra.Tests
         public void TermsAndPrivacyOpenFromTheProfileTab()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Terms of Service\"");
             Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
@@ -145,7 +121,7 @@ namespace AlneTra.Tests
         public void TheFoodTabListsItsSectorByDefault()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             var screen = phone.Run("tab Yeme - İçme");
             Assert.Equal("AlneTra.Views.Merchants.RestaurantPage", phone.PageType);
             Assert.Contains("Label \"Coffee Corner\"", screen);
@@ -157,7 +133,7 @@ namespace AlneTra.Tests
         public void AGuestHasNoTransactionsAndNoNotifications()
         {
             using var server = LoyaltyServer.Start();
-            using var phone = Guest(server);
+            using var phone = Customers.CarouselGuest(server);
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Transactions History\"");
             Assert.Contains("dialog: alert \"Error\" \"Card not found.\"", screen);

@@ -40,5 +40,34 @@ namespace AlneTra.Tests
             phone.Run("tap loginButton");
             return phone;
         }
+
+        // Carousel from the app's start to the login page: onboarding skipped, then "Üye Olun".
+        public static Phone CarouselAtLogin(LoyaltyServer server)
+        {
+            var phone = new Phone("Carousel", server.Url);
+            phone.Run("tap SkipButton");
+            phone.Run("tap btRegister");
+            return phone;
+        }
+
+        // Carousel's home page as a guest: the login page's skip.
+        public static Phone CarouselGuest(LoyaltyServer server)
+        {
+            var phone = CarouselAtLogin(server);
+            phone.Run("tap SkipLabel");
+            return phone;
+        }
+
+        // Carousel's home page, logged in in Türkçe, as a Turkish user does.
+        public static Phone CarouselLoggedIn(LoyaltyServer server, string mobile, string password)
+        {
+            var phone = CarouselAtLogin(server);
+            phone.Run("tap ChangeLanguageLabel");
+            phone.Run("answer Türkçe");
+            phone.Run("type MobileEntry " + mobile);
+            phone.Run("type PasswordEntry " + password);
+            phone.Run("tap btLogin");
+            return phone;
+        }
     }
 }
