@@ -153,7 +153,7 @@ namespace Syncfusion.XForms.DataForm.Editors
     /// <summary>
     /// A choice from a drop-down item's list; the chosen entry's value is written.
     /// </summary>
-    class DataFormDropDownEditor : DataFormEditor<DataFormPicker>
+    class DataFormDropDownEditor : DataFormPickerEditor
     {
         public DataFormDropDownEditor(SfDataForm dataForm) : base(dataForm)
         {
@@ -173,21 +173,6 @@ namespace Syncfusion.XForms.DataForm.Editors
         {
             var item = (DataFormDropDownItem)ItemOf(view);
             DataForm.ItemManager.SetValue(item, item.ValueOf(view.SelectedItem));
-        }
-
-        protected override void OnWireEvents(DataFormPicker view)
-        {
-            view.SelectedIndexChanged += OnSelectedIndexChanged;
-        }
-
-        protected override void OnUnWireEvents(DataFormPicker view)
-        {
-            view.SelectedIndexChanged -= OnSelectedIndexChanged;
-        }
-
-        void OnSelectedIndexChanged(object sender, EventArgs e)
-        {
-            OnCommitValue((DataFormPicker)sender);
         }
     }
 
