@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using HeadlessPhone;
 using Loyalty;
@@ -190,6 +191,26 @@ namespace AlneTra.Tests
             Assert.Equal("AlneTra.Views.Login.LoginPage", phone.PageType);
             Assert.Contains("BorderlessEntry MobileEntry \"\"", screen);
             Assert.Contains("no tab 'Profil'", phone.Run("tab Profil"));
+        }
+
+        // After the exit a guest sees nothing of the customer: no name, no history, no notification.
+        [Fact]
+        public void LoggingOutLeavesNothingOfTheCustomer()
+        {
+            using var server = LoyaltyServer.Start();
+            lock (server.Store)
+                server.Store.Seed.Notifications.Add(new Notification { Mobile = Mobile, Subject = "Only for Ayla", Body = "Your gift.", BeginDate = DateTime.Today, SentDate = DateTime.Now });
+            using var phone = LoggedIn(server);
+            phone.Run("tab Profil");
+            Assert.Contains("Label \"Only for Ayla\"", phone.Run("tap \"Notifications\""));
+            phone.Run("back");
+            phone.Run("menu Çıkış");
+            phone.Run("tap SkipLabel");
+            Assert.DoesNotContain("Ayla Demir", phone.Run("tab Profil"));
+            Assert.Contains("dialog: alert \"Error\" \"Card not found.\"", phone.Run("tap \"Transactions History\""));
+            phone.Run("answer Accept");
+            phone.Run("back");
+            Assert.Contains("Label noNotifications \"No new notifications\"", phone.Run("tap \"Notifications\""));
         }
 
         // ---- the input checks these jobs rest on ----

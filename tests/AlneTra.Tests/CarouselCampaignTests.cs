@@ -159,6 +159,23 @@ namespace AlneTra.Tests
             Assert.Contains("Label \"5000\"", phone.Run("steps 9000"));
         }
 
+        // The page opened again counts each step once.
+        [Fact]
+        public void StepsCountOnceOnThePedometerOpenedAgain()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "5321234567", "1234");
+            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
+            phone.Run("location 40.3790 49.8480");
+            phone.Run("tap listCampaigns#3");
+            phone.Run("tap btGotoPedometer");
+            phone.Run("steps 100");
+            phone.Run("back");
+            phone.Run("tap btGotoPedometer");
+            phone.Run("steps 1000");
+            Assert.Contains("Label \"2100\"", phone.Run("steps 1000"));
+        }
+
         // ---- the register prompt, prize quotas and the gain limit
 
         // A guest who goes for a prize or the pedometer is asked to sign up, and gets nothing.

@@ -116,6 +116,40 @@ namespace AlneTra.Tests
             Assert.Equal(Login, phone.PageType);
         }
 
+        // The next customer on the phone sees no notification of the one who logged out.
+        [Fact]
+        public void LoggingOutLeavesNoNotificationToTheNextCustomer()
+        {
+            using var server = LoyaltyServer.Start();
+            Customers.Activated(server, "501234567", "1234");
+            Customers.Activated(server, "507654321", "4321", "leyla@example.com");
+            lock (server.Store)
+                server.Store.Seed.Notifications.Add(new Notification { Mobile = "501234567", Subject = "Only for Ayla", Body = "Your gift.", BeginDate = DateTime.Today, SentDate = DateTime.Now });
+            using var phone = Customers.ZalteVanLoggedIn(server, "501234567", "1234");
+            Assert.Contains("Label \"Only for Ayla\"", phone.Run("tab Notifications"));
+            phone.Run("menu Back to Exit");
+            phone.Run("type mobile 507654321");
+            phone.Run("type password 4321");
+            phone.Run("tap loginButton");
+            var screen = phone.Run("tab Notifications");
+            Assert.Contains("Label \"Weekend offer\"", screen);
+            Assert.DoesNotContain("Only for Ayla", screen);
+        }
+
+        // A customer who was never sent a notification logs in, and again at the next start.
+        [Fact]
+        public void ACustomerWithoutNotificationsLogsIn()
+        {
+            using var server = LoyaltyServer.Start();
+            lock (server.Store)
+                server.Store.Seed.Notifications.Clear();
+            Customers.Activated(server, "501234567", "1234");
+            using var phone = Customers.ZalteVanLoggedIn(server, "501234567", "1234");
+            Assert.Equal(Campaigns, phone.PageType);
+            phone.Run("start");
+            Assert.Equal(Campaigns, phone.PageType);
+        }
+
         [Fact]
         public void SigningUpSendsAnActivationCodeAndAsksForIt()
         {

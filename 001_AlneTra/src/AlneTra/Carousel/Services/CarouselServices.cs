@@ -585,9 +585,9 @@ namespace AlneTra.Carousel.Services
         }
 
         /// <summary>
-        /// Clears only the identity and credentials that gate requests. Profile, balance, step
-        /// counters and the static caches remain, so a different user signing in next could briefly
-        /// see the old lists. Setting the password to "" deletes it from SecureStorage.
+        /// Clears the identity and credentials that gate requests, what names the customer and the
+        /// cached notifications. Balance, step counters and the other static caches remain. Setting
+        /// the password to "" deletes it from SecureStorage.
         /// </summary>
         public static void Logout()
         {
@@ -595,6 +595,10 @@ namespace AlneTra.Carousel.Services
             Fields.CardId = 0;
             Fields.Mobile = "";
             Fields.Password = "";
+            Fields.Name = "";
+            Fields.Surname = "";
+            Fields.CardNo = "";
+            NotificationList = new List<MessageLogModel>();
         }
     }
 }

@@ -40,6 +40,7 @@ namespace AlneTra.Carousel.Views
         double polyMaxX;
         double polyMaxY;
         Action ActionButtonAction;
+        EventHandler<PedometerReadingEventArgs> ReadingChanged;
         public string CampaignId
         {
             set
@@ -332,7 +333,10 @@ namespace AlneTra.Carousel.Views
                         CarouselServices.Fields.StepsReset(ViewModel.Campaign.CampaignId.ToString());
                     }
                 }
-                CrossDeviceSensors.Current.Pedometer.OnReadingChanged += (s, a) =>
+                // One handler on the shared sensor, taken off before it is put on again and when
+                // the page disappears, so a page opened again does not count each step twice.
+                CrossDeviceSensors.Current.Pedometer.OnReadingChanged -= ReadingChanged;
+                ReadingChanged = (s, a) =>
                 {
                     // This uses NewSteps from before this reading is applied, so HasSteps reflects
                     // the previous reading.
@@ -367,6 +371,7 @@ namespace AlneTra.Carousel.Views
                         ViewModel.HasSteps = true;
                     }
                 };
+                CrossDeviceSensors.Current.Pedometer.OnReadingChanged += ReadingChanged;
                 CrossDeviceSensors.Current.Pedometer.StartReading(-1);
             }
 
@@ -455,6 +460,7 @@ namespace AlneTra.Carousel.Views
                 cts.Cancel();
             // StopReading is called only when the sensor exists.
             if (CrossDeviceSensors.Current.Pedometer.IsSupported) CrossDeviceSensors.Current.Pedometer.StopReading();
+            CrossDeviceSensors.Current.Pedometer.OnReadingChanged -= ReadingChanged;
             base.OnDisappearing();
         }
 

@@ -353,7 +353,9 @@ namespace AlneTra.ZalteVan.Services
 			{
 				item.TrimStringProperties();
 			}
-            // Max throws when no notification has a SentDate, for example when the list is empty.
+            // With no SentDate at all (an empty list, say), the flag and the stored date stay as they are.
+            if (!NotificationList.Any(x => x.SentDate != null))
+                return NotificationList;
             var maxAsDate = NotificationList.Where(x => x.SentDate != null).Max(x => x.SentDate.Value);
 			// Flags new notifications only once a previous timestamp exists. On the first fetch it
 			// just records the newest date.
@@ -478,14 +480,15 @@ namespace AlneTra.ZalteVan.Services
         }
 
 		/// <summary>
-		/// Clears only the sign-in fields. Balance, profile and cached lists stay stored until the
-		/// next login overwrites them.
+		/// Clears the sign-in fields and the cached notifications. Balance and profile stay stored
+		/// until the next login overwrites them.
 		/// </summary>
 		public static void Logout()
 		{
 			Fields.CustomerId = 0;
 			Fields.Mobile = "";
 			Fields.Password = "";
+			NotificationList = new List<MessageLogModel>();
 		}
     }
 }
