@@ -36,7 +36,7 @@ namespace HeadlessPhone
         /// <summary>How long a command may keep the app busy before the phone answers anyway.</summary>
         public static TimeSpan Cap { get; set; } = TimeSpan.FromSeconds(15);
 
-        /// <summary>Runs one command (show, type, tap, tab, menu, back, answer, scan, steps, location, start).</summary>
+        /// <summary>Runs one command (show, type, tap, tab, menu, back, answer, scan, steps, location, wait, start).</summary>
         public string Run(string command) => command.Trim() == "start" ? Restart() : (string)Invoke("Run", command);
 
         /// <summary>

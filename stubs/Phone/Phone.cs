@@ -83,7 +83,9 @@ namespace HeadlessPhone
         /// </summary>
         public string Run(string command)
         {
-            var reply = loop.Invoke(() => Execute(command.Trim()));
+            command = command.Trim();
+            // Waiting runs off the loop, so that the work each tick hands to the loop runs before the next.
+            var reply = command.Split(' ')[0] == "wait" ? Wait(command.Substring(4).Trim()) : loop.Invoke(() => Execute(command));
             if (!string.IsNullOrEmpty(reply))
                 Tell(reply);
             Settle();
@@ -162,7 +164,7 @@ namespace HeadlessPhone
                         Geolocation.DeviceLocation = new Location(latitude, longitude, 0);
                         return null;
                     default:
-                        return $"unknown command '{verb}' (show, type NAME TEXT, tap NAME|\"TEXT\", tab TEXT, menu TEXT, back, answer TEXT, scan TEXT, steps N, location LAT LON, start, quit)";
+                        return $"unknown command '{verb}' (show, type NAME TEXT, tap NAME|\"TEXT\", tab TEXT, menu TEXT, back, answer TEXT, scan TEXT, steps N, location LAT LON, wait SECONDS, start, quit)";
                 }
             }
             catch (Refused e)
@@ -512,6 +514,22 @@ namespace HeadlessPhone
                     return "no dialog is open";
             }
             dialogs.Remove(dialog);
+            return null;
+        }
+
+        /// <summary>The user waits that many seconds: the phone's clock runs the app's timers due in that time.</summary>
+        string Wait(string seconds)
+        {
+            if (!double.TryParse(seconds, NumberStyles.Float, CultureInfo.InvariantCulture, out var span) || span < 0)
+                return "usage: wait SECONDS";
+            try
+            {
+                loop.Advance(TimeSpan.FromSeconds(span));
+            }
+            catch (InvalidOperationException e) when (e.InnerException != null)
+            {
+                Crash(e.InnerException);
+            }
             return null;
         }
 

@@ -1,11 +1,12 @@
 // Stands in for the phone's main (UI) thread: one thread that runs the app's work from a queue,
 // with a SynchronizationContext so that every await of the app comes back to it, and the timers
-// of Device.StartTimer. It also tells when the app has settled (nothing queued, no HTTP call
+// of Device.StartTimer on the phone's own clock (real time, moved on at once by `wait`). It also tells when the app has settled (nothing queued, no HTTP call
 // under way, no short timer or async handler still running).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Threading;
 
 namespace HeadlessPhone
@@ -21,9 +22,12 @@ namespace HeadlessPhone
         static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
 
         readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
-        readonly HashSet<Timer> timers = new HashSet<Timer>();
+        readonly List<PhoneTimer> timers = new List<PhoneTimer>();
+        readonly Timer waker;
         readonly Thread thread;
         readonly Stopwatch clock = Stopwatch.StartNew();
+        TimeSpan skew;
+        volatile bool advancing;
         int running, asyncHandlers, settledHandlers, shortTimers;
         long lastActivity;
 
@@ -34,6 +38,7 @@ namespace HeadlessPhone
 
         public PhoneLoop()
         {
+            waker = new Timer(_ => Enqueue(RunDue), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
             thread = new Thread(Run) { IsBackground = true, Name = "phone main thread" };
             thread.Start();
         }
@@ -91,38 +96,130 @@ namespace HeadlessPhone
             Touch();
         }
 
+        /// <summary>The phone's clock: real time since the phone started, plus what `wait` moved it on.</summary>
+        public TimeSpan Now
+        {
+            get
+            {
+                lock (timers)
+                    return clock.Elapsed + skew;
+            }
+        }
+
         public void StartTimer(TimeSpan interval, Func<bool> callback)
         {
-            var firstTick = interval <= ShortTimer;
-            if (firstTick)
+            var timer = new PhoneTimer { Interval = interval, Callback = callback, FirstTick = interval <= ShortTimer };
+            if (timer.FirstTick)
                 Interlocked.Increment(ref shortTimers);
-            Timer timer = null;
-            timer = new Timer(_ => Enqueue(() =>
-            {
-                if (firstTick)
-                {
-                    firstTick = false;
-                    Interlocked.Decrement(ref shortTimers);
-                }
-                var again = false;
-                try
-                {
-                    again = callback();
-                }
-                finally
-                {
-                    lock (timers)
-                    {
-                        if (again && timers.Contains(timer))
-                            timer.Change(interval, Timeout.InfiniteTimeSpan);
-                        else if (timers.Remove(timer))
-                            timer.Dispose();
-                    }
-                }
-            }), null, Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
             lock (timers)
+            {
+                timer.Due = clock.Elapsed + skew + interval;
                 timers.Add(timer);
-            timer.Change(interval, Timeout.InfiniteTimeSpan);
+            }
+            Wake();
+        }
+
+        /// <summary>
+        /// The user waits (called off the loop): the clock moves that far at once, and each tick
+        /// that falls due in that time runs in order on the loop, with the clock at its time; the
+        /// work a tick hands to the loop runs before the next tick.
+        /// </summary>
+        public void Advance(TimeSpan span)
+        {
+            var end = Now + span;
+            advancing = true;
+            try
+            {
+                while (NextDue(end) is PhoneTimer timer)
+                {
+                    MoveClockTo(timer.Due);
+                    Invoke(() =>
+                    {
+                        Tick(timer);
+                        return 0;
+                    });
+                    while (queue.Count > 0 || Volatile.Read(ref running) > 0)
+                        Thread.Sleep(1);
+                }
+                MoveClockTo(end);
+            }
+            finally
+            {
+                advancing = false;
+                Wake();
+            }
+        }
+
+        void MoveClockTo(TimeSpan time)
+        {
+            lock (timers)
+                if (time > clock.Elapsed + skew)
+                    skew = time - clock.Elapsed;
+        }
+
+        PhoneTimer NextDue(TimeSpan time)
+        {
+            lock (timers)
+                return timers.Where(t => t.Due <= time).OrderBy(t => t.Due).FirstOrDefault();
+        }
+
+        /// <summary>Runs one tick: the callback again in its interval when it asks for that, else the timer ends.</summary>
+        void Tick(PhoneTimer timer)
+        {
+            lock (timers)
+                timers.Remove(timer);
+            if (timer.FirstTick)
+            {
+                timer.FirstTick = false;
+                Interlocked.Decrement(ref shortTimers);
+            }
+            if (!timer.Callback())
+                return;
+            lock (timers)
+            {
+                timer.Due = clock.Elapsed + skew + timer.Interval;
+                if (!queue.IsAddingCompleted)
+                    timers.Add(timer);
+            }
+        }
+
+        /// <summary>Sets the real-time waker to the first tick due; it runs the ticks due on the loop.</summary>
+        void Wake()
+        {
+            lock (timers)
+            {
+                if (queue.IsAddingCompleted)
+                    return;
+                if (timers.Count == 0)
+                {
+                    waker.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
+                    return;
+                }
+                var wait = timers.Min(t => t.Due) - (clock.Elapsed + skew);
+                waker.Change(wait < TimeSpan.Zero ? TimeSpan.Zero : wait, Timeout.InfiniteTimeSpan);
+            }
+        }
+
+        void RunDue()
+        {
+            if (advancing)
+                return;
+            try
+            {
+                while (NextDue(Now) is PhoneTimer timer)
+                    Tick(timer);
+            }
+            finally
+            {
+                Wake();
+            }
+        }
+
+        sealed class PhoneTimer
+        {
+            public TimeSpan Due, Interval;
+            public Func<bool> Callback;
+            public bool FirstTick;
         }
 
         /// <summary>
@@ -188,11 +285,10 @@ namespace HeadlessPhone
         {
             lock (timers)
             {
-                foreach (var timer in timers)
-                    timer.Dispose();
                 timers.Clear();
+                queue.CompleteAdding();
             }
-            queue.CompleteAdding();
+            waker.Dispose();
         }
     }
 

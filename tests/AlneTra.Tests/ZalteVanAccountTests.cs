@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Threading;
 using HeadlessPhone;
 using Loyalty;
 using Xunit;
@@ -191,8 +190,7 @@ namespace AlneTra.Tests
             using var phone = Customers.ZalteVanInEnglish(server);
             SignUp(phone, "502223344");
             Assert.Contains("Button btnRequestCode \"Resend Activation Code\" (disabled)", phone.Run("show"));
-            Thread.Sleep(TimeSpan.FromSeconds(302));
-            Assert.Contains("dialog: alert \"Error\" \"Can't send your activation code!", phone.Run("show"));
+            Assert.Contains("dialog: alert \"Error\" \"Can't send your activation code!", phone.Run("wait 300"));
             phone.Run("answer Accept");
             string first;
             lock (server.Store)
