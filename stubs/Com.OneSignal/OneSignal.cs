@@ -38,10 +38,6 @@ namespace Com.OneSignal
         public void SetSubscription(bool enable)
         {
         }
-
-        public void SendTag(string key, string value)
-        {
-        }
     }
 }
 
@@ -67,7 +63,6 @@ namespace Com.OneSignal.Abstractions
         void RegisterForPushNotifications();
         void IdsAvailable(IdsAvailableCallback idsAvailableCallback);
         void SetSubscription(bool enable);
-        void SendTag(string key, string value);
     }
 
     public class OneSignalBuilder

@@ -1,7 +1,7 @@
 // Stands in for the loyalty back end the app calls: an in-memory ASP.NET Core minimal API that
 // answers the mobile web API under "api/services/loyalty/mobile" (each method with and without
-// the "2" suffix) and the token call "api/TokenAuth/Authenticate". What the real back end would
-// send by SMS or e-mail is printed on the console and kept in LoyaltyStore.Sent.
+// the "2" suffix). What the real back end would send by SMS or e-mail is printed on the console
+// and kept in LoyaltyStore.Sent.
 //   dotnet run --project stubs/LoyaltyServer -- --urls http://127.0.0.1:5080
 // In-process: using var server = LoyaltyServer.Start(); then server.Url, server.Store, server.Sent.
 
@@ -161,12 +161,6 @@ namespace Loyalty
                 }
             }
             app.Map(MobilePath + "{**rest}", (string rest) => Reply.Fail("Unknown method: " + rest));
-            app.MapPost("/api/TokenAuth/Authenticate", async (HttpRequest request) =>
-            {
-                var args = await Args.ReadAsync(request);
-                lock (store)
-                    return store.Authenticate(args);
-            });
 
             app.Start();
             return new LoyaltyServer(app, store);

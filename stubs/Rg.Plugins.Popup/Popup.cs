@@ -70,16 +70,6 @@ namespace Rg.Plugins.Popup.Pages
         }
 
         /// <summary>
-        /// The phone's tap on the area around the popup.
-        /// </summary>
-        public Task SendBackgroundClick()
-        {
-            if (OnBackgroundClicked())
-                return Services.PopupNavigation.Remove(this, true);
-            return Task.CompletedTask;
-        }
-
-        /// <summary>
         /// The device's back button closes the popup.
         /// </summary>
         protected override bool OnBackButtonPressed()

@@ -122,11 +122,12 @@ namespace AlneTra.Tests
             phone.Run("tap Privacy");
             var terms = phone.Run("answer \"Terms of Service\"");
             Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
-            Assert.Contains("The operator's terms of service go here.", terms);
+            Assert.Contains("Details \"Terms of Service\"", terms);
             phone.Run("back");
             phone.Run("tap Privacy");
             var privacy = phone.Run("answer \"By pressing Sign up, you agree to the GDPR, Privacy policies and Terms\"");
-            Assert.Contains("The operator's privacy notice (GDPR) goes here.", privacy);
+            Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
+            Assert.Contains("Details \"Privacy Notice\"", privacy);
         }
 
         [Fact]

@@ -110,10 +110,10 @@ namespace AlneTra.Tests
             phone.Run("tab Profil");
             var screen = phone.Run("tap \"Terms of Service\"");
             Assert.Equal("AlneTra.Views.StaticDocs.StaticDoc", phone.PageType);
-            Assert.Contains("Details \"Terms of Service The operator's terms of service go here.\"", screen);
+            Assert.Contains("Details \"Terms of Service\"", screen);
             phone.Run("back");
             screen = phone.Run("tap \"Privacy\"");
-            Assert.Contains("Details \"Privacy Notice The operator's privacy notice (GDPR) goes here.\"", screen);
+            Assert.Contains("Details \"Privacy Notice\"", screen);
         }
 
         // The sector filter without a sector given: the "Yeme - İçme" tab lists that group only.

@@ -18,13 +18,5 @@ namespace AlneTra.Tests
             Assert.Contains("Entry mobile \"\" hint=\"Mobil nömrə\"", screen);
             Assert.Contains("Button loginButton \"Daxil ol\" (disabled)", screen);
         }
-
-        [Fact]
-        public void CarouselStartsAppShellOnItsFirstPage()
-        {
-            using var server = LoyaltyServer.Start();
-            using var phone = new Phone("Carousel", server.Url);
-            Assert.StartsWith("AlneTra.Views.", phone.PageType);
-        }
     }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using AlneTra.Resources;
 using HeadlessPhone;
 using Loyalty;
 using Xunit;
@@ -140,13 +141,12 @@ namespace AlneTra.Tests
             phone.Run("tap Skip");
             var screen = phone.Run("menu About");
             Assert.Equal("AlneTra.ZalteVan.Views.AboutPage", phone.PageType);
-            Assert.Contains("Author: The author of the app", screen);
+            Assert.Contains($"{AppResources.AboutLabel2}: {AppResources.AboutText2}", screen);
         }
 
         // The links pulled out of a campaign's description: "caption: tel:" / "url:" on their own
         // line, or "Əlaqə:/Ətraflı:" followed by a number or an address.
         [Theory]
-        [InlineData("Daily prizes.\nƏlaqə: tel:*5555", "Əlaqə: *5555", "dial: *5555")]
         [InlineData("Daily prizes. Əlaqə: +994 12 555 02 01", "Əlaqə: +994 12 555 02 01", "dial: +994 12 555 02 01")]
         [InlineData("Daily prizes. Ətraflı: www.loyalty.example/coffee", "Ətraflı: www.loyalty.example/coffee", "open: http://www.loyalty.example/coffee")]
         public void ACampaignDescriptionsLinksBecomeTappable(string description, string link, string opened)

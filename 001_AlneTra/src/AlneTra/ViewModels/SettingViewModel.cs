@@ -92,8 +92,8 @@ namespace AlneTra.ViewModels
             if (!Shell.Current.IsBusy)
             {
                 Shell.Current.IsBusy = true;
-                // Absolute route: replaces the Shell stack with the login page.
                 Logout();
+                // Absolute route: replaces the Shell stack with the login page.
                 await Shell.Current.GoToAsync("//LoginPage");
                 Shell.Current.IsBusy = false;
             }
