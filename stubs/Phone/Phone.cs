@@ -1,5 +1,5 @@
-// Stands in for the phone the app runs on: the Xamarin.Forms platform (Forms.Init, the renderers,
-// the dialogs) and the user's hands. It starts the app on its one main loop and takes commands,
+// Stands in for the phone the app runs on: the Xamarin.Forms platform (its services, the
+// renderers, the dialogs) and the user's hands. It starts the app on its one main loop and takes commands,
 // one a line, answering each with what the screen then shows.
 using System;
 using System.Collections;
@@ -46,7 +46,6 @@ namespace HeadlessPhone
             Device.Info = new PhoneDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.RegisterSingleton<ISystemResourcesProvider>(new PhoneSystemResources());
-            RegisterAppServices();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (page, args) => Open(args));
             MessagingCenter.Subscribe<Page, ActionSheetArguments>(this, Page.ActionSheetSignalName, (page, args) => Open(args));
             MessagingCenter.Subscribe<Page, PromptArguments>(this, Page.PromptSignalName, (page, args) => Open(args));
@@ -56,7 +55,6 @@ namespace HeadlessPhone
                 loop.Invoke(() =>
                 {
                     StartApp(project, serverUrl);
-                    Application.Current.SendStart();
                     return 0;
                 });
             }
@@ -472,19 +470,12 @@ namespace HeadlessPhone
                 popup.SendBackButtonPressed();
                 return null;
             }
-            var main = Screen.MainPage;
-            if (main == null)
+            // Else the activity on top takes the key.
+            var activity = Android.App.Host.Top;
+            if (activity == null)
                 return "no app on screen";
-            var modals = main.Navigation.ModalStack;
-            if (modals.Count > 0)
-            {
-                if (!modals[modals.Count - 1].SendBackButtonPressed())
-                    _ = main.Navigation.PopModalAsync();
-                else
-                    SendBackwards();
-                return null;
-            }
-            return main.SendBackButtonPressed() ? null : "the app went to the background";
+            activity.OnBackPressed();
+            return null;
         }
 
         string Answer(string text)

@@ -35,6 +35,12 @@ namespace Xamarin.Essentials
             public virtual bool ShouldShowRationale() => false;
         }
 
+        /// <summary>A permission of the Android platform: the manifest's permissions behind it.</summary>
+        public abstract class BasePlatformPermission : BasePermission
+        {
+            public virtual (string androidPermission, bool isRuntime)[] RequiredPermissions => new (string, bool)[0];
+        }
+
         public class Camera : BasePermission
         {
         }
