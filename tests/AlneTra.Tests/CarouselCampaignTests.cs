@@ -144,7 +144,8 @@ namespace AlneTra.Tests
             Assert.Equal(counts, screen.Contains("Label \"/ 5000 Adım\""));
         }
 
-        // The sensor reports a running total: each reading adds what it grew by, up to the goal.
+        // The sensor reports a running total: each reading adds what it grew by, once also on the
+        // page opened again, up to the goal.
         [Fact]
         public void StepsAddUpFromTheSensorToTheGoal()
         {
@@ -156,24 +157,11 @@ namespace AlneTra.Tests
             phone.Run("tap btGotoPedometer");
             phone.Run("steps 100");
             Assert.Contains("Label \"350\"", phone.Run("steps 250"));
-            Assert.Contains("Label \"5000\"", phone.Run("steps 9000"));
-        }
-
-        // The page opened again counts each step once.
-        [Fact]
-        public void StepsCountOnceOnThePedometerOpenedAgain()
-        {
-            using var server = LoyaltyServer.Start();
-            Customers.Activated(server, "5321234567", "1234");
-            using var phone = Customers.CarouselLoggedIn(server, "5321234567", "1234");
-            phone.Run("location 40.3790 49.8480");
-            phone.Run("tap listCampaigns#3");
-            phone.Run("tap btGotoPedometer");
-            phone.Run("steps 100");
             phone.Run("back");
             phone.Run("tap btGotoPedometer");
             phone.Run("steps 1000");
-            Assert.Contains("Label \"2100\"", phone.Run("steps 1000"));
+            Assert.Contains("Label \"2350\"", phone.Run("steps 1000"));
+            Assert.Contains("Label \"5000\"", phone.Run("steps 9000"));
         }
 
         // ---- the register prompt, prize quotas and the gain limit
