@@ -83,7 +83,7 @@ namespace Android.App
         public static void Launch(Assembly app)
         {
             var launcher = app.GetTypes().First(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
-            new Context().StartActivity(new Intent(null, launcher).AddFlags(ActivityFlags.NewTask));
+            new Context().StartActivity(new Intent(null, launcher));
         }
 
         internal static void Start(Intent intent)

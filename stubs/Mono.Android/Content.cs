@@ -43,20 +43,14 @@ namespace Android.Content
 
         internal Type Component { get; }
 
-        internal ActivityFlags Flags { get; private set; }
-
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            Flags |= flags;
-            return this;
-        }
+        // Each launch starts a new activity here: no flag changes that.
+        public Intent AddFlags(ActivityFlags flags) => this;
     }
 
     [Flags]
     public enum ActivityFlags
     {
         ClearTop = 0x04000000,
-        NewTask = 0x10000000,
         SingleTop = 0x20000000
     }
 }

@@ -27,7 +27,7 @@ namespace Xamarin.Forms.Platform.Android
 
         protected void LoadApplication(Application application)
         {
-            this.application = application ?? throw new ArgumentNullException(nameof(application));
+            this.application = application;
             Host.Loaded(application);
         }
 

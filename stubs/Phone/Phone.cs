@@ -1,6 +1,6 @@
 // Stands in for the phone the app runs on: the Xamarin.Forms platform (its services, the
-// renderers, the dialogs) and the user's hands. It starts the app on its one main loop and takes commands,
-// one a line, answering each with what the screen then shows.
+// renderers, the dialogs) and the user's hands. It starts the app on its one main loop and takes
+// commands, one a line, answering each with what the screen then shows.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,7 +1,8 @@
 // Stands in for the phone's main (UI) thread: one thread that runs the app's work from a queue,
 // with a SynchronizationContext so that every await of the app comes back to it, and the timers
-// of Device.StartTimer on the phone's own clock (real time, moved on at once by `wait`). It also tells when the app has settled (nothing queued, no HTTP call
-// under way, no short timer or async handler still running).
+// of Device.StartTimer on the phone's own clock (real time, moved on at once by `wait`). It also
+// tells when the app has settled (nothing queued, no HTTP call under way, no short timer or async
+// handler still running).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -97,7 +98,7 @@ namespace HeadlessPhone
         }
 
         /// <summary>The phone's clock: real time since the phone started, plus what `wait` moved it on.</summary>
-        public TimeSpan Now
+        TimeSpan Now
         {
             get
             {
@@ -113,7 +114,7 @@ namespace HeadlessPhone
                 Interlocked.Increment(ref shortTimers);
             lock (timers)
             {
-                timer.Due = clock.Elapsed + skew + interval;
+                timer.Due = Now + interval;
                 timers.Add(timer);
             }
             Wake();
@@ -153,7 +154,7 @@ namespace HeadlessPhone
         void MoveClockTo(TimeSpan time)
         {
             lock (timers)
-                if (time > clock.Elapsed + skew)
+                if (time > Now)
                     skew = time - clock.Elapsed;
         }
 
@@ -177,7 +178,7 @@ namespace HeadlessPhone
                 return;
             lock (timers)
             {
-                timer.Due = clock.Elapsed + skew + timer.Interval;
+                timer.Due = Now + timer.Interval;
                 if (!queue.IsAddingCompleted)
                     timers.Add(timer);
             }
@@ -195,7 +196,7 @@ namespace HeadlessPhone
                     waker.Change(Timeout.InfiniteTimeSpan, Timeout.InfiniteTimeSpan);
                     return;
                 }
-                var wait = timers.Min(t => t.Due) - (clock.Elapsed + skew);
+                var wait = timers.Min(t => t.Due) - Now;
                 waker.Change(wait < TimeSpan.Zero ? TimeSpan.Zero : wait, Timeout.InfiniteTimeSpan);
             }
         }
