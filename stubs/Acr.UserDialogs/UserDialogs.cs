@@ -25,6 +25,11 @@ namespace Acr.UserDialogs
     public static class UserDialogs
     {
         public static IUserDialogs Instance { get; } = new PageDialogs();
+
+        // The dialogs go through the current page on the headless phone: nothing to set up.
+        public static void Init(Android.App.Activity activity)
+        {
+        }
     }
 
     class PageDialogs : IUserDialogs

@@ -67,6 +67,17 @@ namespace GoogleVisionBarCodeScanner
     }
 }
 
+namespace GoogleVisionBarCodeScanner.Droid
+{
+    public static class RendererInitializer
+    {
+        // The phone's camera hands its codes to the camera views: nothing to set up.
+        public static void Init()
+        {
+        }
+    }
+}
+
 namespace BarcodeScanner.XF
 {
     // The app imports this namespace too; the package keeps its types in GoogleVisionBarCodeScanner.

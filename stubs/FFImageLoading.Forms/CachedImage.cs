@@ -48,3 +48,14 @@ namespace FFImageLoading.Work
     {
     }
 }
+
+namespace FFImageLoading.Forms.Platform
+{
+    public static class CachedImageRenderer
+    {
+        // No image is drawn on the headless phone: nothing to set up.
+        public static void Init(bool? enableFastRenderer)
+        {
+        }
+    }
+}

@@ -30,6 +30,11 @@ namespace Android.App
         {
         }
 
+        /// <summary>The user's answer to a permission request (the headless phone grants them without asking).</summary>
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
+        {
+        }
+
         /// <summary>The back key: the task's root goes behind the home screen (Android 12 on), another activity ends.</summary>
         public virtual void OnBackPressed()
         {

@@ -1,6 +1,6 @@
 // Stands in for the Android part of Xamarin.Forms (Xamarin.Forms.Platform.Android): Forms.Init,
-// the activity that hosts the app (LoadApplication hands the app to the device, OnStart starts it,
-// the back key goes to the page on top) and the web view's renderer base.
+// ExportRenderer, the activity that hosts the app (LoadApplication hands the app to the device,
+// OnStart starts it, the back key goes to the page on top) and the web view's renderer base.
 using System;
 using Android.App;
 using Android.Content;
@@ -14,6 +14,15 @@ namespace Xamarin.Forms
         // The headless phone set the platform services (Device.PlatformServices, Device.Info)
         // before it launched the app: nothing is left to set up here.
         public static void Init(Context activity, Bundle bundle)
+        {
+        }
+    }
+
+    /// <summary>Names the renderer of a view on Android (nothing is rendered on the headless phone).</summary>
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class ExportRendererAttribute : HandlerAttribute
+    {
+        public ExportRendererAttribute(Type handler, Type target) : base(handler, target)
         {
         }
     }

@@ -465,11 +465,6 @@ namespace HeadlessPhone
                     dialogs.Remove(prompt);
                     return null;
             }
-            if (Screen.TopRoot is PopupPage popup)
-            {
-                popup.SendBackButtonPressed();
-                return null;
-            }
             // Else the activity on top takes the key.
             var activity = Android.App.Host.Top;
             if (activity == null)

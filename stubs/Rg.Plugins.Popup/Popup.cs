@@ -1,13 +1,14 @@
 // Stand-in for Rg.Plugins.Popup: popup pages shown over the app. A popup is kept on the popup
 // stack, outside the app's navigation (its pages neither disappear nor appear again), and the
-// phone shows the top one over the current page. Animations are kept as settings only (the
-// headless phone draws nothing).
+// phone shows the top one over the current page; the activity hands it the back key. Animations
+// are kept as settings only (the headless phone draws nothing).
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rg.Plugins.Popup.Contracts;
 using Rg.Plugins.Popup.Enums;
 using Rg.Plugins.Popup.Pages;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 [assembly: XmlnsDefinition("http://rotorgames.com", "Rg.Plugins.Popup.Pages")]
@@ -116,6 +117,33 @@ namespace Rg.Plugins.Popup.Services
                 return Task.CompletedTask;
             stack.RemoveAt(stack.Count - 1);
             return Task.CompletedTask;
+        }
+    }
+}
+
+namespace Rg.Plugins.Popup
+{
+    public static class Popup
+    {
+        // The popups need nothing of the activity on the headless phone: nothing to set up.
+        public static void Init(Android.Content.Context context)
+        {
+        }
+
+        /// <summary>
+        /// The device's back key, which the activity hands here first: the popup on top gets it
+        /// (true); with no popup open the given fallback runs (false).
+        /// </summary>
+        public static bool SendBackPressed(Action backPressedHandler = null)
+        {
+            var stack = PopupNavigation.Instance.PopupStack;
+            if (stack.Count > 0)
+            {
+                stack[stack.Count - 1].SendBackButtonPressed();
+                return true;
+            }
+            backPressedHandler?.Invoke();
+            return false;
         }
     }
 }

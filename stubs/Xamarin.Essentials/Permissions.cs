@@ -1,5 +1,5 @@
-// Stands in for Xamarin.Essentials Permissions and the exceptions its device features throw: on
-// the headless phone every permission is granted.
+// Stands in for Xamarin.Essentials Platform (its Android start), Permissions and the exceptions
+// its device features throw: on the headless phone every permission is granted.
 using System;
 using System.Threading.Tasks;
 
@@ -10,6 +10,19 @@ namespace Xamarin.Essentials
         Denied = 1,
         Disabled = 2,
         Granted = 3
+    }
+
+    public static class Platform
+    {
+        // The headless phone's device features need no activity, and its permissions are granted
+        // without a request: nothing to set up or hear back.
+        public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle)
+        {
+        }
+
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults)
+        {
+        }
     }
 
     public static class Permissions

@@ -107,3 +107,14 @@ namespace Xamarin.Forms.Maps
         public static MapSpan FromCenterAndRadius(Position center, Distance radius) => new MapSpan(center, radius);
     }
 }
+
+namespace Xamarin
+{
+    public static class FormsMaps
+    {
+        // No map is drawn on the headless phone: nothing to set up.
+        public static void Init(Android.App.Activity activity, Android.OS.Bundle bundle)
+        {
+        }
+    }
+}

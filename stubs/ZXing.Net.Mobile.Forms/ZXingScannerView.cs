@@ -122,3 +122,25 @@ namespace ZXing.Mobile
         public int Height { get; set; }
     }
 }
+
+namespace ZXing.Net.Mobile.Forms.Android
+{
+    public static class Platform
+    {
+        // The phone's camera hands its codes to the scanner views: nothing to set up.
+        public static void Init()
+        {
+        }
+    }
+}
+
+namespace ZXing.Net.Mobile.Android
+{
+    public static class PermissionsHandler
+    {
+        // The headless phone grants the camera without a request: nothing to hear back.
+        public static void OnRequestPermissionsResult(int requestCode, string[] permissions, global::Android.Content.PM.Permission[] grantResults)
+        {
+        }
+    }
+}

@@ -41,6 +41,18 @@ namespace AlneTra.Tests
         }
 
         [Fact]
+        public void BackClosesThePrizePopupThroughTheActivity()
+        {
+            using var server = LoyaltyServer.Start();
+            lock (server.Store)
+                server.Store.Seed.Campaigns[0] = server.Store.Seed.Campaigns[0] with { IsShowPopupForPrizes = true };
+            using var phone = Customers.CarouselGuest(server);
+            Assert.Equal("AlneTra.Controls.PopupImage", phone.PageType);
+            phone.Run("back");
+            Assert.Equal("AlneTra.Views.ArticleCardPage", phone.PageType);
+        }
+
+        [Fact]
         public void ACampaignOpensWithItsImagesSubtitleDescriptionAndDates()
         {
             using var server = LoyaltyServer.Start();

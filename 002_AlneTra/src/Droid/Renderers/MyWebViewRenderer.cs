@@ -2,6 +2,7 @@ using Android.Content;
 using Android.Runtime;
 using Android.Views;
 using Xamarin.Forms.Platform.Android;
+[assembly: Xamarin.Forms.ExportRenderer(typeof(AlneTra.Controls.MyWebView), typeof(AlneTra.Droid.Renderers.MyWebViewRenderer))]
 namespace AlneTra.Droid.Renderers
 {
     class MyWebViewRenderer : WebViewRenderer
