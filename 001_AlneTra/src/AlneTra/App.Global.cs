@@ -141,15 +141,15 @@ namespace AlneTra
             double num = 0;
             // Splits on both '.' and ',' so either decimal separator works regardless of device
             // culture. The integer part is parsed with the current culture and the fraction part
-            // is added separately. For example, "12,5" gives 12 + 5/10 = 12.5, and "12.05" gives
-            // 12 + 5/100 = 12.05. If the text has more than one separator, any part after the
-            // second one is ignored.
+            // is applied separately with the sign of the integer part. For example, "12,5" gives
+            // 12 + 5/10 = 12.5, "12.05" gives 12 + 5/100 = 12.05, and "-12,5" gives -12 - 5/10. If
+            // the text has more than one separator, any part after the second one is ignored.
             var parts = amount.Split('.', ',');
             // An empty integer part counts as zero, so ",5" gives 0.5. If the integer part is not
             // empty and fails to parse, the fraction is skipped too and the result is 0.
             if (string.IsNullOrEmpty(parts[0]) || double.TryParse(parts[0], out num))
                 if (parts.Length > 1 && parts[1].Length > 0)
-                    num += Convert.ToInt32(parts[1]) / Math.Pow(10, parts[1].Length);
+                    num += (parts[0].Trim().StartsWith("-") ? -1 : 1) * Convert.ToInt32(parts[1]) / Math.Pow(10, parts[1].Length);
             return num;
         }
        
