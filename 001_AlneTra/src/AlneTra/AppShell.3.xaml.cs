@@ -79,7 +79,7 @@ namespace AlneTra
 
             // The shell is kept when any one of these three conditions holds. The master profile
             // pages are used only when none of them does.
-            if (user.HasValue() || Helpers.Settings.ForceOffline || string.IsNullOrEmpty(Helpers.Settings.MasterProfile))
+            if (!user.HasValue() || Helpers.Settings.ForceOffline || string.IsNullOrEmpty(Helpers.Settings.MasterProfile))
             {
                 var initialFlyoutItem = Items.FirstOrDefault();
                 if (initialFlyoutItem is FlyoutItem flyout)
