@@ -60,6 +60,7 @@ namespace AlneTra.Carousel.Controls
             {
                 (bindable as NotificationItemStack).Text = newValue;
                 NotificationItemStack stack = bindable as NotificationItemStack;
+                stack.Children.Clear();
                 string notificationText = stack.Text.ToString();
                 // ParentContext must already hold a NotificationPageViewModel before Text is set,
                 // because AddLinkLabel reads its commands from it.

@@ -56,8 +56,8 @@ namespace AlneTra.ZalteVan.Controls
         }
         
         /// <summary>
-        /// Text is expected to be set once; a second value inserts another description label
-        /// without removing the earlier labels.
+        /// A new value clears the earlier labels first, so a recycled cell shows only the new
+        /// notification.
         /// </summary>
         private static void OnTextChanged(BindableObject bindable, object oldValue, object newValue)
         {
@@ -67,6 +67,7 @@ namespace AlneTra.ZalteVan.Controls
                 view.Text = newValue;
 
                 var notificationStack = bindable as NotificationItemStack;
+                notificationStack.Children.Clear();
                 var description = notificationStack.Text.ToString();
                 // ParentContext must be a NotificationPageViewModel and must already be set,
                 // because AddLinkLabel reads its commands and fails when the view model is null.
