@@ -74,7 +74,7 @@ namespace AlneTra.Carousel.ViewModels
 
             if (vm.IsModal)
             {
-                vm.BackButtonCommand.Execute(parameter);
+                await Xamarin.Forms.Shell.Current.Navigation.PopToRootAsync(false);
             }
             else
             {
