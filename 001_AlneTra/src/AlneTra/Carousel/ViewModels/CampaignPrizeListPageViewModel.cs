@@ -84,7 +84,7 @@ namespace AlneTra.Carousel.ViewModels
 
             // This check also runs after the popup, so a prize with daily quota but no total quota
             // shows both.
-            if (args.DailyQuota <= 0 || args.Quota <= 0)
+            if (Campaign != null && (args.DailyQuota <= 0 || args.Quota <= 0))
             {
                 await Shell.Current.DisplayAlert("", Campaign.NoQuotaMessage, AppResources.Ok);
             }
