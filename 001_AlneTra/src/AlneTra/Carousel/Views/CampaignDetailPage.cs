@@ -37,9 +37,11 @@ namespace AlneTra.Carousel.Views
             {
                 if (value == null)
                     return;
-                // FirstOrDefault gives null when no campaign matches the id, and the lines below
-                // then throw on campaign.Name.
+                // FirstOrDefault gives null when no campaign matches the id, and that case is
+                // skipped.
                 var campaign = CarouselServices.CampaignList.Where(x => x.CampaignId.ToString() == value).FirstOrDefault();
+                if (campaign == null)
+                    return;
                 ViewModel.Title = campaign.Name;
                 ViewModel.Campaign = campaign;
                 ViewModel.Description = campaign.Description;
@@ -56,7 +58,10 @@ namespace AlneTra.Carousel.Views
         public CampaignDetailPage(CampaignShortResult campaign)
         {
             InitializeComponent();
+            ViewModel.Title = campaign.Name;
             ViewModel.Campaign = campaign;
+            ViewModel.Description = campaign.Description;
+            BindingContext = ViewModel;
         }
         /// <summary>
         /// The four patterns run in a fixed order, and each sees the text left after the earlier
@@ -142,6 +147,9 @@ namespace AlneTra.Carousel.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+
+            if (ViewModel.Campaign == null)
+                return;
 
             // Assumes ViewModel.Campaign is set, either by CampaignId or by the constructor that
             // takes a campaign.
