@@ -27,9 +27,11 @@ namespace AlneTra.Carousel.Views
                 // empty.
                 if (!string.IsNullOrEmpty(value))
                 {
-                    // Matches by string form of the id; if no campaign matches, the next line
-                    // throws on Campaign.Prizes.
+                    // Matches by string form of the id; if no campaign matches, the lists are
+                    // left empty.
                     ViewModel.Campaign = CarouselServices.CampaignList.Where(x => x.CampaignId.ToString() == value).FirstOrDefault();
+                    if (ViewModel.Campaign == null)
+                        return;
                     // Featured list is the banner subset; both lists sort by Priority, then newest
                     // Id, so ties keep a stable order.
                     ViewModel.PriorityPrizeList = new System.Collections.ObjectModel.ObservableCollection<Models.MobilePrizeListItem>(ViewModel.Campaign.Prizes.Where(x => x.IsShowOnBanner).OrderByDescending(x => x.Priority).ThenByDescending(x => x.Id).ToList());

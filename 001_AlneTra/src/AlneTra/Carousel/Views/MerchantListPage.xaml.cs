@@ -28,6 +28,8 @@ namespace AlneTra.Carousel.Views
                 // Matching compares the Id's string form with the query value, so "7" matches 7
                 // but "07" does not.
                 var campaign = CarouselServices.CampaignList.Where(x => x.CampaignId.ToString() == value).FirstOrDefault();
+                if (campaign == null)
+                    return;
                 ViewModel.MerchantList = new ObservableCollection<MerchantShortResult>(CarouselServices.MerchantList.Where(x => campaign.MerchantList.Contains(x.Id)).ToList());
                 // BindingContext is set only after a list is built, so the page binds once the
                 // query is applied.

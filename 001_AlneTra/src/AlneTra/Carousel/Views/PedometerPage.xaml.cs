@@ -45,10 +45,11 @@ namespace AlneTra.Carousel.Views
         {
             set
             {
-                // A null query value is ignored. Otherwise the value must match a CampaignId in
-                // CampaignList.
+                // A null query value, or one that matches no CampaignId in CampaignList, is
+                // ignored.
                 if (value == null) return;
                 var result = CarouselServices.CampaignList.Where(x => x.CampaignId.ToString() == value).FirstOrDefault();
+                if (result == null) return;
                 ViewModel.Campaign = result;
                 ViewModel.Title = result.Name;
                 ViewModel.Subtitle = result.Subtitle;

@@ -29,6 +29,8 @@ namespace AlneTra.ZalteVan.Views
 
                 // The ids are compared as strings because query values arrive as text.
                 var campaign = ZalteVanServices.CampaignList.Where(x => x.CampaignId.ToString() == value).FirstOrDefault();
+                if (campaign == null)
+                    return;
                 ViewModel.MerchantList = new ObservableCollection<MerchantShortResult>(ZalteVanServices.MerchantList.Where(x => campaign.MerchantList.Contains(x.Id)).ToList());
 
                 // The page is bound only once a list has been built from a query value.
