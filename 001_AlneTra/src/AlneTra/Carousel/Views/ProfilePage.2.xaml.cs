@@ -48,7 +48,7 @@ namespace AlneTra.Carousel.Views
         }
 
         private int AuxGenderSelector;
-        public readonly string[] colors = { "#000058c4", "#00D500" };
+        public readonly string[] colors = { "#FF0058c4", "#00D500" };
 
         protected override void OnAppearing()
         {
@@ -128,7 +128,7 @@ namespace AlneTra.Carousel.Views
             }
             catch (FlurlHttpException e)
             {
-                var status = e.Call.Response.StatusCode;
+                var status = e.Call.Response?.StatusCode;
                 AppSettingsManager.SetPreference(Global.lastError, $"{localise.GetResourceValue(Keys.connection_density_error)}\n({Global.encKm.appVersion})");
                 Analytics.TrackEvent("Error", new System.Collections.Generic.Dictionary<string, string> {
                     { "Api", $"rest/user/profile" },
@@ -306,8 +306,7 @@ namespace AlneTra.Carousel.Views
 
                     Analytics.TrackEvent("Error", new System.Collections.Generic.Dictionary<string, string> {
                         { "Api", $"rest/user/profile" },
-                        { "BindingContext", $"User.name: _{name.Text}_, User.surname: _{surname.Text}_, "+
-                        $"User.email: _{email.Text}_, User.mobile: _{mobile.Text}_, User.male:_{TabGender.SelectedIndex == 0}_" },
+                        { "BindingContext", $"User.male:_{TabGender.SelectedIndex == 0}_" },
                         { "Errors", errors }
                     });
 
@@ -325,8 +324,7 @@ namespace AlneTra.Carousel.Views
 
                     Dictionary<string, string> d = new Dictionary<string, string>(){
                         { "Api", $"rest/user/profile" },
-                        { "BindingContext", $"User.name: _{name.Text}_, User.surname: _{surname.Text}_, "+
-                        $"User.email: _{email.Text}_, User.mobile: _{mobile.Text}_, User.male:_{TabGender.SelectedIndex == 0}_" }
+                        { "BindingContext", $"User.male:_{TabGender.SelectedIndex == 0}_" }
                     };
                     Analytics.TrackEvent("Error", d);
 
@@ -338,15 +336,14 @@ namespace AlneTra.Carousel.Views
             }
             catch (FlurlHttpException exception)
             {
-                var status = exception.Call.Response.StatusCode;
+                var status = exception.Call.Response?.StatusCode;
 
                 AppSettingsManager.SetPreference(Global.lastError, $"{localise.GetResourceValue(Keys.connection_density_error)}\n({Global.encKm.appVersion})");
 
                 Analytics.TrackEvent("Error", new System.Collections.Generic.Dictionary<string, string> {
                     { "Api", $"rest/user/profile" },
                     { "Flurl Message", exception.Message},
-                    { "BindingContext", $"User.name: _{name.Text}_, User.surname: _{surname.Text}_, " +
-                    $"User.email: _{email.Text}_, User.mobile: _{mobile.Text}_, U.male:_{TabGender.SelectedIndex == 0}_" }
+                    { "BindingContext", $"U.male:_{TabGender.SelectedIndex == 0}_" }
                 });
             }
             catch (Exception)
@@ -355,8 +352,7 @@ namespace AlneTra.Carousel.Views
 
                 Analytics.TrackEvent("Error", new System.Collections.Generic.Dictionary<string, string> {
                     { "Api", $"rest/user/profile" },
-                    { "BindingContext", $"User.name: _{name.Text}_, User.surname: _{surname.Text}_, " +
-                    $"User.email: _{email.Text}_, User.mobile: _{mobile.Text}_, User.male:_{TabGender.SelectedIndex == 0}_" }
+                    { "BindingContext", $"User.male:_{TabGender.SelectedIndex == 0}_" }
                 });
             }
             finally
