@@ -36,6 +36,9 @@ namespace AlneTra.Tests
             Assert.Contains("dialog: alert \"Error\" \"Error occurred successfully!\"", phone.Run("scan https://example.com/menu"));
             phone.Run("answer Accept");
             Assert.Contains("dialog: alert \"Error\" \"This code has already been used.\"", phone.Run("scan QRBonusGain%500100000001"));
+            // A code whose confirmation failed can be scanned again to retry.
+            phone.Run("answer Accept");
+            Assert.Contains("dialog: alert \"Error\" \"This code has already been used.\"", phone.Run("scan QRBonusGain%500100000001"));
             lock (server.Store)
             {
                 Assert.Equal(12.50m, customer.Card.AvailableAmount);

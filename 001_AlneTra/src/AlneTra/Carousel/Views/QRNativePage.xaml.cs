@@ -59,8 +59,8 @@ namespace AlneTra.Carousel.Views
         public void OnScanResult(string result)
         {
             // Repeats of the last accepted code are dropped, so a QR held in front of the camera
-            // fires only once; previousResult is never reset here, so the same code cannot be
-            // rescanned on this page instance.
+            // fires only once; previousResult is reset only when a confirmation fails, so that
+            // code can be scanned again to retry.
             if (result == previousResult)
                 return;
             if (IsScanning == false)
@@ -103,6 +103,7 @@ namespace AlneTra.Carousel.Views
                             await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningError, confirmResult.Message, AlneTra.Resources.AppResources.warningAccept);
                             // Scanning resumes only after the alert is dismissed, so the next code
                             // is not read while the message is on screen.
+                            previousResult = "";
                             IsScanning = true;
                         }
                     }

@@ -33,8 +33,8 @@ namespace AlneTra.Carousel.Views
         {
             
             // A repeat of the last handled code is dropped and scanning resumes, so a code held in
-            // front of the camera is processed once per change of value; previousResult is never
-            // reset here, so the same code scanned again later is also ignored.
+            // front of the camera is processed once per change of value; previousResult is reset
+            // only when a confirmation fails, so that code can be scanned again to retry.
             if (result == previousResult) {
                 Methods.SetIsScanning(true);
                 return; 
@@ -61,6 +61,7 @@ namespace AlneTra.Carousel.Views
                             await Shell.Current.DisplayAlert(AppResources.warningError, resultConfirm.Message, AppResources.warningAccept);
                             // Every path that stays on this page re-enables scanning, otherwise
                             // the camera would stay paused after an alert.
+                            previousResult = "";
                             Methods.SetIsScanning(true);
                         }
                     }

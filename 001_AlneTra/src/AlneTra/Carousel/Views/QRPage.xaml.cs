@@ -139,7 +139,8 @@ namespace AlneTra.Carousel.Views
         private void ScannerView_OnScanResult(Result result)
         {
             // The scanner raises results repeatedly while a code stays in view, so the same text
-            // would otherwise trigger navigation or a confirmation call again.
+            // would otherwise trigger navigation or a confirmation call again. previousResult is
+            // reset only when a confirmation fails, so that code can be scanned again to retry.
             if (result.Text == previousResult)
                 return;
             previousResult = result.Text;
@@ -155,7 +156,10 @@ namespace AlneTra.Carousel.Views
                     if (operationResult.IsSuccess)
                         await Shell.Current.GoToAsync($"{"QRResultPage"}?{"amount"}={operationResult.Result}");
                     else
+                    {
                         await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningError, operationResult.Message, AlneTra.Resources.AppResources.warningAccept);
+                        previousResult = "";
+                    }
                 }
                 else if (type == QRType.QRBonusSpent)
                 {

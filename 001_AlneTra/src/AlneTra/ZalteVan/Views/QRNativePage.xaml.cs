@@ -52,8 +52,8 @@ namespace AlneTra.ZalteVan.Views
 
         public void OnScanResult(string result)
         {
-            // The same code as the last accepted one is ignored, even after an error or a return
-            // to the page, so retrying one code needs a different scan in between.
+            // The same code as the last accepted one is ignored, even after a return to the page;
+            // a failed confirmation resets it, so that code can be scanned again to retry.
             if (result == previousResult) return;
             // The scanner reports results repeatedly, so the flag is cleared before any async work
             // to let only one code be handled at a time.
@@ -94,6 +94,7 @@ namespace AlneTra.ZalteVan.Views
                                 // Lets the user scan again after the alert; on success the page is
                                 // left instead, and scanning resumes through SetNativeScanner on
                                 // the next appearance.
+                                this.previousResult = "";
                                 this.IsScanning = true;
                             }
 

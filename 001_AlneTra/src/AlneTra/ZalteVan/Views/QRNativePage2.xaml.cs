@@ -64,6 +64,7 @@ namespace AlneTra.ZalteVan.Views
                         else
                         {
                             await Shell.Current.DisplayAlert(AppResources.warningError, resultQR.Message, AppResources.warningAccept);
+                            previousResult = "";
                             Methods.SetIsScanning(true);
                         }
 

@@ -139,8 +139,8 @@ namespace AlneTra.ZalteVan.Views
         private void ScannerView_OnScanResult(Result result)
         {
             // The scanner reports the same code on every analysed frame; only a change of text is
-            // acted on. previousResult is never reset here, so rescanning the same code is ignored
-            // while this page instance lives.
+            // acted on. previousResult is reset only when a confirmation fails, so that code can
+            // be scanned again to retry.
             if (result.Text == previousResult)
                 return;
 
@@ -163,6 +163,7 @@ namespace AlneTra.ZalteVan.Views
                     else
                     {
                         await Shell.Current.DisplayAlert(AppResources.warningError, ret.Message, AppResources.warningAccept);
+                        previousResult = "";
                     }
                 }
                 else if (qr == QRType.QRBonusSpent)
