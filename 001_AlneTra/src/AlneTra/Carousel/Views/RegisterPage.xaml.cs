@@ -108,7 +108,7 @@ namespace AlneTra.Carousel.Views
             // The selected segment index is zero-based; the stored gender starts at 1.
             vm.Gender = segmentedGender.SelectedIndex + 1;
             vm.Email = email.Value?.ToString();
-            vm.Mobile = mobile.Value.ToString();
+            vm.Mobile = mobile.Value?.ToString();
             vm.Password = password.Text;
 
             return true;
