@@ -71,7 +71,7 @@ namespace AlneTra.Controls {
 		/// </summary>
 		protected override bool OnBackgroundClicked() {
 			this.OnCancel (null, null);
-			return base.OnBackgroundClicked ();
+			return false;
 		}
 		protected override void OnAppearing()
 		{
