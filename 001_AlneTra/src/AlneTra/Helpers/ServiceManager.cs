@@ -78,9 +78,10 @@ namespace AlneTra.Helpers
                         return false;
                     }
                 }
+                return true;
             }
-            // Every path returns false, so callers never retry from here and always rethrow the
-            // exception.
+            // Returns true only when connectivity came back after the dialog; otherwise callers
+            // rethrow the exception.
             return false;
         }
 
@@ -224,8 +225,8 @@ namespace AlneTra.Helpers
         }
 
         /// <summary>
-        /// Always sends the bearer token. With no token (including RequireAuth off, which gives an
-        /// empty token) no request is made and null is returned.
+        /// Sends the bearer token when RequireAuth is on. With auth on and no token no request is
+        /// made and null is returned.
         /// </summary>
         public async Task<string> Get(string path, Dictionary<string, object> queryParameters)
         {
@@ -239,10 +240,11 @@ namespace AlneTra.Helpers
                 try
                 {
 
-                    // Note the check ignores RequireAuth, unlike the other calls.
-                    if (!String.IsNullOrEmpty(token))
+                    if (!RequireAuth || !String.IsNullOrEmpty(token))
                     {
-                        var query = ServiceUrl.AppendPathSegment(path).WithOAuthBearerToken(token).WithTimeout(timeOut);
+                        var query = ServiceUrl.AppendPathSegment(path).WithTimeout(timeOut);
+                        if (RequireAuth)
+                            query = query.WithOAuthBearerToken(token);
                         if (queryParameters != null)
                         {
                             foreach (var item in queryParameters.Keys)
@@ -405,8 +407,7 @@ namespace AlneTra.Helpers
         }
 
         /// <summary>
-        /// Errors here are tracked but not thrown, and the while(true) loop re-sends the post. A
-        /// request that keeps failing repeats with no limit.
+        /// Errors here are tracked and then rethrown to the caller.
         /// </summary>
         public async Task Post<TRequest>(string path, TRequest model)
         {
@@ -431,6 +432,7 @@ namespace AlneTra.Helpers
                 catch (Exception ex2)
                 {
                     await tracker.Finish(false, ex2);
+                    throw;
                 }
             }
 
