@@ -91,7 +91,7 @@ namespace AlneTra.Utility
 
         /// <summary>
         /// Static, so one token is shared by every instance and kept for the life of the process;
-        /// it is never cleared here, so an expired token keeps being sent.
+        /// it is cleared when the server answers unauthorized, so the next request logs in again.
         /// </summary>
         private static string accessToken = "";
 
@@ -188,6 +188,9 @@ namespace AlneTra.Utility
         /// </summary>
         private async Task HandleNetworkException(TinyDependency tracker, Exception ex)
         {
+            if (ex is FlurlHttpException authEx && authEx.Call != null && authEx.Call.HttpStatus == System.Net.HttpStatusCode.Unauthorized)
+                accessToken = "";
+
             if (Connectivity.NetworkAccess != NetworkAccess.Internet)
             {
                 // Existe error grave de logica no reentrar en reintento para seguridad
@@ -319,13 +322,12 @@ namespace AlneTra.Utility
         }
 
         /// <summary>
-        /// Retrying a post sends the model again, so a request the server already handled before a
-        /// 502 or 504 may be applied twice.
+        /// A post is sent once and not retried automatically, since the server may already have
+        /// handled it before a 502 or 504.
         /// </summary>
         public async Task<T> WPostReceiveJsonAsync<T>(IFlurlRequest request, object model)
         {
-            var response = await BuildRetryPolicy()
-                .ExecuteAsync(() => request.PostJsonAsync(model).ReceiveJson<T>());
+            var response = await request.PostJsonAsync(model).ReceiveJson<T>();
 
             return response;
         }
