@@ -277,8 +277,6 @@ namespace AlneTra.ViewModels.Catalog
             var article = obj as Models.Article;
             if (article is object)
             {
-                article.IsBookmarked = !article.IsBookmarked;
-
                 var request = new ShareTextRequest
                 {
                     Uri = NApp.Configuration.ShareLinkBase + article.Id.ToString(),
