@@ -33,12 +33,12 @@ namespace AlneTra.ViewModels.Login
         [Required(AllowEmptyStrings = false, ErrorMessageResourceType = typeof(AppResources), ErrorMessageResourceName = "Required")]
         [DataType(DataType.Password)]
 
-        [StringLength(4, MinimumLength = 1, ErrorMessage = "Şifre 4 Karakter Olmalıdır")]
+        [StringLength(4, MinimumLength = 4, ErrorMessage = "Şifre 4 Karakter Olmalıdır")]
         public string Password { get { return password; } set { SetProperty(ref password, value); } }
         private string confirmPassword;
         [Required(AllowEmptyStrings = false, ErrorMessageResourceType = typeof(AppResources), ErrorMessageResourceName = "Required")]
         [DataType(DataType.Password)]
-        [StringLength(4, MinimumLength = 1, ErrorMessage = "Şifre 4 Karakter Olmalıdır")]
+        [StringLength(4, MinimumLength = 4, ErrorMessage = "Şifre 4 Karakter Olmalıdır")]
         public string ConfirmPassword { get { return confirmPassword; } set { SetProperty(ref confirmPassword, value); } }
         private Gender gender;
         public Gender Gender { get { return gender; } set { SetProperty(ref gender, value); } }
