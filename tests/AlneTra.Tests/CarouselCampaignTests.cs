@@ -41,6 +41,17 @@ namespace AlneTra.Tests
         }
 
         [Fact]
+        public void AcceptingThePopupOfABannerCampaignLeavesTheHomePage()
+        {
+            using var server = LoyaltyServer.Start();
+            lock (server.Store)
+                server.Store.Seed.Campaigns[3] = server.Store.Seed.Campaigns[3] with { IsShowPopup = true, IsShowOnBanner = true };
+            using var phone = Customers.CarouselGuest(server);
+            Assert.DoesNotContain("app error", phone.Run("tap AcceptButton"));
+            Assert.Equal("AlneTra.Views.ArticleCardPage", phone.PageType);
+        }
+
+        [Fact]
         public void BackClosesThePrizePopupThroughTheActivity()
         {
             using var server = LoyaltyServer.Start();

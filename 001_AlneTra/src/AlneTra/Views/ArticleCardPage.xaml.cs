@@ -76,9 +76,11 @@ namespace AlneTra.Views
                         // order rather than stacked at once.
                         await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new Controls.PopupImage(popupData, popupData.KeepShowing, async idx =>
                         {
-                            // Campaign may be null if no campaign matches the popup's CampaignId;
-                            // RunPrizeAction reads campaign members without a null check.
+                            // Campaign is null if no campaign matches the popup's CampaignId, and
+                            // such a popup has no prize action to run.
                             var campaign = ViewModel.Campaigns.FirstOrDefault(x => x.CampaignId == popupData.CampaignId);
+                            if (campaign == null)
+                                return;
                             await RunPrizeAction(campaign, popupData, idx);
 
                         }, null, popupData.AcceptText), true);
