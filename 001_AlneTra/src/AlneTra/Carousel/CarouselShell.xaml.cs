@@ -116,7 +116,7 @@ namespace AlneTra.Carousel
             
             Shell.Current.FlyoutIsPresented = false;
             
-            if (e.Source == ShellNavigationSource.ShellSectionChanged) // ilgili e.source değerine geldiğinizde doğru çalışmaktadır.
+            if (e.Source == ShellNavigationSource.ShellSectionChanged && !e.Cancelled) // ilgili e.source değerine geldiğinizde doğru çalışmaktadır.
             {
                 var currentRoute = $"//{((ShellItem)Shell.Current.CurrentItem).Route}";
                 // For example, location "//main/Merchant/CampaignDetailPage" with current route

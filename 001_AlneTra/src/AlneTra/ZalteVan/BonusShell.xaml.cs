@@ -137,7 +137,7 @@ namespace AlneTra.ZalteVan
                 e.Cancel();
             Shell.Current.FlyoutIsPresented = false;
 
-            if (e.Source == ShellNavigationSource.ShellSectionChanged)
+            if (e.Source == ShellNavigationSource.ShellSectionChanged && !e.Cancelled)
             {
                 string itemRoute = Current.CurrentItem.Route;
                 var targetPage = e.Target.Location.OriginalString;
