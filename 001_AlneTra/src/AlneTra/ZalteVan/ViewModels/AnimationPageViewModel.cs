@@ -51,14 +51,13 @@ namespace AlneTra.ZalteVan.ViewModels
 
 
 		/// <summary>
-		/// Non-modal pages go home; modal pages run this same command again with the same
-		/// parameter.
+		/// Non-modal pages go home; modal pages return to the root of the current route.
 		/// </summary>
 		public override Command BackButtonCommand { get; set; } = new Command<object>(async (parameter) =>
 		 {
 			 var vm = (parameter as TitleView).BindingContext as AnimationPageViewModel;
 			 if (vm.IsModal)
-				 vm.BackButtonCommand.Execute(parameter);
+				 await Shell.Current.GoToAsync($"//{Shell.Current.CurrentState.Location.OriginalString.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries)[0]}");
 			 else
 				 await NApp.GoHomePage();
 		 });
