@@ -1,3 +1,4 @@
+using System;
 using ObriLix.Models;
 using AlneTra.ZalteVan.Services;
 using System.Threading.Tasks;
@@ -23,9 +24,9 @@ namespace AlneTra.ZalteVan.ViewModels
 			if (result.IsSuccess)
 			{
 				var libraryVersion = Xamarin.Essentials.AppInfo.VersionString;
-				// An ordinal string comparison is used, so for example "1.10" sorts before "1.9";
-				// an empty local version skips the check.
-				if (!string.IsNullOrEmpty(libraryVersion) && libraryVersion.CompareTo(result.Result) == -1)
+				// Versions are compared numerically by component when both parse, so for example "1.9"
+				// sorts before "1.10"; an empty local version skips the check.
+				if (!string.IsNullOrEmpty(libraryVersion) && CompareVersions(libraryVersion, result.Result) < 0)
 				{
 					await Application.Current.MainPage.DisplayAlert(Resources.AppResources.warningInfo, Resources.AppResources.warningUpdateRequired, Resources.AppResources.OKText);
 					await NApp.OpenStorePageAsync();
@@ -63,6 +64,17 @@ namespace AlneTra.ZalteVan.ViewModels
 			}
 			
 			
+		}
+
+		private static int CompareVersions(string local, string required)
+		{
+			if (Version.TryParse(local, out var a) && Version.TryParse(required, out var b))
+			{
+				var na = new Version(a.Major, a.Minor, Math.Max(a.Build, 0), Math.Max(a.Revision, 0));
+				var nb = new Version(b.Major, b.Minor, Math.Max(b.Build, 0), Math.Max(b.Revision, 0));
+				return na.CompareTo(nb);
+			}
+			return local.CompareTo(required);
 		}
 
 		/// <summary>
