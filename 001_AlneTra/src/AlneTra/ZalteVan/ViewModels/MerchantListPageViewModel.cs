@@ -31,9 +31,9 @@ namespace AlneTra.ZalteVan.ViewModels
 			set
 			{
 				merchantList = value;
-				// Raises "Items" rather than "MerchantList", so a binding to MerchantList is not
+				// Raises "MerchantList", so a binding to MerchantList is
 				// told of a new list.
-				OnPropertyChanged("Items");
+				OnPropertyChanged(nameof(MerchantList));
 			}
 		}
 		
