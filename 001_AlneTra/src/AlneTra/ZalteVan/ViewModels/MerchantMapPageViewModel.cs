@@ -26,8 +26,8 @@ namespace AlneTra.ZalteVan.ViewModels
 			set
 			{
 				merchant = value;
-				// Raises "Items", not "Merchant".
-				OnPropertyChanged("Items");
+				// Raises "Merchant".
+				OnPropertyChanged(nameof(Merchant));
 			}
 		}
 		
