@@ -15,6 +15,7 @@ namespace AlneTra.Carousel.Views
     {
         ActivationViewModel vm = new ActivationViewModel();
         CancellationTokenSource cts = new CancellationTokenSource();
+        private double remaining = 300;
         /// <summary>
         /// Expects the phone number as shown to the user; a null or empty number leaves the page
         /// with the timer hidden and activation disabled.
@@ -41,20 +42,23 @@ namespace AlneTra.Carousel.Views
         }
         /// <summary>
         /// time is in seconds and counts down from 300, five minutes. A fresh token source is made
-        /// on each call, so a cancel from an earlier run does not stop this one.
+        /// on each call and each timer loop reads its own, so a cancel from an earlier run does
+        /// not stop this one.
         /// </summary>
         public void timer(double time = 300)
         {
             btnRequestCode.IsEnabled = false;
             btnActivate.IsEnabled = true;
-            cts = new CancellationTokenSource();
+            var source = cts = new CancellationTokenSource();
+            remaining = time;
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
                 // Once the token is cancelled the callback returns false, which stops the Device
                 // timer.
-                if (!cts.IsCancellationRequested)
+                if (!source.IsCancellationRequested)
                 {
                     time--;
+                    remaining = time;
                     Device.BeginInvokeOnMainThread(() =>
                     {
                         lbTimer.Text = String.Format("Kalan Süre: {0}", time);
@@ -93,7 +97,13 @@ namespace AlneTra.Carousel.Views
 			TrackingManager.TrackPage("Page" + GetType().Name);
             NApp.DisableBackButton = true;
             Reset();
-            btnRequestCode.IsEnabled = false;
+            // The resend button stays off unless an earlier countdown has already expired; a
+            // countdown stopped by OnDisappearing goes on from where it stopped.
+            btnRequestCode.IsEnabled = remaining == 0;
+            if (cts.IsCancellationRequested && remaining > 0)
+            {
+                timer(remaining);
+            }
         }
         protected override void OnDisappearing()
         {

@@ -13,6 +13,7 @@ namespace AlneTra.ZalteVan.Views
     {
         private ActivationViewModel vm = new ActivationViewModel();
         CancellationTokenSource cts = new CancellationTokenSource();
+        private double remaining = 300.0;
 
         public ActivationPage(string PhoneNumber)
         {
@@ -38,15 +39,16 @@ namespace AlneTra.ZalteVan.Views
         {
             btnRequestCode.IsEnabled = false;
             btnActivate.IsEnabled = true;
-            // Each call replaces the source, so a timer loop started earlier keeps reading the
-            // old, uncancelled source; restarting before the old countdown ends leaves both loops
-            // running.
-            cts = new CancellationTokenSource();
+            // Each call replaces the source and each timer loop keeps reading its own source;
+            // restarting before an uncancelled countdown ends leaves both loops running.
+            var source = cts = new CancellationTokenSource();
+            remaining = time;
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                if (!cts.IsCancellationRequested)
+                if (!source.IsCancellationRequested)
                 {
                     time--;
+                    remaining = time;
                     // time is captured, so a later tick may already have decremented it before
                     // this UI update runs. With 300 seconds the label shows 299 after the first
                     // second.
@@ -90,9 +92,13 @@ namespace AlneTra.ZalteVan.Views
             base.OnAppearing();
             NApp.DisableBackButton = true;
             this.Reset();
-            // The resend button stays off on every appearance, even if an earlier countdown has
-            // already expired.
-            btnRequestCode.IsEnabled = false;
+            // The resend button stays off unless an earlier countdown has already expired; a
+            // countdown stopped by OnDisappearing goes on from where it stopped.
+            btnRequestCode.IsEnabled = remaining == 0;
+            if (cts.IsCancellationRequested && remaining > 0)
+            {
+                timer(remaining);
+            }
         }
 
         protected override void OnDisappearing()
