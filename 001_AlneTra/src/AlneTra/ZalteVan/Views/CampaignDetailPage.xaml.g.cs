@@ -25,14 +25,18 @@ namespace AlneTra.ZalteVan.Views {
                             .CampaignList
                             .Where(x => x.CampaignId.ToString() == value)
                             .FirstOrDefault();
+                if (_campaign == null)
+                    return;
 
                 ViewModel.Title = _campaign.Name;
                 ViewModel.Campaign = _campaign;
                 ViewModel.Description = _campaign.Description;
+                originalDescription = null;
                 BindingContext = ViewModel;
             }
         }
         private CampaignDetailViewModel ViewModel = new CampaignDetailViewModel();
+        private string originalDescription;
 
         public CampaignDetailPage()
         {
@@ -43,7 +47,10 @@ namespace AlneTra.ZalteVan.Views {
         {
             InitializeComponent();
 
+            ViewModel.Title = campaign.Name;
             ViewModel.Campaign = campaign;
+            ViewModel.Description = campaign.Description;
+            BindingContext = ViewModel;
         }
 
         static Regex telRegex = new Regex(@"(.*:\s*)tel:([\*0-9]*)", RegexOptions.Compiled);
@@ -137,6 +144,8 @@ namespace AlneTra.ZalteVan.Views {
         protected override async void OnAppearing()
         {
             base.OnAppearing();
+            if (ViewModel.Campaign == null)
+                return;
 
             var tabView = this.GetTemplateChild("TabHost");
             if (tabView != null)
@@ -144,7 +153,10 @@ namespace AlneTra.ZalteVan.Views {
 
             stackLinks.Children.Clear();
 
-            ViewModel.Description = CreateLinkLabels(ViewModel.Description);
+            if (originalDescription == null)
+                originalDescription = ViewModel.Description;
+
+            ViewModel.Description = CreateLinkLabels(originalDescription);
 
             var dic = new Dictionary<string, string>();
             dic["CampaignId"] = ViewModel.Campaign.CampaignId.ToString();
