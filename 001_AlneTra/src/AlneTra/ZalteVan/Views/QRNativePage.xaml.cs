@@ -101,7 +101,7 @@ namespace AlneTra.ZalteVan.Views
                             break;
                         case QRType.QRBonusSpent:
                             //Spent, l'utente deve inserire un importo
-                            await Shell.Current.GoToAsync(nameof(Views.QRGetAmountPage) + "?qr=" + this.previousResult);
+                            await Shell.Current.GoToAsync(nameof(Views.QRGetAmountPage) + "?qr=" + Uri.EscapeDataString(this.previousResult));
                             break;
                         default:
                             await Shell.Current.DisplayAlert(AlneTra.Resources.AppResources.warningError, AlneTra.Resources.AppResources.warningReadQRError, AlneTra.Resources.AppResources.warningAccept);
