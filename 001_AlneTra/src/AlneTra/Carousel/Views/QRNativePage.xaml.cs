@@ -109,9 +109,9 @@ namespace AlneTra.Carousel.Views
                     }
                     else if (QRtype == QRType.QRBonusSpent)
                     {
-                        // The raw QR text is passed to the amount entry page as the qr query
-                        // parameter.
-                        await Shell.Current.GoToAsync($"QRGetAmountPage?qr={previousResult}");
+                        // The QR text is escaped and passed to the amount entry page as the qr
+                        // query parameter.
+                        await Shell.Current.GoToAsync($"QRGetAmountPage?qr={Uri.EscapeDataString(previousResult)}");
                     }
                     else
                     {

@@ -67,7 +67,7 @@ namespace AlneTra.Carousel.Views
                     }
                     else if (qrType == QRType.QRBonusSpent)
                     {
-                        await Shell.Current.GoToAsync($"QRGetAmountPage?qr={previousResult}");
+                        await Shell.Current.GoToAsync($"QRGetAmountPage?qr={Uri.EscapeDataString(previousResult)}");
                     }
                     else
                     {

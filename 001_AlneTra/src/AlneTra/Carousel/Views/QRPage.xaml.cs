@@ -164,7 +164,7 @@ namespace AlneTra.Carousel.Views
                 else if (type == QRType.QRBonusSpent)
                 {
 
-                    await Shell.Current.GoToAsync($"{"QRGetAmountPage"}?{"qr"}={result.Text}");
+                    await Shell.Current.GoToAsync($"{"QRGetAmountPage"}?{"qr"}={Uri.EscapeDataString(result.Text)}");
 
                 }
                 else

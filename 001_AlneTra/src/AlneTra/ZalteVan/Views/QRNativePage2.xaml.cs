@@ -71,9 +71,9 @@ namespace AlneTra.ZalteVan.Views
                     }
                     else if (qrResult == QRType.QRBonusSpent)
                     {
-                        // Every '%' is swapped for '|' before the code goes into the route query
-                        // string. The receiving page gets it in that altered form.
-                        await Shell.Current.GoToAsync("QRGetAmountPage?qr=" + previousResult.Replace('%', '|'));
+                        // Every '%' is swapped for '|', and the code is escaped, before it goes
+                        // into the route query string; the receiving page swaps '|' back.
+                        await Shell.Current.GoToAsync("QRGetAmountPage?qr=" + System.Uri.EscapeDataString(previousResult.Replace('%', '|')));
                     }
                     else
                     {

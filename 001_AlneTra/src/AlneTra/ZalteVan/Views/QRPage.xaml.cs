@@ -168,8 +168,8 @@ namespace AlneTra.ZalteVan.Views
                 }
                 else if (qr == QRType.QRBonusSpent)
                 {
-                    // The raw QR text is placed in the route query unescaped.
-                    await Shell.Current.GoToAsync($"QRGetAmountPage?qr={result.Text}");
+                    // The raw QR text is escaped before it is placed in the route query.
+                    await Shell.Current.GoToAsync($"QRGetAmountPage?qr={Uri.EscapeDataString(result.Text)}");
                 }
                 else
                 {
