@@ -6,7 +6,7 @@ using Xunit;
 
 namespace AlneTra.Tests
 {
-    // ZalteVan: the start, logging in and out, signing up, activation and a new PIN (Z1-Z8, Z26, Z27).
+    // ZalteVan: the start, logging in and out, signing up, activation and a new PIN.
     public class ZalteVanAccountTests
     {
         const string Campaigns = "AlneTra.ZalteVan.Views.CampaignsPage";

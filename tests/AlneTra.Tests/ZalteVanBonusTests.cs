@@ -8,7 +8,7 @@ using Xunit;
 namespace AlneTra.Tests
 {
     // ZalteVan: earning and spending bonus by QR, rating, the bonus page, the side menu and the
-    // profile (Z15-Z17, Z21-Z24), then the rules they rest on.
+    // profile, then the rules they rest on.
     public class ZalteVanBonusTests
     {
         const string Mobile = "501234567", Pin = "1234";

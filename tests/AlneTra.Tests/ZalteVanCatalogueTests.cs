@@ -6,7 +6,7 @@ using Xunit;
 
 namespace AlneTra.Tests
 {
-    // ZalteVan: campaigns, brands and branches, support, notifications and About (Z9-Z14, Z18-Z20, Z25).
+    // ZalteVan: campaigns, brands and branches, support, notifications and About.
     public class ZalteVanCatalogueTests
     {
         [Fact]
