@@ -4,9 +4,15 @@ using Xamarin.Forms.Xaml;
 
 namespace AlneTra.Views.Login
 {
-    [Preserve(AllMembers = true)]
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Styles : ResourceDictionary
-    {
-    }
+	[Preserve(AllMembers = true)]
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+
+	public partial class Styles : ResourceDictionary
+	{
+		public Styles()
+		{
+			// Loads the compiled XAML styles; without it this dictionary stays empty.
+			InitializeComponent();
+		}
+	}
 }

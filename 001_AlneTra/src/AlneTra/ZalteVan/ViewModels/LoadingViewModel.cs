@@ -1,23 +1,92 @@
 using System;
-using System.Runtime.CompilerServices;
+using ObriLix.Models;
+using AlneTra.ZalteVan.Services;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 
 namespace AlneTra.ZalteVan.ViewModels
 {
-    public class LoadingViewModel
-    {
-        public async Task Init()
-        {
-            // The 3000 ms delay keeps the splash visible before replacing MainPage.
-            await Task.Delay(3000);
+	/// <summary>
+	/// Startup page model: checks the required version, preloads data, logs in again from stored
+	/// fields, then picks the first page.
+	/// </summary>
+	public class LoadingViewModel : BaseViewModel
+	{
+		public LoadingViewModel()
+		{
+		}
 
-            // Skipped when no application exists, leaving the splash shown.
-            if (Application.Current != null)
-            {
-                Application.Current.MainPage = new ZalteVanRootPage();
-            }
-        }
-    }
+		public async Task Init()
+		{
+			var shell = new BonusShell();
+
+			var result = await ZalteVanServices.GetEntityParameter();
+			if (result.IsSuccess)
+			{
+				var libraryVersion = Xamarin.Essentials.AppInfo.VersionString;
+				// Versions are compared numerically by component when both parse, so for example "1.9"
+				// sorts before "1.10"; an empty local version skips the check.
+				if (!string.IsNullOrEmpty(libraryVersion) && CompareVersions(libraryVersion, result.Result) < 0)
+				{
+					await Application.Current.MainPage.DisplayAlert(Resources.AppResources.warningInfo, Resources.AppResources.warningUpdateRequired, Resources.AppResources.OKText);
+					await NApp.OpenStorePageAsync();
+					// On Android the app is minimized after the store opens; startup stops here on
+					// every platform.
+					if (Device.RuntimePlatform == Device.Android)
+						NApp.Device.NativeServices.MinimizeApp();
+					return;
+				}
+			}
+			await GetData();
+            var isLoggedIn = false;
+			// A silent login runs only when both a mobile and a password are stored.
+			if (!string.IsNullOrEmpty(ZalteVanServices.Fields.Mobile) && !string.IsNullOrEmpty(ZalteVanServices.Fields.Password))
+				isLoggedIn = (await ZalteVanServices.Login(new LoginCustomerCriteria { Mobile = ZalteVanServices.Fields.Mobile, Password = ZalteVanServices.Fields.Password })).IsSuccess;
+
+			if (!isLoggedIn)
+				Application.Current.MainPage = shell; 
+			else
+			{
+				// A pending notification is consumed once, and the shell opens on the Notification
+				// route.
+				if (App.isNotified)
+				{
+					App.isNotified = false;
+					Application.Current.MainPage = shell;
+					await Shell.Current.GoToAsync("//Notification");
+				}				  
+				else
+				{
+					// The main item is selected before the shell becomes MainPage.
+					shell.SetCurrentItemToMain();
+					Application.Current.MainPage = shell;
+				}
+			}
+			
+			
+		}
+
+		private static int CompareVersions(string local, string required)
+		{
+			if (Version.TryParse(local, out var a) && Version.TryParse(required, out var b))
+			{
+				var na = new Version(a.Major, a.Minor, Math.Max(a.Build, 0), Math.Max(a.Revision, 0));
+				var nb = new Version(b.Major, b.Minor, Math.Max(b.Build, 0), Math.Max(b.Revision, 0));
+				return na.CompareTo(nb);
+			}
+			return local.CompareTo(required);
+		}
+
+		/// <summary>
+		/// The four loads run one after another.
+		/// </summary>
+		private async Task GetData()
+		{
+			await ZalteVanServices.GetBrands();
+			await ZalteVanServices.GetCampaigns();
+			await ZalteVanServices.GetMerchants();
+			await ZalteVanServices.GetNotifications();
+		}
+	}
+
 }
