@@ -1,7 +1,7 @@
 // Stands in for the device's launcher: the settings it gives the app (the project, the server the
 // app talks to), then the app's start from its icon through the Android stand-in, which runs the
-// head's SplashActivity and MainActivity (002_AlneTra). This is the only file of the phone that
-// knows the app's own types.
+// head's SplashActivity and MainActivity (src/AlneTra.Droid). This is the only file of the phone
+// that knows the app's own types.
 using System;
 using System.Reflection;
 using AlneTra;
