@@ -31,8 +31,7 @@ namespace AlneTra.ZalteVan.ViewModels
 			set
 			{
 				merchantList = value;
-				// Raises "MerchantList", so a binding to MerchantList is
-				// told of a new list.
+				// Raises "MerchantList", so a binding to MerchantList is told of a new list.
 				OnPropertyChanged(nameof(MerchantList));
 			}
 		}
