@@ -24,9 +24,11 @@ namespace AlneTra.ZalteVan.ViewModels
 			if (result.IsSuccess)
 			{
 				var libraryVersion = Xamarin.Essentials.AppInfo.VersionString;
-				// Versions are compared numerically by component when both parse, so for example "1.9"
-				// sorts before "1.10"; an empty local version skips the check.
-				if (!string.IsNullOrEmpty(libraryVersion) && CompareVersions(libraryVersion, result.Result) < 0)
+				// Versions are compared numerically by component when both parse, as Carousel's
+				// LoadingPage does, so for example "1.9" sorts before "1.10"; an empty local
+				// version skips the check.
+				if (!string.IsNullOrEmpty(libraryVersion) && (Version.TryParse(libraryVersion, out var current) && Version.TryParse(result.Result, out var required)
+					? current < required : libraryVersion.CompareTo(result.Result) == -1))
 				{
 					await Application.Current.MainPage.DisplayAlert(Resources.AppResources.warningInfo, Resources.AppResources.warningUpdateRequired, Resources.AppResources.OKText);
 					await NApp.OpenStorePageAsync();
@@ -64,17 +66,6 @@ namespace AlneTra.ZalteVan.ViewModels
 			}
 			
 			
-		}
-
-		private static int CompareVersions(string local, string required)
-		{
-			if (Version.TryParse(local, out var a) && Version.TryParse(required, out var b))
-			{
-				var na = new Version(a.Major, a.Minor, Math.Max(a.Build, 0), Math.Max(a.Revision, 0));
-				var nb = new Version(b.Major, b.Minor, Math.Max(b.Build, 0), Math.Max(b.Revision, 0));
-				return na.CompareTo(nb);
-			}
-			return local.CompareTo(required);
 		}
 
 		/// <summary>
