@@ -262,7 +262,7 @@ namespace AlneTra
             {
                 if (item.Title == label)
                 {
-                    await Shell.Current.GoToAsync((ShellNavigationState)item.Route);
+                    await Shell.Current.GoToAsync((ShellNavigationState)("//" + item.Route));
                     return;
                 }
                 else
@@ -283,7 +283,7 @@ namespace AlneTra
                             {
                                 if (item3.Title == label)
                                 {
-                                    await Shell.Current.GoToAsync((ShellNavigationState)item3.Route);
+                                    await Shell.Current.GoToAsync((ShellNavigationState)("//" + item3.Route));
                                     return;
                                 }
                             }
